@@ -1,0 +1,552 @@
+using System;
+using System.Linq;
+using Android.Appwidget;
+using Android.Widget;
+using Android.Content;
+using Android.OS;
+using Android.Views;
+using RokuRemote.Roku;
+using RokuRemote.Roku.Client;
+using RokuRemote.Sql;
+using RokuRemote.Utilities;
+using RokuRemote.Activities;
+using Android.App;
+using Android.Net;
+using Android.Runtime;
+using Android.Support.V4.Media.Session;
+using RokuRemote.Services.Widget;
+
+namespace RokuRemote.Services.Widget
+{
+    /// <summary>
+    /// Base for home-screen widget providers. Subclasses supply the layout, the receiver intent and
+    /// whether the widget is Collapsed or Full, and those choices decide which panels each button
+    /// shows or hides.
+    /// </summary>
+    public abstract class WidgetProvider : AppWidgetProvider
+    {
+        /// <summary>
+        /// Set to -1 here and not read by the code in this class, which asks GetLayout instead.
+        /// </summary>
+        protected int LayoutId = -1;
+
+        private const String WIDGET_ID = "WidgetId";
+
+        /// <summary>
+        /// Request codes for button PendingIntents. It is static so every button of every widget in
+        /// this process gets a different code and no two clicks share one PendingIntent.
+        /// </summary>
+        private static int _index = 0;
+
+        protected enum WidgetType
+        {
+            Collapsed,
+            Full
+        }
+
+        protected abstract WidgetType Type { get; }
+
+        protected abstract int GetLayout(Context context);
+        protected abstract Intent GetParentIntent(Context context);
+
+        /// <summary>
+        /// Prunes stored widget-to-device links, then rebuilds each widget's views, list click
+        /// template and title.
+        /// </summary>
+        public override void OnUpdate(Context context, AppWidgetManager appWidgetManager, int[] appWidgetIds)
+        {
+            SqlManager.Instance.Init();
+
+            var table = SqlManager.Instance.Connection().Table<WidgetDeviceObject>();
+
+            //delete any widgetIds that don't map to an actual widget
+            foreach (var o in table)
+            {
+                // FirstOrDefault returns 0 when nothing matches, so 0 reads as "not found". Any
+                // row not in this update batch is deleted, even if the widget still exists.
+                if (appWidgetIds.FirstOrDefault(f => f == o.WidgetId) == 0)
+                {
+                    //delete since it doesn't match a known id
+                    SqlManager.Instance.Connection().Delete(o);
+                }
+            }
+
+            for (var i = 0; i < appWidgetIds.Length; i++)
+            {
+                // The views are built fresh, so the layout's default visibility applies again and
+                // any open panel is reset.
+                var widgetView = BuildRemoteViews(context, appWidgetIds, appWidgetIds[i]);
+
+                var intent = GetParentIntent(context);
+                intent.PutExtra("appWidgetIds", appWidgetIds);
+                intent.PutExtra(WIDGET_ID, appWidgetIds[i]);
+                // Action "-1" sends list item clicks to the case -1 branch of OnReceive. Item
+                // fill-ins add DeviceName or Channel.
+                intent.SetAction("-1");
+                // The intent's own URI is set as its data so each widget's template differs under
+                // Intent.filterEquals. The changing type below makes it unique on every update
+                // too.
+                intent.SetData(Android.Net.Uri.Parse(intent.ToUri(IntentUriType.Scheme)));
+                intent.SetType(DateTime.Now.ToUniversalTime().ToString());
+
+                // The widget id is used as the request code, so each widget keeps its own template
+                // PendingIntent.
+                var pending = PendingIntent.GetBroadcast(context, appWidgetIds[i], intent, PendingIntentFlags.UpdateCurrent);
+                widgetView.SetPendingIntentTemplate(Resource.Id.device_list, pending);
+                widgetView.SetPendingIntentTemplate(Resource.Id.favorites_list, pending);
+
+                // If this widget has no saved device, the title falls back to the first known
+                // device. Nothing is saved until OnReceive runs.
+                var widgetDevice = table.ToList().FirstOrDefault(f => f.WidgetId == appWidgetIds[i]);
+                if (widgetDevice != null)
+                {
+                    SetTitleText(widgetView, widgetDevice.NickName);
+                }
+                else
+                {
+                    var devices = SqlManager.Instance.Connection().Table<RokuDevice>();
+                    var device = devices.FirstOrDefault();
+                    if (device != null)
+                    {
+                        SetTitleText(widgetView, device.NickName);
+                    }
+                }
+
+                appWidgetManager.UpdateAppWidget(appWidgetIds[i], widgetView);
+            }
+        }
+
+        private RemoteViews BuildRemoteViews(Context context, int[] appWidgetIds, int widgetId)
+        {
+            //init remote widgetViews
+            var remoteViews = new RemoteViews(context.PackageName, GetLayout(context));
+
+            //then create button intents
+            RegisterClicks(context, appWidgetIds, widgetId, remoteViews);
+
+            return remoteViews;
+        }
+
+        private void RegisterClicks(Context context, int[] appWidgetIds, int widgetId, RemoteViews widgetView)
+        {
+            //return to remote
+            SetButtonIntent(context, appWidgetIds, widgetId, widgetView, Resource.Id.returnButton);
+            //list
+            SetButtonIntent(context, appWidgetIds, widgetId, widgetView, Resource.Id.listButton);
+            //open app
+            SetButtonIntent(context, appWidgetIds, widgetId, widgetView, Resource.Id.openAppButton);
+            if (Type == WidgetType.Collapsed)
+            {
+                //tv controls
+                SetButtonIntent(context, appWidgetIds, widgetId, widgetView, Resource.Id.tv_control);
+                //additional
+                SetButtonIntent(context, appWidgetIds, widgetId, widgetView, Resource.Id.additional_controls);
+            }
+            //favorites
+            SetButtonIntent(context, appWidgetIds, widgetId, widgetView, Resource.Id.favorites);
+            //back
+            SetButtonIntent(context, appWidgetIds, widgetId, widgetView, Resource.Id.backBTN);
+            //up
+            SetButtonIntent(context, appWidgetIds, widgetId, widgetView, Resource.Id.upBTN);
+            //home
+            SetButtonIntent(context, appWidgetIds, widgetId, widgetView, Resource.Id.homeBTN);
+            //left
+            SetButtonIntent(context, appWidgetIds, widgetId, widgetView, Resource.Id.leftBTN);
+            //select
+            SetButtonIntent(context, appWidgetIds, widgetId, widgetView, Resource.Id.selectBTN);
+            //right
+            SetButtonIntent(context, appWidgetIds, widgetId, widgetView, Resource.Id.rightBTN);
+            //replay
+            SetButtonIntent(context, appWidgetIds, widgetId, widgetView, Resource.Id.settingsBTN);
+            //down
+            SetButtonIntent(context, appWidgetIds, widgetId, widgetView, Resource.Id.downBTN);
+            //info
+            SetButtonIntent(context, appWidgetIds, widgetId, widgetView, Resource.Id.optionsBTN);
+            //search
+            SetButtonIntent(context, appWidgetIds, widgetId, widgetView, Resource.Id.searchBTN);
+            //reverse
+            SetButtonIntent(context, appWidgetIds, widgetId, widgetView, Resource.Id.reverseBTN);
+            //play
+            SetButtonIntent(context, appWidgetIds, widgetId, widgetView, Resource.Id.playBTN);
+            //fast forward
+            SetButtonIntent(context, appWidgetIds, widgetId, widgetView, Resource.Id.fastforwardBTN);
+            //power
+            SetButtonIntent(context, appWidgetIds, widgetId, widgetView, Resource.Id.powerBTN);
+            //chanup
+            SetButtonIntent(context, appWidgetIds, widgetId, widgetView, Resource.Id.channelUp);
+            //chandown
+            SetButtonIntent(context, appWidgetIds, widgetId, widgetView, Resource.Id.channelDown);
+            //volmute
+            SetButtonIntent(context, appWidgetIds, widgetId, widgetView, Resource.Id.volumeMute);
+            //volup
+            SetButtonIntent(context, appWidgetIds, widgetId, widgetView, Resource.Id.volumeUp);
+            //voldown
+            SetButtonIntent(context, appWidgetIds, widgetId, widgetView, Resource.Id.volumeDown);
+        }
+
+        /// <summary>
+        /// The action is the button's resource id as text, and OnReceive parses it back to pick the
+        /// command.
+        /// </summary>
+        private void SetButtonIntent(Context context, int[] appWidgetIds, int widgetId, RemoteViews widgetView, int res)
+        {
+            var intent = GetParentIntent(context);
+            intent.SetAction(res + "");
+            intent.PutExtra("appWidgetIds", appWidgetIds);
+            intent.PutExtra(WIDGET_ID, widgetId);
+            // The data URI includes the widget id so buttons on different widgets stay separate
+            // intents.
+            var data = Android.Net.Uri.WithAppendedPath(Android.Net.Uri.Parse("numote://widget/id/"), widgetId + "");
+            intent.SetData(data);
+            var pending = PendingIntent.GetBroadcast(context, _index++, intent, PendingIntentFlags.UpdateCurrent);
+            widgetView.SetOnClickPendingIntent(res, pending);
+        }
+
+        /// <summary>
+        /// Handles button clicks and list picks. It sends remote commands or switches the visible
+        /// panel on this one widget.
+        /// </summary>
+        public override void OnReceive(Context context, Intent intent)
+        {
+            base.OnReceive(context, intent);
+
+            // A widget id of 0 means the broadcast is not from a widget button, for example a
+            // system update, so it is ignored after the base class handles it.
+            var widgetId = intent.GetIntExtra(WIDGET_ID, 0);
+
+            if (widgetId == 0)
+            {
+                return;
+            }
+
+            // A blank RemoteViews built from the layout. UpdateAppWidget only applies the
+            // visibility and text changes set on it below.
+            var updateView = new RemoteViews(context.PackageName, GetLayout(context));
+
+            var managr = AppWidgetManager.GetInstance(context);
+
+            SqlManager.Instance.Init();
+
+            var table = SqlManager.Instance.Connection().Table<WidgetDeviceObject>();
+
+            var handler = table.FirstOrDefault(f => f.WidgetId == widgetId);
+
+            // The first time a widget is used without a stored link, it is bound to the first
+            // saved device and the link is stored. With no devices, handler stays null and remote
+            // commands do nothing.
+            if (handler == null)
+            {
+                var devices = SqlManager.Instance.Connection().Table<RokuDevice>();
+                if (devices.Count() > 0)
+                {
+                    handler = new WidgetDeviceObject { WidgetId = widgetId, Endpoint = devices.First().Endpoint, NickName = devices.First().NickName };
+                    SqlManager.Instance.Connection().Insert(handler);
+                }
+            }
+
+            var rem = handler?.GetRemote();
+
+            var action = -1;
+            // TryParse sets action to 0 when parsing fails, so actions that are not numbers match
+            // no case.
+            int.TryParse(intent.Action, out action);
+
+            switch (action)
+            {
+                case Resource.Id.selectBTN:
+                    if (rem != null)
+                    {
+                        rem.Select();
+                    }
+                    break;
+                case Resource.Id.leftBTN:
+                    if (rem != null)
+                    {
+                        rem.Left();
+                    }
+                    break;
+                case Resource.Id.rightBTN:
+                    if (rem != null)
+                    {
+                        rem.Right();
+                    }
+                    break;
+                case Resource.Id.downBTN:
+                    if (rem != null)
+                    {
+                        rem.Down();
+                    }
+                    break;
+                case Resource.Id.upBTN:
+                    if (rem != null)
+                    {
+                        rem.Up();
+                    }
+                    break;
+                case Resource.Id.backBTN:
+                    if (rem != null)
+                    {
+                        rem.Back();
+                    }
+                    break;
+                case Resource.Id.homeBTN:
+                    if (rem != null)
+                    {
+                        rem.Home();
+                    }
+                    break;
+                case Resource.Id.settingsBTN:
+                    if (rem != null)
+                    {
+                        rem.InstantReplay();
+                    }
+                    break;
+                case Resource.Id.optionsBTN:
+                    if (rem != null)
+                    {
+                        rem.Info();
+                    }
+                    break;
+                case Resource.Id.powerBTN:
+                    if (rem != null)
+                    {
+                        rem.TvPower();
+                    }
+                    break;
+                case Resource.Id.channelUp:
+                    if (rem != null)
+                    {
+                        rem.TvChanUp();
+                    }
+                    break;
+                case Resource.Id.channelDown:
+                    if (rem != null)
+                    {
+                        rem.TvChanDown();
+                    }
+                    break;
+                case Resource.Id.volumeMute:
+                    if (rem != null)
+                    {
+                        rem.TvVolMute();
+                    }
+                    break;
+                case Resource.Id.volumeUp:
+                    if (rem != null)
+                    {
+                        rem.TvVolUp();
+                    }
+                    break;
+                case Resource.Id.volumeDown:
+                    if (rem != null)
+                    {
+                        rem.TvVolDown();
+                    }
+                    break;
+                case Resource.Id.searchBTN:
+                    if (rem != null)
+                    {
+                        rem.Search();
+                    }
+                    break;
+                case Resource.Id.fastforwardBTN:
+                    if (rem != null)
+                    {
+                        rem.Forward();
+                    }
+                    break;
+                case Resource.Id.playBTN:
+                    if (rem != null)
+                    {
+                        rem.Play();
+                    }
+                    break;
+                case Resource.Id.reverseBTN:
+                    if (rem != null)
+                    {
+                        rem.Reverse();
+                    }
+                    break;
+                case Resource.Id.openAppButton:
+                    MainActivity.StartActivity(context, true);
+                    break;
+                case Resource.Id.returnButton:
+                    // Collapsed widgets go back to the panel changer only. Full widgets always
+                    // keep the TV controls visible next to it.
+                    if (Type == WidgetType.Collapsed)
+                    {
+                        Hide(updateView, Resource.Id.tv_controls_layout, Resource.Id.list, Resource.Id.controls, Resource.Id.favorites_layout, Resource.Id.returnButton);
+                        Show(updateView, Resource.Id.changer);
+                    }
+                    else
+                    {
+                        Hide(updateView, Resource.Id.list, Resource.Id.favorites_layout, Resource.Id.returnButton);
+                        Show(updateView, Resource.Id.changer, Resource.Id.tv_controls_layout);
+                    }
+
+                    SetTitleText(updateView, handler?.NickName ?? "");
+                    managr.UpdateAppWidget(widgetId, updateView);
+                    break;
+                case Resource.Id.additional_controls:
+                    Hide(updateView, Resource.Id.changer);
+                    Show(updateView, Resource.Id.controls, Resource.Id.returnButton);
+
+                    SetTitleText(updateView, "Additional Controls");
+
+                    managr.UpdateAppWidget(widgetId, updateView);
+                    break;
+                case Resource.Id.tv_control:
+                    Hide(updateView, Resource.Id.changer);
+                    Show(updateView, Resource.Id.tv_controls_layout, Resource.Id.returnButton);
+
+                    SetTitleText(updateView, "TV Controls");
+
+                    managr.UpdateAppWidget(widgetId, updateView);
+                    break;
+                case Resource.Id.listButton:
+                    if (Type == WidgetType.Collapsed)
+                    {
+                        Hide(updateView, Resource.Id.changer);
+                    }
+                    else
+                    {
+                        Hide(updateView, Resource.Id.changer, Resource.Id.tv_controls_layout);
+                    }
+
+                    Show(updateView, Resource.Id.list, Resource.Id.returnButton);
+
+                    SetTitleText(updateView, "Select Device");
+
+                    // The widget id array comes from the click intent's extras. It is null if the
+                    // sender did not add it.
+                    PopulateDeviceList(context, updateView, intent.GetIntArrayExtra("appWidgetIds"));
+                    managr.UpdateAppWidget(widgetId, updateView);
+                    break;
+                case Resource.Id.favorites:
+                    if (Type == WidgetType.Collapsed)
+                    {
+                        Hide(updateView, Resource.Id.changer);
+                    }
+                    else
+                    {
+                        Hide(updateView, Resource.Id.changer, Resource.Id.tv_controls_layout);
+                    }
+
+                    Show(updateView, Resource.Id.favorites_layout, Resource.Id.returnButton);
+
+                    SetTitleText(updateView, "Favorite Channels");
+
+                    PopulateChannelList(context, updateView, intent.GetIntArrayExtra("appWidgetIds"));
+                    managr.UpdateAppWidget(widgetId, updateView);
+                    break;
+                // A tap on a list item. DeviceName means a device was picked, and Channel means a
+                // favourite should be launched on the current remote.
+                case -1:
+                    var devicename = intent.GetStringExtra("DeviceName");
+                    var chan = intent.GetStringExtra("Channel");
+                    if (devicename != null)
+                    {
+                        // This text marks the placeholder row shown when the device list is empty,
+                        // so it is not a real device to select.
+                        if (devicename == "No Devices Found.")
+                        {
+                            return;
+                        }
+
+                        var devices = SqlManager.Instance.Connection().Table<RokuDevice>();
+                        // First throws if no device has this nickname, for example one deleted
+                        // after the list was drawn.
+                        var device = devices.First(f => f.NickName == devicename);
+
+                        if (handler == null)
+                        {
+                            handler = new WidgetDeviceObject { WidgetId = widgetId, Endpoint = device.Endpoint, NickName = device.NickName };
+                            SqlManager.Instance.Connection().Insert(handler);
+                        }
+                        else
+                        {
+                            handler.Endpoint = device.Endpoint;
+                            handler.NickName = device.NickName;
+                            SqlManager.Instance.Connection().Update(handler);
+                        }
+
+                        Hide(updateView, Resource.Id.list, Resource.Id.returnButton);
+
+                        if (Type == WidgetType.Collapsed)
+                        {
+                            Show(updateView, Resource.Id.changer);
+                        }
+                        else
+                        {
+                            Show(updateView, Resource.Id.changer, Resource.Id.tv_controls_layout);
+                        }
+
+                        SetTitleText(updateView, devicename);
+
+                        managr.UpdateAppWidget(widgetId, updateView);
+                    }
+                    else if (chan != null)
+                    {
+                        rem?.LaunchApp(chan);
+                    }
+                    break;
+            }
+        }
+
+        private void SetTitleText(RemoteViews view, string text)
+        {
+            view.SetTextViewText(Resource.Id.deviceName, text);
+        }
+
+        /// <summary>
+        /// Binds the device list to WidgetDeviceService. The data and time-based type make each
+        /// adapter intent different, so the list is rebuilt and not reused from a cached factory.
+        /// </summary>
+        private void PopulateDeviceList(Context context, RemoteViews remoteView, int[] appWidgetId)
+        {
+            var intent = new Intent(context, typeof(WidgetDeviceService));
+            intent.SetPackage(context.PackageName);
+            intent.PutExtra("appWidgetId", appWidgetId);
+            var data = Android.Net.Uri.Parse(intent.ToUri(IntentUriType.AndroidAppScheme));
+            intent.SetData(data);
+            intent.SetType(DateTime.Now.ToUniversalTime().ToString());
+
+            remoteView.SetEmptyView(Resource.Id.device_list, Resource.Layout.list_empty_widget);
+
+            remoteView.SetRemoteAdapter(Resource.Id.device_list, intent);
+        }
+
+        private void PopulateChannelList(Context context, RemoteViews remoteView, int[] appWidgetId)
+        {
+            var intent = new Intent(context, typeof(WidgetChannelService));
+            intent.SetPackage(context.PackageName);
+            intent.PutExtra("appWidgetId", appWidgetId);
+            var data = Android.Net.Uri.Parse(intent.ToUri(IntentUriType.AndroidAppScheme));
+            intent.SetData(data);
+            intent.SetType(DateTime.Now.ToUniversalTime().ToString());
+
+            remoteView.SetEmptyView(Resource.Id.favorites_list, Resource.Layout.list_empty_widget_favorites);
+
+            remoteView.SetRemoteAdapter(Resource.Id.favorites_list, intent);
+        }
+
+        /// <summary>
+        /// Sets each id to Visible. Hide uses Gone, which also frees the layout space.
+        /// </summary>
+        private void Show(RemoteViews r, params int[] res)
+        {
+            for (var i = 0; i < res.Length; ++i)
+            {
+                r.SetViewVisibility(res[i], ViewStates.Visible);
+            }
+        }
+
+        private void Hide(RemoteViews r, params int[] res)
+        {
+            for (var i = 0; i < res.Length; ++i)
+            {
+                r.SetViewVisibility(res[i], ViewStates.Gone);
+            }
+        }
+    }
+}
