@@ -4,6 +4,27 @@ namespace RokuRemote
 {
 	public partial class Resource
 	{
+		public class Array
+		{
+			
+			public const int remote_actions = 2130903040;
+			
+			public const int sleep_timer_actions = 2130903041;
+			
+			public const int sleep_timer_times = 2130903042;
+			
+			public const int widget_sizes = 2130903043;
+			
+			static Array()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Array()
+			{
+			}
+		}
+		
 		public class Id
 		{
 			
@@ -631,6 +652,300 @@ namespace RokuRemote
 			
 			public const int wrap_content = 2131296567;
 			
+			public const int additional_commands_layout = 2131296568;
+			
+			public const int additional_controls = 2131296569;
+			
+			public const int additionalControlsLeft = 2131296570;
+			
+			public const int additionalControlsRight = 2131296571;
+			
+			public const int alarmButton = 2131296572;
+			
+			public const int backBTN = 2131296573;
+			
+			public const int backButton = 2131296574;
+			
+			public const int backButtonSwipe = 2131296575;
+			
+			public const int cancel_menu = 2131296576;
+			
+			public const int ch_min = 2131296577;
+			
+			public const int ch_pl = 2131296578;
+			
+			public const int chanDownButton = 2131296579;
+			
+			public const int changer = 2131296580;
+			
+			public const int channel_art = 2131296581;
+			
+			public const int channelDown = 2131296582;
+			
+			public const int channelsButtonLeft = 2131296583;
+			
+			public const int channelsButtonRight = 2131296584;
+			
+			public const int channelsListGrid = 2131296585;
+			
+			public const int channelUp = 2131296586;
+			
+			public const int chanUpButton = 2131296587;
+			
+			public const int closeButton = 2131296588;
+			
+			public const int closeChannelGrid = 2131296589;
+			
+			public const int collapsed_view = 2131296590;
+			
+			public const int connectionChecker = 2131296591;
+			
+			public const int connectionProgressLeft = 2131296592;
+			
+			public const int connectionProgressRight = 2131296593;
+			
+			public const int content = 2131296594;
+			
+			public const int content_frame = 2131296595;
+			
+			public const int controls = 2131296596;
+			
+			public const int desc = 2131296597;
+			
+			public const int deviceDisplayName = 2131296599;
+			
+			public const int deviceInfo = 2131296600;
+			
+			public const int doneButton = 2131296601;
+			
+			public const int downBTN = 2131296602;
+			
+			public const int downButton = 2131296603;
+			
+			public const int dpad_down = 2131296604;
+			
+			public const int dpad_left = 2131296605;
+			
+			public const int dpad_right = 2131296606;
+			
+			public const int dpad_up = 2131296607;
+			
+			public const int drawer_layout = 2131296608;
+			
+			public const int fabDelete = 2131296610;
+			
+			public const int fastforwardBTN = 2131296611;
+			
+			public const int fastforwardButton = 2131296612;
+			
+			public const int favoriteChannels = 2131296613;
+			
+			public const int favorites_layout = 2131296614;
+			
+			public const int favorites_list = 2131296615;
+			
+			public const int feature_list_rv = 2131296616;
+			
+			public const int forward = 2131296617;
+			
+			public const int hiddenEditText = 2131296618;
+			
+			public const int homeBTN = 2131296619;
+			
+			public const int homeButton = 2131296620;
+			
+			public const int homeButtonSwipe = 2131296621;
+			
+			public const int indeterminateBar = 2131296622;
+			
+			public const int intro1_image = 2131296623;
+			
+			public const int intro_next_btn = 2131296624;
+			
+			public const int keyboardButton = 2131296625;
+			
+			public const int keyboardEditText = 2131296626;
+			
+			public const int layoutCollapsed = 2131296627;
+			
+			public const int layoutExpanded = 2131296628;
+			
+			public const int LayoutSavedChannels = 2131296629;
+			
+			public const int LayoutSwipePad = 2131296630;
+			
+			public const int leftBTN = 2131296631;
+			
+			public const int leftButton = 2131296632;
+			
+			public const int leftSideChevron = 2131296633;
+			
+			public const int leftSideControl = 2131296634;
+			
+			public const int leftSideImg = 2131296635;
+			
+			public const int list = 2131296636;
+			
+			public const int listButton = 2131296637;
+			
+			public const int noFavoritesMessage = 2131296638;
+			
+			public const int notificationAction1 = 2131296639;
+			
+			public const int notificationAction2 = 2131296640;
+			
+			public const int notificationAction3 = 2131296641;
+			
+			public const int notificationAction4 = 2131296642;
+			
+			public const int notificationAction5 = 2131296643;
+			
+			public const int notificationChannelPopup = 2131296644;
+			
+			public const int okButton = 2131296645;
+			
+			public const int openAppButton = 2131296646;
+			
+			public const int optionsBTN = 2131296647;
+			
+			public const int placeholderFragment = 2131296648;
+			
+			public const int play = 2131296649;
+			
+			public const int playBTN = 2131296650;
+			
+			public const int playButton = 2131296651;
+			
+			public const int powerBTN = 2131296652;
+			
+			public const int powerButton = 2131296653;
+			
+			public const int premiumBtn = 2131296654;
+			
+			public const int rcToolbar = 2131296655;
+			
+			public const int RecyclerView1 = 2131296656;
+			
+			public const int RefreshButton = 2131296657;
+			
+			public const int remote_timer_progress_bar = 2131296658;
+			
+			public const int replayButton = 2131296659;
+			
+			public const int reply = 2131296660;
+			
+			public const int returnButton = 2131296661;
+			
+			public const int reverse = 2131296662;
+			
+			public const int reverseBTN = 2131296663;
+			
+			public const int rewindButton = 2131296664;
+			
+			public const int rightBTN = 2131296665;
+			
+			public const int rightButton = 2131296666;
+			
+			public const int rightSideChevron = 2131296667;
+			
+			public const int rightSideControl = 2131296668;
+			
+			public const int rightSideImg = 2131296669;
+			
+			public const int search = 2131296670;
+			
+			public const int searchBTN = 2131296671;
+			
+			public const int searchButton = 2131296672;
+			
+			public const int select = 2131296673;
+			
+			public const int selectBTN = 2131296674;
+			
+			public const int setFavoriteChannels = 2131296675;
+			
+			public const int settingsBTN = 2131296676;
+			
+			public const int settingsButtonLeft = 2131296677;
+			
+			public const int settingsButtonRight = 2131296678;
+			
+			public const int starButton = 2131296679;
+			
+			public const int swipePad = 2131296681;
+			
+			public const int swipeReplayButton = 2131296682;
+			
+			public const int swipeStarButton = 2131296683;
+			
+			public const int swipeToggleButtonLeft = 2131296684;
+			
+			public const int swipeToggleButtonRight = 2131296685;
+			
+			public const int timer_start = 2131296686;
+			
+			public const int TimerProgressBar = 2131296687;
+			
+			public const int toggle = 2131296688;
+			
+			public const int toggle_additional = 2131296689;
+			
+			public const int toggle_saved = 2131296690;
+			
+			public const int toggle_swipe_pad = 2131296691;
+			
+			public const int toggle_swipe_pad2 = 2131296692;
+			
+			public const int toggle_tv_commands = 2131296693;
+			
+			public const int toggle_tv_commands_row2 = 2131296694;
+			
+			public const int tv = 2131296695;
+			
+			public const int tv_commands_layout = 2131296696;
+			
+			public const int tv_control = 2131296697;
+			
+			public const int tv_controls_layout = 2131296698;
+			
+			public const int tvButtonLeft = 2131296699;
+			
+			public const int tvButtonRight = 2131296700;
+			
+			public const int type = 2131296701;
+			
+			public const int upBTN = 2131296702;
+			
+			public const int upButton = 2131296703;
+			
+			public const int upgrade_btn = 2131296704;
+			
+			public const int vol_m = 2131296705;
+			
+			public const int vol_min = 2131296706;
+			
+			public const int vol_pl = 2131296707;
+			
+			public const int volDownButton = 2131296708;
+			
+			public const int volMuteButton = 2131296709;
+			
+			public const int volumeDown = 2131296710;
+			
+			public const int volumeMute = 2131296711;
+			
+			public const int volumeUp = 2131296712;
+			
+			public const int volUpButton = 2131296713;
+			
+			public const int widget_item_image = 2131296714;
+			
+			public const int widget_item_text = 2131296715;
+			
+			public const int widgetHolder = 2131296716;
+			
+			public const int widgetPanelBg = 2131296717;
+			
 			static Id()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -881,6 +1196,60 @@ namespace RokuRemote
 			
 			public const int view_widget_devices_object = 2131427428;
 			
+			public const int activity_device_settings_v2 = 2131427429;
+			
+			public const int activity_introductionv2 = 2131427430;
+			
+			public const int activity_preferences = 2131427431;
+			
+			public const int activity_purchase_pro = 2131427432;
+			
+			public const int activity_settings = 2131427433;
+			
+			public const int ChannelCard = 2131427434;
+			
+			public const int DeviceCard = 2131427435;
+			
+			public const int DeviceFindMePopup = 2131427436;
+			
+			public const int fragment_channels_list = 2131427437;
+			
+			public const int fragment_remote_actions_list = 2131427438;
+			
+			public const int fs_widget = 2131427439;
+			
+			public const int fs_widget_large = 2131427440;
+			
+			public const int fs_widget_small = 2131427441;
+			
+			public const int item_device = 2131427442;
+			
+			public const int list_empty_widget = 2131427443;
+			
+			public const int list_empty_widget_favorites = 2131427444;
+			
+			public const int list_item_feature_pro = 2131427445;
+			
+			public const int notification_action_item = 2131427446;
+			
+			public const int recycle_channels_popup = 2131427447;
+			
+			public const int remove_floating_widget_view = 2131427448;
+			
+			public const int settings_act = 2131427449;
+			
+			public const int widget_channel_item = 2131427450;
+			
+			public const int widget_collapsed = 2131427451;
+			
+			public const int widget_collapsed_large = 2131427452;
+			
+			public const int widget_device_item = 2131427453;
+			
+			public const int widget_full = 2131427454;
+			
+			public const int widget_full_large = 2131427455;
+			
 			static Layout()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -1130,6 +1499,50 @@ namespace RokuRemote
 			}
 			
 			private String()
+			{
+			}
+		}
+		
+		public class Style
+		{
+			
+			public const int AppTheme = 2131689472;
+			
+			public const int AppTheme_Dark = 2131689473;
+			
+			public const int AppTheme_Dark_NoActionBar = 2131689474;
+			
+			public const int AppTheme_NoActionBar = 2131689475;
+			
+			static Style()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Style()
+			{
+			}
+		}
+		
+		public class Xml
+		{
+			
+			public const int app_settings = 2131755008;
+			
+			public const int device_settings = 2131755009;
+			
+			public const int sleep_timer = 2131755010;
+			
+			public const int widget_collapsed_info = 2131755011;
+			
+			public const int widget_full_info = 2131755012;
+			
+			static Xml()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Xml()
 			{
 			}
 		}

@@ -719,6 +719,36 @@ namespace RokuRemote {
 			
 			public const int white_circle_shape = 2131230899;
 			
+			public const int compress_arrows_alt = 2131230900;
+			
+			public const int expand_arrows_alt = 2131230901;
+			
+			public const int ic_left_24px = 2131230902;
+			
+			public const int ic_notif_icon = 2131230903;
+			
+			public const int ic_right_24px = 2131230904;
+			
+			public const int intro_customization = 2131230905;
+			
+			public const int intro_features = 2131230906;
+			
+			public const int intro_intuitive_design = 2131230907;
+			
+			public const int intro_setup = 2131230908;
+			
+			public const int intro_welcome = 2131230909;
+			
+			public const int remote_v2 = 2131230910;
+			
+			public const int roku_express_v2 = 2131230911;
+			
+			public const int roku_premiere_v2 = 2131230912;
+			
+			public const int roku_stick_v2_redo = 2131230913;
+			
+			public const int roku_ultra_v2_redo = 2131230914;
+			
 			static Drawable() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
