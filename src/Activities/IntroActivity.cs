@@ -10,7 +10,6 @@ using Android.Widget;
 using System.Linq;
 using Android.Graphics;
 using AppIntro;
-using RokuRemote.Fragments;
 using RokuRemote.Recyclers.Devices;
 using RokuRemote.Services;
 using RokuRemote.Services.Floating;

@@ -6,7 +6,6 @@ using Android.Support.V4.App;
 using Android.Support.V7.App;
 using Android.Support.V7.Widget;
 using Android.Views;
-using RokuRemote.Extensions;
 using RokuRemote.Utilities;
 using System;
 using static Android.Views.View;

@@ -75,7 +75,7 @@ namespace RokuRemote.Recyclers.Devices {
                 
                 foreach(var remote in _list) {
                     if(connected != null)
-                        remote.IsOnline = true;
+                        remote.IsOnline = connected.Any(c => c.SerialNumber == remote.SerialNumber);
                     else {
                         remote.IsOnline = true;
                     }

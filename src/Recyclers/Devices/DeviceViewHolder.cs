@@ -5,7 +5,6 @@ using Android.Graphics;
 using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
-using Java.Util;
 using RokuRemote.Activities;
 using RokuRemote.Roku.Client;
 using RokuRemote.Roku;
@@ -125,7 +124,7 @@ namespace RokuRemote.Recyclers.Devices {
         public virtual void OnClick(View v) {
             
             // The placeholder row ignores clicks.
-            if(Remote.ModelName == "-123") return;
+            if(Remote == null || Remote.ModelName == "-123") return;
             
             // Offline rows do nothing on click.
             if(IsOnline) {

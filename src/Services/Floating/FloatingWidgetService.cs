@@ -10,7 +10,6 @@ using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.OS;
 using Android.Runtime;
-using Android.Service.QuickSettings;
 using Android.Support.V4.Content;
 using Android.Support.V4.Graphics;
 using Android.Support.V7.Widget;
@@ -485,7 +484,7 @@ namespace RokuRemote.Services.Floating
             private readonly ProgressBar _progress;
             public TimerRunClass(FloatingWidgetService service) {
                 _service = service;
-                _progress = _service.FloatingView.FindViewById<ProgressBar>(Resource.Id.TimerProgressBar);
+                _progress = _service.FloatingView.FindViewById<ProgressBar>(Resource.Id.remote_timer_progress_bar);
                 _service._Handler.Post(this);
             }
             public void Run()
@@ -645,7 +644,8 @@ namespace RokuRemote.Services.Floating
            
             switch (v.Id)
             {
-                case Resource.Id.collapse_view:
+                case Resource.Id.leftSideChevron:
+                case Resource.Id.rightSideChevron:
                     //The collapse button
                     if (Settings.AutoCloseWidget)
                     {
@@ -655,91 +655,99 @@ namespace RokuRemote.Services.Floating
                     }
                     CloseExpanded();
                     break;
-                case Resource.Id.closeButton: // Close button
+                case Resource.Id.settingsButtonLeft:
+                case Resource.Id.settingsButtonRight: // Close button
 
 
                     MainActivity.StartActivity(this, false);
                     FloatingWidgetService.StopService(this);
                     break;
-                case Resource.Id.select:
+                case Resource.Id.okButton:
                     
                     AsyncRemoteToggle(RemoteButton.Select, _remote);
                     Bundle b = new Bundle();
                     Helpers.GetFirebaseAnalytics(this).LogEvent("select_pressed", b);
                     break;
-                case Resource.Id.home:
+                case Resource.Id.homeButton:
+                case Resource.Id.homeButtonSwipe:
                     AsyncRemoteToggle(RemoteButton.Home, _remote);
                     break;
-                case Resource.Id.dpad_up:
+                case Resource.Id.upButton:
                     AsyncRemoteToggle(RemoteButton.Up, _remote); 
                     break;
-                case Resource.Id.back:
+                case Resource.Id.backButton:
+                case Resource.Id.backButtonSwipe:
                     AsyncRemoteToggle(RemoteButton.Back, _remote);
                     break;
-                case Resource.Id.dpad_left:
+                case Resource.Id.leftButton:
                     AsyncRemoteToggle(RemoteButton.Left, _remote);
                     break;
-                case Resource.Id.dpad_right:
+                case Resource.Id.rightButton:
                     AsyncRemoteToggle(RemoteButton.Right, _remote);
                     break;
-                case Resource.Id.dpad_down:
+                case Resource.Id.downButton:
                     AsyncRemoteToggle(RemoteButton.Down, _remote);
                     break;
-                case Resource.Id.info:
+                case Resource.Id.starButton:
+                case Resource.Id.swipeStarButton:
                     AsyncRemoteToggle(RemoteButton.Info, _remote);
                     break;
-                case Resource.Id.toggle_saved: //toggle favorite channels
+                case Resource.Id.channelsButtonLeft:
+                case Resource.Id.channelsButtonRight: //toggle favorite channels
                     ToggleSavedChannels();
                     break;
-                case Resource.Id.toggle_additional: //toggle for additional commands
+                case Resource.Id.additionalControlsLeft:
+                case Resource.Id.additionalControlsRight: //toggle for additional commands
                     ToggleAdditionalCommands();
                     break;
-                case Resource.Id.search:
+                case Resource.Id.searchButton:
                     //search
                     AsyncRemoteToggle(RemoteButton.Search, _remote);
                     break;
-                case Resource.Id.forward:
+                case Resource.Id.fastforwardButton:
                    AsyncRemoteToggle(RemoteButton.Forward, _remote);
                     break;
-                case Resource.Id.reverse:
+                case Resource.Id.rewindButton:
                     AsyncRemoteToggle(RemoteButton.Reverse, _remote);
                     break;
-                case Resource.Id.play:
+                case Resource.Id.playButton:
                     AsyncRemoteToggle(RemoteButton.Play, _remote);
                     break;
-                case Resource.Id.reply:
+                case Resource.Id.replayButton:
+                case Resource.Id.swipeReplayButton:
                     AsyncRemoteToggle(RemoteButton.Replay, _remote);
                     break;
-                case Resource.Id.type:
+                case Resource.Id.keyboardButton:
                     ShowKeyboard();
                     break;
-                case Resource.Id.timer_start:
+                case Resource.Id.alarmButton:
                     TimerSetDialog();
                     break;
-                // This button sends Power; the panel itself is toggled by toggle_tv_commands_row2.
-                case Resource.Id.toggle_tv_commands:
+                // This button sends Power; the panel itself is toggled by tvButtonLeft/tvButtonRight.
+                case Resource.Id.powerButton:
                     AsyncRemoteToggle(RemoteButton.Power, _remote);
                     break;
-                case Resource.Id.vol_min:
+                case Resource.Id.volDownButton:
                     AsyncRemoteToggle(RemoteButton.VolumeDown, _remote);
                     break;
-                case Resource.Id.vol_pl:
+                case Resource.Id.volUpButton:
                     AsyncRemoteToggle(RemoteButton.VolumeUp, _remote);
                     break;
-                case Resource.Id.vol_m:
+                case Resource.Id.volMuteButton:
                     AsyncRemoteToggle(RemoteButton.VolumeMute, _remote);
                     break;
-                case Resource.Id.ch_min:
+                case Resource.Id.chanDownButton:
                     AsyncRemoteToggle(RemoteButton.ChannelDown, _remote);
                     break;
-                case Resource.Id.ch_pl:
+                case Resource.Id.chanUpButton:
                     AsyncRemoteToggle(RemoteButton.ChannelUp, _remote);
                     break;
-                case Resource.Id.toggle_tv_commands_row2:
+                case Resource.Id.tvButtonLeft:
+                case Resource.Id.tvButtonRight:
                     ToggleTVCommands(false);
                     break;
-                case Resource.Id.toggle_swipe_pad:
-                case Resource.Id.toggle_swipe_pad2:
+                case Resource.Id.swipeToggleButtonLeft:
+                case Resource.Id.swipeToggleButtonRight:
                     ToggleSwipePad();
                     break;
             }
@@ -751,8 +759,8 @@ namespace RokuRemote.Services.Floating
             View lay2 = FloatingView.FindViewById<View>(Resource.Id.widgetHolder);
 
 
-            ImageButton toggle = FloatingView.FindViewById<ImageButton>(Resource.Id.toggle_swipe_pad);
-            ImageButton toggle2 = FloatingView.FindViewById<ImageButton>(Resource.Id.toggle_swipe_pad2);
+            ImageButton toggle = FloatingView.FindViewById<ImageButton>(Resource.Id.swipeToggleButtonLeft);
+            ImageButton toggle2 = FloatingView.FindViewById<ImageButton>(Resource.Id.swipeToggleButtonRight);
 
 
             // True forces the pad open; otherwise the pad and the main controls swap visibility.

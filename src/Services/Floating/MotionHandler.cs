@@ -450,7 +450,7 @@ namespace RokuRemote.Services.Floating
 
         bool IsViewCollapsed()
         {
-            return _widget.FloatingView == null || _widget.FloatingView.FindViewById(Resource.Id.collapse_view).Visibility == ViewStates.Visible;
+            return _widget.FloatingView == null || _widget.FloatingView.FindViewById(Resource.Id.layoutCollapsed).Visibility == ViewStates.Visible;
         }
 
         /* Handles click on Floating Widget's View */
