@@ -1,3 +1,5 @@
+[assembly: Android.Runtime.ResourceDesigner("RokuRemote.Resource", IsApplication = true)]
+
 #pragma warning disable 1591
 
 namespace RokuRemote {

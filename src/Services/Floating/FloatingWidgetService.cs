@@ -16,6 +16,7 @@ using Android.Support.V7.Widget;
 using Android.Util;
 using Android.Views;
 using Android.Views.InputMethods;
+using Java.Lang;
 using Android.Widget;
 using Firebase.Analytics;
 using RokuRemote.Activities;

@@ -1,0 +1,71 @@
+// Stand-in for Android.Views.InputMethods.InputMethodManager of Mono.Android: the soft keyboard is
+// printed as it shows and hides; the back key hides a shown keyboard first.
+using System;
+using Android.Content;
+using Android.OS;
+using StandIn;
+
+namespace Android.Views.InputMethods
+{
+	[Flags]
+	public enum ShowFlags { None = 0, Implicit = 1, Forced = 2 }
+
+	[Flags]
+	public enum HideSoftInputFlags { None = 0, ImplicitOnly = 1, NotAlways = 2 }
+
+	public class InputMethodManager : Java.Lang.Object
+	{
+		/// <summary>Whether the soft keyboard is on screen.</summary>
+		public static bool KeyboardShown { get; private set; }
+
+		public bool ShowSoftInput(View view, ShowFlags flags)
+		{
+			if (view == null || !view.IsShown) return false;
+			view.RequestFocus();
+			if (!KeyboardShown)
+			{
+				KeyboardShown = true;
+				Device.Print("keyboard", "shown");
+			}
+			return true;
+		}
+
+		public bool HideSoftInputFromWindow(IBinder windowToken, HideSoftInputFlags flags)
+		{
+			if (!KeyboardShown) return false;
+			Hide();
+			return true;
+		}
+
+		public void ToggleSoftInput(ShowFlags showFlags, HideSoftInputFlags hideFlags)
+		{
+			if (KeyboardShown) Hide();
+			else
+			{
+				KeyboardShown = true;
+				Device.Print("keyboard", "shown");
+			}
+		}
+
+		private static void Hide()
+		{
+			KeyboardShown = false;
+			Device.Print("keyboard", "hidden");
+		}
+
+		/// <summary>The back key hides a shown keyboard first; true when it did.</summary>
+		internal static bool BackHides()
+		{
+			if (!KeyboardShown) return false;
+			Hide();
+			return true;
+		}
+
+		[DeviceBoot]
+		private static void Boot()
+		{
+			KeyboardShown = false;
+			Context.SystemServices[Context.InputMethodService] = c => new InputMethodManager();
+		}
+	}
+}
