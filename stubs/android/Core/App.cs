@@ -64,6 +64,7 @@ namespace Android.App
 		public bool IsFinishing { get; private set; }
 		public bool IsDestroyed { get; private set; }
 		internal bool IsResumed;
+		internal bool IsStarted;
 		internal Activity ResultTo;
 		internal int RequestCode = -1;
 		private Result _resultCode = Result.Canceled;
@@ -103,11 +104,11 @@ namespace Android.App
 		public void RunOnUiThread(Action action) => MainLoop.Post(action);
 
 		internal void Create() { OnCreate(null); Device.RaiseStage(this, "create"); }
-		internal void Start() { OnStart(); Device.RaiseStage(this, "start"); }
+		internal void Start() { IsStarted = true; OnStart(); Device.RaiseStage(this, "start"); }
 		internal void Restart() => OnRestart();
 		internal void Resume() { IsResumed = true; OnResume(); Device.RaiseStage(this, "resume"); }
 		internal void Pause() { IsResumed = false; OnPause(); Device.RaiseStage(this, "pause"); }
-		internal void Stop() { OnStop(); Device.RaiseStage(this, "stop"); }
+		internal void Stop() { if (!IsStarted) return; IsStarted = false; OnStop(); Device.RaiseStage(this, "stop"); }
 		internal void Destroy() { IsDestroyed = true; OnDestroy(); Device.RaiseStage(this, "destroy"); }
 		internal void DeliverResult(int requestCode, Activity from) => OnActivityResult(requestCode, from._resultCode, from._resultData);
 	}
