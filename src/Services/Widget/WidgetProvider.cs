@@ -62,9 +62,7 @@ namespace RokuRemote.Services.Widget
             //delete any widgetIds that don't map to an actual widget
             foreach (var o in table)
             {
-                // FirstOrDefault returns 0 when nothing matches, so 0 reads as "not found". Any
-                // row not in this update batch is deleted, even if the widget still exists.
-                if (appWidgetIds.FirstOrDefault(f => f == o.WidgetId) == 0)
+                if (appWidgetManager.GetAppWidgetInfo(o.WidgetId) == null)
                 {
                     //delete since it doesn't match a known id
                     SqlManager.Instance.Connection().Delete(o);

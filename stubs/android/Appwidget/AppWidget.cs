@@ -1,6 +1,7 @@
 // Stand-in for Android.Appwidget of Mono.Android: a provider is a broadcast receiver whose base
 // OnReceive turns APPWIDGET_UPDATE into OnUpdate; the manager hands RemoteViews to the stand-in
 // device's home screen (StandIn.Launcher), which applies them onto the widget shown.
+using System.Linq;
 using Android.Content;
 using Android.Widget;
 using StandIn;
@@ -34,5 +35,11 @@ namespace Android.Appwidget
 		/// <summary>The first update of a widget inflates the views' layout; later ones apply onto
 		/// the widget already shown (a different layout is inflated afresh).</summary>
 		public void UpdateAppWidget(int appWidgetId, RemoteViews views) => MainLoop.Post(() => Launcher.Update(appWidgetId, views));
+
+		/// <summary>Null for an id that no placed widget has.</summary>
+		public AppWidgetProviderInfo GetAppWidgetInfo(int appWidgetId) =>
+			Launcher.Widgets.Any(w => w.Id == appWidgetId) ? new AppWidgetProviderInfo() : null;
 	}
+
+	public class AppWidgetProviderInfo : Java.Lang.Object { }
 }

@@ -206,7 +206,7 @@ namespace StandIn
 			Device.Print("widgets", Placed.Count + " placed");
 			foreach (var widget in Placed)
 			{
-				Device.Print("widgets", "widget " + widget.Id + " " + widget.Provider.Name + (widget.Root == null ? " (nothing shown yet)" : ""));
+				Device.Print("widgets", "widget " + widget.Id + " " + widget.Provider.Name + (widget.Root == null ? " (nothing shown yet)" : " layout " + AppRes.Name(widget.LayoutId)));
 				if (widget.Root == null) continue;
 				var text = new StringWriter();
 				Screen.Dump(widget.Root, text);
