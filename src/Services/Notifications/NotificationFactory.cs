@@ -176,6 +176,7 @@ namespace RokuRemote.Services.Notifications
             builder.SetContentTitle(title)
                    .SetContentText(content)
                    .SetLargeIcon(icon ?? Helpers.GetBasicLargeImageFromResources(context))
+                   .SetColor(color)
                    .SetOngoing(true);
 
             return builder;
