@@ -18,10 +18,14 @@ namespace Android.Views.InputMethods
 		/// <summary>Whether the soft keyboard is on screen.</summary>
 		public static bool KeyboardShown { get; private set; }
 
+		/// <summary>The view typed into; when it is no longer shown, neither is the keyboard.</summary>
+		private static View _target;
+
 		public bool ShowSoftInput(View view, ShowFlags flags)
 		{
 			if (view == null || !view.IsShown) return false;
 			view.RequestFocus();
+			_target = view;
 			if (!KeyboardShown)
 			{
 				KeyboardShown = true;
@@ -57,6 +61,11 @@ namespace Android.Views.InputMethods
 		internal static bool BackHides()
 		{
 			if (!KeyboardShown) return false;
+			if (_target != null && !_target.IsShown)
+			{
+				KeyboardShown = false;
+				return false;
+			}
 			Hide();
 			return true;
 		}
@@ -65,6 +74,7 @@ namespace Android.Views.InputMethods
 		private static void Boot()
 		{
 			KeyboardShown = false;
+			_target = null;
 			Context.SystemServices[Context.InputMethodService] = c => new InputMethodManager();
 		}
 	}

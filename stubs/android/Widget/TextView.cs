@@ -121,20 +121,19 @@ namespace Android.Widget
 		public void EnterText(string value)
 		{
 			value = (value ?? "").Replace("\\n", "\n");
+			// A person's keystrokes come apart in time: work each one started gets to run.
 			if (value == "-")
 			{
 				if (Text.Length > 0) Replace(Text.Length - 1, 1, "");
+				MainLoop.RunReal(0.2);
 				return;
 			}
 			if (value.StartsWith("+") && value.Length > 1)
 			{
-				var first = true;
 				foreach (var c in value.Substring(1))
 				{
-					// A person's keystrokes come apart in time: work each one started gets to run.
-					if (!first) MainLoop.RunReal(0.2);
-					first = false;
 					Replace(Text.Length, 0, c.ToString());
+					MainLoop.RunReal(0.2);
 				}
 				return;
 			}
