@@ -158,42 +158,13 @@ namespace Android.App
 
 namespace Android.Support.V7.App
 {
-	public class AppCompatDialog : Android.App.Dialog
-	{
-		public AppCompatDialog(Context context) : base(context) { }
-	}
-
-	public class AlertDialog : AppCompatDialog
+	public class AlertDialog : Android.App.AlertDialog
 	{
 		protected internal AlertDialog(Context context) : base(context) { }
 
-		public void SetMessage(string message) => AlertMessage = message;
-
-		public class Builder : Java.Lang.Object
+		public new class Builder : Android.App.AlertDialog.Builder
 		{
-			private readonly AlertDialog _dialog;
-
-			public Builder(Context context) { _dialog = new AlertDialog(context); }
-
-			public Context Context => _dialog.Context;
-
-			public Builder SetTitle(string title) { _dialog.AlertTitle = title; return this; }
-			public Builder SetTitle(int titleId) { _dialog.AlertTitle = AppRes.String(titleId); return this; }
-			public Builder SetMessage(string message) { _dialog.AlertMessage = message; return this; }
-			public Builder SetMessage(int messageId) { _dialog.AlertMessage = AppRes.String(messageId); return this; }
-			public Builder SetView(View view) { _dialog.AlertView = view; return this; }
-			public Builder SetView(int layoutResId) { _dialog.AlertView = LayoutInflater.From(_dialog.Context).Inflate(layoutResId, null); return this; }
-			public Builder SetCancelable(bool cancelable) { _dialog.SetCancelable(cancelable); return this; }
-			public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) { _dialog.AlertButtons[0] = (text, handler); return this; }
-			public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) { _dialog.AlertButtons[1] = (text, handler); return this; }
-			public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) { _dialog.AlertButtons[2] = (text, handler); return this; }
-			public AlertDialog Create() => _dialog;
-
-			public AlertDialog Show()
-			{
-				_dialog.Show();
-				return _dialog;
-			}
+			public Builder(Context context) : base(context) { }
 		}
 	}
 }
