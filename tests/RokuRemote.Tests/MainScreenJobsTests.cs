@@ -120,7 +120,9 @@ namespace RokuRemote.Tests
 			using var pro = new AppRun(run.DataDir, launch: false);
 			pro.CallStandIn("StandIn.Billing", "SetPaidForTest", true, new[] { "pro_annual" });
 			pro.Launch();
-			var reopened = pro.Run("back", "sleep 0.5", "tap action_settings", "screen");
+			pro.Run("back");
+			Until(pro, "menu action_settings", s => !s.Contains("adholder"));
+			var reopened = pro.Run("tap action_settings", "screen");
 			foreach (var shown in new[] { "hapticFeedback: .* off", "autoCloseWidget: .* on", "additionalCommandsAlwaysOpen: .* on",
 				"toggleButtonColorChange: .* off", "autoLoad: .* on", "largeHsWidget: .* on", "widgetSize: .* value \"Large\"" })
 				Assert.Matches($@"(?m)^\s*{shown}\r?$", reopened);
@@ -177,12 +179,12 @@ namespace RokuRemote.Tests
 			run.Run("tap tv#1");
 		}
 
-		/// <summary>The screen once it shows the text (discovery listens 10 s).</summary>
-		private static string Until(AppRun run, string text)
+		/// <summary>The screen once it shows the text, and passes the other check if any (discovery listens 10 s).</summary>
+		private static string Until(AppRun run, string text, Func<string, bool> also = null)
 		{
 			var end = DateTime.UtcNow.AddSeconds(15);
 			string screen;
-			while (!(screen = run.Screen()).Contains(text) && DateTime.UtcNow < end) run.Run("sleep 0.2");
+			while (!((screen = run.Screen()).Contains(text) && (also?.Invoke(screen) ?? true)) && DateTime.UtcNow < end) run.Run("sleep 0.2");
 			return screen;
 		}
 
