@@ -15,8 +15,6 @@ namespace Android.Support.V4.Media
 
 		private MediaMetadataCompat(Dictionary<string, string> strings) { _strings = strings; }
 
-		internal string GetString(string key) => _strings.TryGetValue(key, out var v) ? v : null;
-
 		public class Builder : Java.Lang.Object
 		{
 			private readonly Dictionary<string, string> _strings = new Dictionary<string, string>();

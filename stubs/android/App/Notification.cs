@@ -1,5 +1,4 @@
-// Stand-in for Android.App's Notification, NotificationManager and NotificationChannel and
-// Service.StartForeground of Mono.Android, and for Android.Support.V4.App's NotificationCompat
+// Stand-in for Android.App's Notification and Service.StartForeground of Mono.Android, and for Android.Support.V4.App's NotificationCompat
 // and NotificationManagerCompat: notifications go onto the stand-in device's notification shade
 // (StandIn.NotificationShade), which the console lists and taps.
 using System;
@@ -11,14 +10,12 @@ using StandIn;
 
 namespace Android.App
 {
-	public enum NotificationVisibility { Private = 0, Public = 1, Secret = -1 }
+	public enum NotificationVisibility { Public = 1 }
 
-	public enum NotificationPriority { Default = 0, High = 1, Low = -1, Max = 2, Min = -2 }
-
-	public enum NotificationImportance { Unspecified = -1000, None = 0, Min = 1, Low = 2, Default = 3, High = 4, Max = 5 }
+	public enum NotificationPriority { Default = 0, High = 1 }
 
 	[Flags]
-	public enum NotificationFlags { OngoingEvent = 2, NoClear = 32, ForegroundService = 64 }
+	public enum NotificationFlags { OngoingEvent = 2, ForegroundService = 64 }
 
 	public class Notification : Java.Lang.Object
 	{
@@ -54,42 +51,6 @@ namespace Android.App
 		}
 	}
 
-	public class NotificationChannel : Java.Lang.Object
-	{
-		public NotificationChannel(string id, string name, NotificationImportance importance)
-		{
-			Id = id;
-			Name = name;
-			Importance = importance;
-		}
-
-		public string Id { get; }
-		public string Name { get; set; }
-		public NotificationImportance Importance { get; set; }
-		public string Description { get; set; }
-	}
-
-	/// <summary>The "notification" system service.</summary>
-	public class NotificationManager : Java.Lang.Object
-	{
-		internal static readonly Dictionary<string, NotificationChannel> Channels = new Dictionary<string, NotificationChannel>();
-
-		public void Notify(int id, Notification notification) => NotificationShade.Notify(id, notification, null);
-
-		public void Cancel(int id) => NotificationShade.Cancel(id);
-
-		public void CancelAll() => NotificationShade.CancelAll();
-
-		public void CreateNotificationChannel(NotificationChannel channel) => Channels[channel.Id] = channel;
-
-		[DeviceBoot]
-		private static void Boot()
-		{
-			Channels.Clear();
-			Context.SystemServices[Context.NotificationService] = c => new NotificationManager();
-		}
-	}
-
 	public abstract partial class Service
 	{
 		/// <summary>Shows the notification as this service's; it goes when the service ends.</summary>
@@ -98,8 +59,6 @@ namespace Android.App
 			notification.Flags |= NotificationFlags.ForegroundService;
 			NotificationShade.Notify(id, notification, this);
 		}
-
-		public void StopForeground(bool removeNotification) => NotificationShade.StopForeground(this, removeNotification);
 	}
 }
 
@@ -109,11 +68,8 @@ namespace Android.Support.V4.App
 
 	public class NotificationCompat : Java.Lang.Object
 	{
-		public const int PriorityDefault = 0;
 		public const int PriorityLow = -1;
 		public const int PriorityMin = -2;
-		public const int PriorityHigh = 1;
-		public const int PriorityMax = 2;
 
 		public abstract class Style : Java.Lang.Object { }
 
@@ -177,9 +133,5 @@ namespace Android.Support.V4.App
 		public static NotificationManagerCompat From(Context context) => new NotificationManagerCompat();
 
 		public void Notify(int id, Notification notification) => NotificationShade.Notify(id, notification, null);
-
-		public void Cancel(int id) => NotificationShade.Cancel(id);
-
-		public void CancelAll() => NotificationShade.CancelAll();
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for Android.App.PendingIntent of Mono.Android and Android.Support.V4.App's
-// TaskStackBuilder and NavUtils: a pending intent remembers an activity, broadcast or service
+// TaskStackBuilder and NavUtils: a pending intent remembers an activity or broadcast
 // intent and sending it starts the activity or delivers the broadcast on the main looper.
 // Like Android's, equal requests (kind, request code, and intents equal but for extras) give
 // the same PendingIntent; UpdateCurrent replaces its extras.
@@ -17,14 +17,12 @@ namespace Android.App
 		OneShot = 0x40000000,
 		NoCreate = 0x20000000,
 		CancelCurrent = 0x10000000,
-		UpdateCurrent = 0x8000000,
-		Immutable = 0x4000000,
-		Mutable = 0x2000000
+		UpdateCurrent = 0x8000000
 	}
 
 	public sealed class PendingIntent : Java.Lang.Object
 	{
-		internal enum Kinds { Activity, Broadcast, Service }
+		internal enum Kinds { Activity, Broadcast }
 
 		private static readonly List<PendingIntent> All = new List<PendingIntent>();
 
@@ -48,9 +46,6 @@ namespace Android.App
 
 		public static PendingIntent GetBroadcast(Context context, int requestCode, Intent intent, PendingIntentFlags flags) =>
 			Get(Kinds.Broadcast, requestCode, intent, flags);
-
-		public static PendingIntent GetService(Context context, int requestCode, Intent intent, PendingIntentFlags flags) =>
-			Get(Kinds.Service, requestCode, intent, flags);
 
 		private static PendingIntent Get(Kinds kind, int requestCode, Intent intent, PendingIntentFlags flags)
 		{
@@ -106,15 +101,12 @@ namespace Android.App
 				case Kinds.Broadcast:
 					MainLoop.Post(() => Device.SendBroadcast(from, intent));
 					break;
-				case Kinds.Service:
-					MainLoop.Post(() => Device.StartService(from, intent));
-					break;
 			}
 		}
 
 		/// <summary>What a person would read: what the tap opens or sends.</summary>
 		public override string ToString() =>
-			(Kind == Kinds.Activity ? "opens " : Kind == Kinds.Broadcast ? "broadcast to " : "starts ") +
+			(Kind == Kinds.Activity ? "opens " : "broadcast to ") +
 			(Intent.ComponentType?.Name ?? Intent.Action ?? "?");
 
 		public class CanceledException : Exception

@@ -24,7 +24,6 @@ namespace Android.Appwidget
 	{
 		public const string ActionAppwidgetUpdate = "android.appwidget.action.APPWIDGET_UPDATE";
 		public const string ExtraAppwidgetIds = "appWidgetIds";
-		public const string ExtraAppwidgetId = "appWidgetId";
 
 		private static readonly AppWidgetManager Instance = new AppWidgetManager();
 

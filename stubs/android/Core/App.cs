@@ -10,12 +10,12 @@ using StandIn;
 
 namespace Android.App
 {
-	public enum Result { Canceled = 0, Ok = -1, FirstUser = 1 }
+	public enum Result { Canceled = 0, Ok = -1 }
 
-	public enum StartCommandResult { NotSticky = 2, Sticky = 1, RedeliverIntent = 3 }
+	public enum StartCommandResult { Sticky = 1 }
 
 	[Flags]
-	public enum StartCommandFlags { Redelivery = 1, Retry = 2 }
+	public enum StartCommandFlags { }
 
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class ActivityAttribute : Attribute
@@ -23,8 +23,6 @@ namespace Android.App
 		public string Label { get; set; }
 		public string Theme { get; set; }
 		public bool MainLauncher { get; set; }
-		public string Name { get; set; }
-		public bool Exported { get; set; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]
@@ -33,7 +31,6 @@ namespace Android.App
 		public string Name { get; set; }
 		public string Permission { get; set; }
 		public bool Exported { get; set; }
-		public string Label { get; set; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -41,7 +38,6 @@ namespace Android.App
 	{
 		public IntentFilterAttribute(string[] actions) { Actions = actions; }
 		public string[] Actions { get; }
-		public string[] Categories { get; set; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -50,7 +46,6 @@ namespace Android.App
 		public MetaDataAttribute(string name) { Name = name; }
 		public string Name { get; }
 		public string Resource { get; set; }
-		public string Value { get; set; }
 	}
 
 	public class Application : ContextWrapper
@@ -65,10 +60,6 @@ namespace Android.App
 		public bool IsDestroyed { get; private set; }
 		internal bool IsResumed;
 		internal bool IsStarted;
-		internal Activity ResultTo;
-		internal int RequestCode = -1;
-		private Result _resultCode = Result.Canceled;
-		private Intent _resultData;
 
 		protected override string DeclaredTheme() =>
 			GetType().GetCustomAttribute<ActivityAttribute>()?.Theme?.Replace("@style/", "") ?? base.DeclaredTheme();
@@ -91,16 +82,6 @@ namespace Android.App
 			MainLoop.Post(() => Device.FinishActivity(this));
 		}
 
-		public void SetResult(Result resultCode) => _resultCode = resultCode;
-
-		public void SetResult(Result resultCode, Intent data)
-		{
-			_resultCode = resultCode;
-			_resultData = data;
-		}
-
-		public void StartActivityForResult(Intent intent, int requestCode) => Device.StartActivity(this, intent, requestCode);
-
 		public void RunOnUiThread(Action action) => MainLoop.Post(action);
 
 		internal void Create() { OnCreate(null); Device.RaiseStage(this, "create"); }
@@ -110,7 +91,6 @@ namespace Android.App
 		internal void Pause() { IsResumed = false; OnPause(); Device.RaiseStage(this, "pause"); }
 		internal void Stop() { if (!IsStarted) return; IsStarted = false; OnStop(); Device.RaiseStage(this, "stop"); }
 		internal void Destroy() { IsDestroyed = true; OnDestroy(); Device.RaiseStage(this, "destroy"); }
-		internal void DeliverResult(int requestCode, Activity from) => OnActivityResult(requestCode, from._resultCode, from._resultData);
 	}
 
 	public abstract partial class Service : ContextWrapper
@@ -133,7 +113,6 @@ namespace Android.Content
 		public bool Enabled { get; set; }
 		public bool Exported { get; set; }
 		public string Label { get; set; }
-		public string Name { get; set; }
 	}
 }
 
@@ -148,7 +127,7 @@ namespace StandIn
 		internal static void RaiseStage(Activity activity, string stage) => ActivityStage?.Invoke(activity, stage);
 
 		/// <summary>Starts the activity an intent names, or hands an implicit intent to "another app".</summary>
-		internal static void StartActivity(Context from, Intent intent, int requestCode)
+		internal static void StartActivity(Intent intent)
 		{
 			if (intent.ComponentType == null)
 			{
@@ -161,8 +140,6 @@ namespace StandIn
 				previous?.Pause();
 				var activity = (Activity)Activator.CreateInstance(intent.ComponentType, true);
 				activity.Intent = intent;
-				activity.ResultTo = requestCode >= 0 ? from as Activity : null;
-				activity.RequestCode = requestCode;
 				Activities.Add(activity);
 				Print("activity", "started " + intent.ComponentType.Name);
 				activity.Create();
@@ -192,10 +169,6 @@ namespace StandIn
 			activity.Stop();
 			activity.Destroy();
 			Print("activity", "ended " + activity.GetType().Name);
-			if (activity.ResultTo != null && Activities.Contains(activity.ResultTo))
-			{
-				activity.ResultTo.DeliverResult(activity.RequestCode, activity);
-			}
 		}
 
 		/// <summary>The back key: a part (popup, dialog) may take it first, else the top activity.</summary>

@@ -12,24 +12,21 @@ using StandIn;
 
 namespace Android.Content
 {
-	public enum FileCreationMode { Private = 0, Append = 32768 }
+	public enum FileCreationMode { Private = 0 }
 
 	[Flags]
-	public enum ActivityFlags { NewTask = 0x10000000, ClearTask = 0x8000, ClearTop = 0x4000000, SingleTop = 0x20000000, NoHistory = 0x40000000 }
+	public enum ActivityFlags { NewTask = 0x10000000, ClearTask = 0x8000 }
 
-	public enum IntentUriType { None = 0, Scheme = 1, AndroidAppScheme = 2 }
+	public enum IntentUriType { Scheme = 1, AndroidAppScheme = 2 }
 
 	[Flags]
-	public enum FillInFlags { Action = 1, Data = 2, Categories = 4, Component = 8, Package = 16 }
+	public enum FillInFlags { }
 
 	public abstract partial class Context : Java.Lang.Object
 	{
 		public const string WindowService = "window";
 		public const string LayoutInflaterService = "layout_inflater";
 		public const string InputMethodService = "input_method";
-		public const string NotificationService = "notification";
-		public const string AudioService = "audio";
-		public const string VibratorService = "vibrator";
 
 		/// <summary>System services by name; each part of the stand-in registers its own.</summary>
 		public static readonly Dictionary<string, Func<Context, Java.Lang.Object>> SystemServices = new Dictionary<string, Func<Context, Java.Lang.Object>>();
@@ -59,15 +56,13 @@ namespace Android.Content
 		public virtual Java.Lang.Object GetSystemService(string name) =>
 			SystemServices.TryGetValue(name, out var make) ? make(this) : null;
 
-		public virtual void StartActivity(Intent intent) => Device.StartActivity(this, intent, -1);
+		public virtual void StartActivity(Intent intent) => Device.StartActivity(intent);
 
 		public virtual ComponentName StartService(Intent service) => Device.StartService(this, service);
 
 		public virtual ComponentName StartForegroundService(Intent service) => Device.StartService(this, service);
 
 		public virtual bool StopService(Intent service) => Device.StopService(service.ComponentType);
-
-		public virtual void SendBroadcast(Intent intent) => Device.SendBroadcast(this, intent);
 
 		public virtual ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode) => SharedPreferences.Open(name);
 
@@ -76,14 +71,11 @@ namespace Android.Content
 			var style = AppRes.Kind(resid) == "style" ? AppRes.Name(resid).Replace('_', '.') : Theme.Name;
 			return new TypedArray(attrs.Select(a => Resources.Theme.Lookup(style, a)).ToArray());
 		}
-
-		public string GetString(int resId) => AppRes.String(resId);
 	}
 
 	public class ContextWrapper : Context
 	{
 		public ContextWrapper() { }
-		public ContextWrapper(Context baseContext) { }
 	}
 
 	public class ComponentName : Java.Lang.Object
@@ -101,8 +93,6 @@ namespace Android.Content
 	{
 		public const string ActionView = "android.intent.action.VIEW";
 		public const string ActionSendto = "android.intent.action.SENDTO";
-		public const string ActionSend = "android.intent.action.SEND";
-		public const string ActionMain = "android.intent.action.MAIN";
 		public const string ActionChooser = "android.intent.action.CHOOSER";
 		public const string ExtraIntent = "android.intent.extra.INTENT";
 		public const string ExtraTitle = "android.intent.extra.TITLE";
@@ -140,12 +130,10 @@ namespace Android.Content
 		public Intent SetType(string type) { Type = type; return this; }
 		public Intent SetPackage(string package) { Package = package; return this; }
 		public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
-		public Intent SetFlags(ActivityFlags flags) { Flags = flags; return this; }
 
 		public Intent PutExtra(string name, string value) { E.PutString(name, value); return this; }
 		public Intent PutExtra(string name, int value) { E.PutInt(name, value); return this; }
 		public Intent PutExtra(string name, bool value) { E.PutBoolean(name, value); return this; }
-		public Intent PutExtra(string name, long value) { E.PutLong(name, value); return this; }
 		public Intent PutExtra(string name, int[] value) { E.PutIntArray(name, value); return this; }
 		public Intent PutExtra(string name, Intent value) { E.Map[name] = value; return this; }
 		public Intent PutExtras(Bundle extras) { foreach (var kv in extras.Map) E.Map[kv.Key] = kv.Value; return this; }
@@ -154,7 +142,6 @@ namespace Android.Content
 		public int GetIntExtra(string name, int defaultValue) => _extras?.GetInt(name, defaultValue) ?? defaultValue;
 		public bool GetBooleanExtra(string name, bool defaultValue) => _extras?.GetBoolean(name, defaultValue) ?? defaultValue;
 		public int[] GetIntArrayExtra(string name) => _extras?.Get(name) as int[];
-		public bool HasExtra(string name) => _extras?.ContainsKey(name) ?? false;
 
 		/// <summary>Copies the fields of other into this intent, as a list item's fill-in does.</summary>
 		public FillInFlags FillIn(Intent other, FillInFlags flags)
@@ -191,10 +178,7 @@ namespace Android.Content
 		bool Contains(string key);
 		bool GetBoolean(string key, bool defValue);
 		int GetInt(string key, int defValue);
-		long GetLong(string key, long defValue);
-		float GetFloat(string key, float defValue);
 		string GetString(string key, string defValue);
-		IDictionary<string, object> All { get; }
 		ISharedPreferencesEditor Edit();
 	}
 
@@ -202,11 +186,7 @@ namespace Android.Content
 	{
 		ISharedPreferencesEditor PutBoolean(string key, bool value);
 		ISharedPreferencesEditor PutInt(string key, int value);
-		ISharedPreferencesEditor PutLong(string key, long value);
-		ISharedPreferencesEditor PutFloat(string key, float value);
 		ISharedPreferencesEditor PutString(string key, string value);
-		ISharedPreferencesEditor Remove(string key);
-		ISharedPreferencesEditor Clear();
 		void Apply();
 		bool Commit();
 	}
@@ -257,10 +237,7 @@ namespace Android.Content
 		public bool Contains(string key) => _values.ContainsKey(key);
 		public bool GetBoolean(string key, bool defValue) => _values.TryGetValue(key, out var v) && v is bool b ? b : defValue;
 		public int GetInt(string key, int defValue) => _values.TryGetValue(key, out var v) && v is int i ? i : defValue;
-		public long GetLong(string key, long defValue) => _values.TryGetValue(key, out var v) && v is long l ? l : defValue;
-		public float GetFloat(string key, float defValue) => _values.TryGetValue(key, out var v) && v is float f ? f : defValue;
 		public string GetString(string key, string defValue) => _values.TryGetValue(key, out var v) && v is string s ? s : defValue;
-		public IDictionary<string, object> All => new Dictionary<string, object>(_values);
 		public ISharedPreferencesEditor Edit() => new Editor(this);
 
 		private void Save()
@@ -280,23 +257,17 @@ namespace Android.Content
 		{
 			private readonly SharedPreferences _prefs;
 			private readonly Dictionary<string, object> _changes = new Dictionary<string, object>();
-			private bool _clear;
 
 			public Editor(SharedPreferences prefs) { _prefs = prefs; }
 			public ISharedPreferencesEditor PutBoolean(string key, bool value) { _changes[key] = value; return this; }
 			public ISharedPreferencesEditor PutInt(string key, int value) { _changes[key] = value; return this; }
-			public ISharedPreferencesEditor PutLong(string key, long value) { _changes[key] = value; return this; }
-			public ISharedPreferencesEditor PutFloat(string key, float value) { _changes[key] = value; return this; }
 			public ISharedPreferencesEditor PutString(string key, string value) { _changes[key] = value; return this; }
-			public ISharedPreferencesEditor Remove(string key) { _changes[key] = null; return this; }
-			public ISharedPreferencesEditor Clear() { _clear = true; return this; }
 			public void Apply() => Commit();
 
 			public bool Commit()
 			{
 				lock (_prefs._values)
 				{
-					if (_clear) _prefs._values.Clear();
 					foreach (var kv in _changes)
 					{
 						if (kv.Value == null) _prefs._values.Remove(kv.Key);
@@ -324,9 +295,6 @@ namespace Android.Content.Res
 		public static Resources System { get; } = new Resources();
 
 		public DisplayMetrics DisplayMetrics { get; } = new DisplayMetrics();
-		public Configuration Configuration { get; } = new Configuration();
-
-		public string GetString(int id) => AppRes.String(id);
 
 		public class Theme : Java.Lang.Object
 		{

@@ -10,15 +10,8 @@ namespace Android.OS
 {
 	public enum BuildVersionCodes
 	{
-		Lollipop = 21,
-		LollipopMr1 = 22,
 		M = 23,
-		N = 24,
-		NMr1 = 25,
 		O = 26,
-		OMr1 = 27,
-		P = 28,
-		Q = 29,
 		R = 30
 	}
 
@@ -33,16 +26,9 @@ namespace Android.OS
 
 	public interface IBinder { }
 
-	public sealed class Looper : Java.Lang.Object
-	{
-		public static Looper MainLooper { get; } = new Looper();
-		public static Looper MyLooper() => MainLooper;
-	}
-
 	public class Handler : Java.Lang.Object
 	{
 		public Handler() { }
-		public Handler(Looper looper) { }
 
 		public bool Post(Action action)
 		{
@@ -53,12 +39,6 @@ namespace Android.OS
 		public bool Post(IRunnable runnable)
 		{
 			MainLoop.Post(runnable.Run, 0, this, runnable);
-			return true;
-		}
-
-		public bool PostDelayed(Action action, long delayMillis)
-		{
-			MainLoop.Post(action, delayMillis, this, action);
 			return true;
 		}
 
@@ -83,13 +63,11 @@ namespace Android.OS
 		public void PutString(string key, string value) => Map[key] = value;
 		public void PutInt(string key, int value) => Map[key] = value;
 		public void PutBoolean(string key, bool value) => Map[key] = value;
-		public void PutLong(string key, long value) => Map[key] = value;
 		public void PutIntArray(string key, int[] value) => Map[key] = value;
 		public object Get(string key) => Map.TryGetValue(key, out var v) ? v : null;
 		public string GetString(string key) => Get(key) as string;
 		public int GetInt(string key, int defaultValue = 0) => Get(key) is int i ? i : defaultValue;
 		public bool GetBoolean(string key, bool defaultValue = false) => Get(key) is bool b ? b : defaultValue;
-		public bool ContainsKey(string key) => Map.ContainsKey(key);
 		public ICollection<string> KeySet() => Map.Keys.ToList();
 		public override string ToString() => "{" + string.Join(", ", Map.Select(kv => kv.Key + "=" + Describe(kv.Value))) + "}";
 
@@ -106,7 +84,6 @@ namespace Android.Net
 		public static Uri Parse(string text) => new Uri(text);
 		public static Uri WithAppendedPath(Uri baseUri, string pathSegment) =>
 			new Uri(baseUri._text.TrimEnd('/') + "/" + System.Uri.EscapeDataString(pathSegment));
-		public string Scheme => _text.Contains(':') ? _text.Substring(0, _text.IndexOf(':')) : null;
 		public override string ToString() => _text;
 		public override bool Equals(object obj) => obj is Uri u && u._text == _text;
 		public override int GetHashCode() => _text.GetHashCode();
@@ -117,23 +94,11 @@ namespace Android.Util
 {
 	public enum DataType
 	{
-		Null = 0,
 		Reference = 1,
-		Attribute = 2,
 		String = 3,
-		Float = 4,
-		Dimension = 5,
-		FirstInt = 16,
-		IntDec = 16,
-		IntHex = 17,
-		IntBoolean = 18,
 		FirstColorInt = 28,
 		IntColorArgb8 = 28,
-		IntColorRgb8 = 29,
-		IntColorArgb4 = 30,
-		IntColorRgb4 = 31,
-		LastColorInt = 31,
-		LastInt = 31
+		LastColorInt = 31
 	}
 
 	public class TypedValue : Java.Lang.Object
@@ -148,8 +113,6 @@ namespace Android.Util
 	{
 		public const float DeviceDensity = 2.75f;
 		public float Density { get; set; } = DeviceDensity;
-		public int WidthPixels { get; set; } = 1080;
-		public int HeightPixels { get; set; } = 1920;
 	}
 }
 
@@ -159,7 +122,6 @@ namespace Java.IO
 	{
 		public File(string path) { AbsolutePath = System.IO.Path.GetFullPath(path); }
 		public string AbsolutePath { get; }
-		public string Path => AbsolutePath;
 		public override string ToString() => AbsolutePath;
 	}
 }
@@ -189,8 +151,6 @@ namespace Android.OS
 			MainLoop.Post(Tick, 0, this, _token);
 			return this;
 		}
-
-		public void Cancel() => MainLoop.Remove(this, null);
 
 		private void Tick()
 		{

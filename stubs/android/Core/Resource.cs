@@ -16,8 +16,6 @@ namespace Android
 			public const int WindowBackground = 16842836;
 			public const int TextColorPrimary = 16842806;
 			public const int TextColorSecondary = 16842808;
-			public const int ColorPrimary = 16843827;
-			public const int ColorAccent = 16843829;
 		}
 
 		public sealed class Drawable
@@ -35,20 +33,9 @@ namespace Android.Graphics
 		private readonly int _argb;
 
 		public Color(int argb) { _argb = argb; }
-		public Color(byte r, byte g, byte b) : this(unchecked((int)0xFF000000) | (r << 16) | (g << 8) | b) { }
-		public Color(int r, int g, int b) : this((byte)r, (byte)g, (byte)b) { }
-		public Color(int r, int g, int b, int a) : this((a << 24) | ((r & 0xFF) << 16) | ((g & 0xFF) << 8) | (b & 0xFF)) { }
-
-		public byte A => (byte)((_argb >> 24) & 0xFF);
-		public byte R => (byte)((_argb >> 16) & 0xFF);
-		public byte G => (byte)((_argb >> 8) & 0xFF);
-		public byte B => (byte)(_argb & 0xFF);
 
 		public static Color White => new Color(unchecked((int)0xFFFFFFFF));
 		public static Color Black => new Color(unchecked((int)0xFF000000));
-		public static Color Transparent => new Color(0);
-		public static Color Gray => new Color(unchecked((int)0xFF888888));
-		public static Color DarkGray => new Color(unchecked((int)0xFF444444));
 
 		public int ToArgb() => _argb;
 
@@ -59,12 +46,6 @@ namespace Android.Graphics
 			if (hex.Length != 8) throw new ArgumentException("Unknown color: " + text);
 			return new Color(unchecked((int)Convert.ToUInt32(hex, 16)));
 		}
-
-		public static Color Argb(int a, int r, int g, int b) => new Color(r, g, b, a);
-		public static Color Rgb(int r, int g, int b) => new Color(r, g, b);
-		public static int GetRedComponent(int color) => (color >> 16) & 0xFF;
-		public static int GetGreenComponent(int color) => (color >> 8) & 0xFF;
-		public static int GetBlueComponent(int color) => color & 0xFF;
 
 		public static implicit operator int(Color c) => c._argb;
 		public static bool operator ==(Color a, Color b) => a._argb == b._argb;

@@ -11,10 +11,8 @@ namespace Android.Graphics
 	public class Point : Java.Lang.Object
 	{
 		public Point() { }
-		public Point(int x, int y) { X = x; Y = y; }
 		public int X { get; set; }
 		public int Y { get; set; }
-		public void Set(int x, int y) { X = x; Y = y; }
 		public override string ToString() => "Point(" + X + ", " + Y + ")";
 	}
 
@@ -31,16 +29,6 @@ namespace Android.Graphics
 
 		public int Width { get; }
 		public int Height { get; }
-		public bool IsRecycled { get; private set; }
-		public int ByteCount => Width * Height * 4;
-
-		public int GetPixel(int x, int y)
-		{
-			if (x < 0 || y < 0 || x >= Width || y >= Height) throw new ArgumentException("x and y must be inside the bitmap");
-			return _pixels[y * Width + x];
-		}
-
-		public void SetPixel(int x, int y, int color) => _pixels[y * Width + x] = color;
 
 		/// <summary>Copies the w x h pixels at (x, y) into pixels, row by row, each row stride apart.</summary>
 		public void GetPixels(int[] pixels, int offset, int stride, int x, int y, int width, int height)
@@ -52,27 +40,6 @@ namespace Android.Graphics
 			}
 		}
 
-		public void Recycle() => IsRecycled = true;
-
-		public static Bitmap CreateBitmap(int width, int height, Config config) => new Bitmap(width, height, null);
-
-		public static Bitmap CreateBitmap(int[] colors, int width, int height, Config config) =>
-			new Bitmap(width, height, (int[])colors.Clone());
-
-		/// <summary>Scaled by nearest neighbour.</summary>
-		public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter)
-		{
-			var pixels = new int[dstWidth * dstHeight];
-			for (var y = 0; y < dstHeight; y++)
-			{
-				for (var x = 0; x < dstWidth; x++)
-				{
-					pixels[y * dstWidth + x] = src._pixels[(y * src.Height / dstHeight) * src.Width + x * src.Width / dstWidth];
-				}
-			}
-			return new Bitmap(dstWidth, dstHeight, pixels);
-		}
-
 		/// <summary>Decoded image bytes (RGBA) as a bitmap.</summary>
 		internal static Bitmap FromRgba(int width, int height, byte[] rgba)
 		{
@@ -82,16 +49,6 @@ namespace Android.Graphics
 				pixels[i] = (rgba[i * 4 + 3] << 24) | (rgba[i * 4] << 16) | (rgba[i * 4 + 1] << 8) | rgba[i * 4 + 2];
 			}
 			return new Bitmap(width, height, pixels);
-		}
-
-		public sealed class Config : Java.Lang.Object
-		{
-			private readonly string _name;
-			private Config(string name) { _name = name; }
-			public static readonly Config Argb8888 = new Config("ARGB_8888");
-			public static readonly Config Rgb565 = new Config("RGB_565");
-			public static readonly Config Alpha8 = new Config("ALPHA_8");
-			public override string ToString() => _name;
 		}
 	}
 

@@ -9,19 +9,12 @@ namespace Android.Graphics.Drawables
 	{
 		/// <summary>The drawable resource this was loaded from, 0 when none.</summary>
 		public int ResourceId { get; internal set; }
-		public int Alpha { get; set; } = 255;
-		public ColorStateList TintList { get; private set; }
-
-		public void SetTint(int tintColor) => TintList = ColorStateList.ValueOf(new Color(tintColor));
-		public void SetTintList(ColorStateList tint) => TintList = tint;
-		public Drawable Mutate() => this;
 
 		public override string ToString() => ResourceId != 0 ? "@" + AppRes.Kind(ResourceId) + "/" + AppRes.Name(ResourceId) : GetType().Name;
 	}
 
 	public class ColorDrawable : Drawable
 	{
-		public ColorDrawable() { }
 		public ColorDrawable(Color color) { Color = color; }
 		public Color Color { get; set; }
 		public override string ToString() => Color.ToString();
@@ -30,7 +23,6 @@ namespace Android.Graphics.Drawables
 	public class BitmapDrawable : Drawable
 	{
 		public BitmapDrawable(Bitmap bitmap) { Bitmap = bitmap; }
-		public BitmapDrawable(Resources res, Bitmap bitmap) { Bitmap = bitmap; }
 		public Bitmap Bitmap { get; }
 	}
 }
@@ -45,8 +37,6 @@ namespace Android.Content.Res
 		public int DefaultColor { get; }
 
 		public static ColorStateList ValueOf(Android.Graphics.Color color) => new ColorStateList(color.ToArgb());
-
-		public int GetColorForState(int[] stateSet, int defaultColor) => DefaultColor;
 
 		public override string ToString() => new Android.Graphics.Color(DefaultColor).ToString();
 	}

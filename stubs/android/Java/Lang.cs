@@ -7,7 +7,6 @@ namespace Java.Lang
 {
 	public class Object : IDisposable
 	{
-		public IntPtr Handle => IntPtr.Zero;
 		public void Dispose() { }
 	}
 
@@ -31,10 +30,7 @@ namespace Java.Lang
 	public static class Math
 	{
 		public static int Abs(int v) => System.Math.Abs(v);
-		public static float Abs(float v) => System.Math.Abs(v);
-		public static double Abs(double v) => System.Math.Abs(v);
 		public static double Ceil(double v) => System.Math.Ceiling(v);
-		public static int Round(float v) => (int)System.Math.Round(v, MidpointRounding.AwayFromZero);
 	}
 
 	public interface ICharSequence

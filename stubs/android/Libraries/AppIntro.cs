@@ -52,12 +52,6 @@ namespace AppIntro
 
 		public void SetFadeAnimation() { }
 
-		public void ShowSkipButton(bool showButton)
-		{
-			skipButtonEnabled = showButton;
-			if (_skip != null) _skip.Visibility = showButton ? ViewStates.Visible : ViewStates.Gone;
-		}
-
 		public virtual void OnDonePressed() { }
 
 		public virtual void OnSkipPressed() { }

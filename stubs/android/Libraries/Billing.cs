@@ -13,9 +13,9 @@ using StandIn;
 
 namespace Plugin.InAppBilling
 {
-	public enum ItemType { InAppPurchase, Subscription }
+	public enum ItemType { Subscription = 1 }
 
-	public enum PurchaseState { Purchased, Canceled, Refunded, Purchasing, Failed, Restored, Deferred, FreeTrial, PaymentPending, Pending, Unknown }
+	public enum PurchaseState { Purchased }
 
 	public class InAppBillingPurchase
 	{

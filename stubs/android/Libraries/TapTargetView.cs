@@ -23,35 +23,8 @@ namespace Com.Getkeepsafe.Taptargetview
 		internal string Title { get; }
 		internal string Description { get; }
 		internal bool IsCancelable { get; private set; } = true;
-		internal int TargetId { get; private set; }
-
-		public static TapTarget ForView(View view, string title) => new TapTarget(view, title, null);
 
 		public static TapTarget ForView(View view, string title, string description) => new TapTarget(view, title, description);
-
-		public TapTarget Cancelable(bool status) { IsCancelable = status; return this; }
-		public TapTarget Id(int id) { TargetId = id; return this; }
-		public TapTarget OuterCircleColor(int color) => this;
-		public TapTarget OuterCircleColorInt(int color) => this;
-		public TapTarget OuterCircleAlpha(float alpha) => this;
-		public TapTarget TargetCircleColor(int color) => this;
-		public TapTarget TargetCircleColorInt(int color) => this;
-		public TapTarget TitleTextColor(int color) => this;
-		public TapTarget TitleTextColorInt(int color) => this;
-		public TapTarget TitleTextSize(int sp) => this;
-		public TapTarget DescriptionTextColor(int color) => this;
-		public TapTarget DescriptionTextColorInt(int color) => this;
-		public TapTarget DescriptionTextSize(int sp) => this;
-		public TapTarget DescriptionTextAlpha(float alpha) => this;
-		public TapTarget TextColor(int color) => this;
-		public TapTarget TextColorInt(int color) => this;
-		public TapTarget DimColor(int color) => this;
-		public TapTarget DimColorInt(int color) => this;
-		public TapTarget DrawShadow(bool draw) => this;
-		public TapTarget TintTarget(bool tint) => this;
-		public TapTarget TransparentTarget(bool transparent) => this;
-		public TapTarget TargetRadius(int radius) => this;
-		public TapTarget Icon(Drawable icon) => this;
 	}
 
 	public class TapTargetView : View, IScreenWindow
@@ -69,8 +42,6 @@ namespace Com.Getkeepsafe.Taptargetview
 		}
 
 		public bool IsVisible { get; private set; }
-
-		public static TapTargetView ShowFor(Activity activity, TapTarget target) => ShowFor(activity, target, null);
 
 		public static TapTargetView ShowFor(Activity activity, TapTarget target, Listener listener)
 		{
@@ -122,8 +93,7 @@ namespace Com.Getkeepsafe.Taptargetview
 			public virtual void OnTargetClick(TapTargetView view) => view.Dismiss(true);
 			public virtual void OnTargetLongClick(TapTargetView view) => OnTargetClick(view);
 			public virtual void OnTargetCancel(TapTargetView view) => view.Dismiss(false);
-			public virtual void OnOuterCircleClick(TapTargetView view) { }
-			public virtual void OnTargetDismissed(TapTargetView view, bool userInitiated) { }
+				public virtual void OnTargetDismissed(TapTargetView view, bool userInitiated) { }
 		}
 	}
 }

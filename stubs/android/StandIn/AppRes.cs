@@ -126,8 +126,6 @@ namespace StandIn
 			return value?.Replace("\\n", "\n").Replace("\\'", "'");
 		}
 
-		public static string String(int id) => Resolve("@string/" + Name(id));
-
 		public static List<string> Array(string reference)
 		{
 			var name = reference?.Replace("@array/", "");

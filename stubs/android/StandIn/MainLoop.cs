@@ -91,25 +91,6 @@ namespace StandIn
 			Pump();
 		}
 
-		/// <summary>Pumps with real time passing until the condition holds or the time is up.</summary>
-		public static bool RunUntil(Func<bool> condition, double seconds)
-		{
-			var end = DateTime.UtcNow.AddSeconds(seconds);
-			while (true)
-			{
-				Pump();
-				if (condition())
-				{
-					return true;
-				}
-				if (DateTime.UtcNow > end)
-				{
-					return false;
-				}
-				System.Threading.Thread.Sleep(20);
-			}
-		}
-
 		public static void Clear()
 		{
 			lock (Lock)

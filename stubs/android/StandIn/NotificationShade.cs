@@ -54,36 +54,6 @@ namespace StandIn
 			}
 		}
 
-		internal static void Cancel(int id)
-		{
-			lock (Shown)
-			{
-				// Android keeps a foreground service's notification until the service lets it go.
-				if (Shown.RemoveAll(e => e.Id == id && e.Owner == null) > 0) Device.Print("notification", "removed " + id);
-			}
-		}
-
-		internal static void CancelAll()
-		{
-			lock (Shown)
-			{
-				foreach (var e in Shown.Where(e => e.Owner == null).ToList()) Cancel(e.Id);
-			}
-		}
-
-		internal static void StopForeground(Service service, bool remove)
-		{
-			lock (Shown)
-			{
-				foreach (var e in Shown.Where(e => e.Owner == service).ToList())
-				{
-					e.Owner = null;
-					e.Notification.Flags &= ~NotificationFlags.ForegroundService;
-					if (remove) Cancel(e.Id);
-				}
-			}
-		}
-
 		/// <summary>A foreground notification goes with its service.</summary>
 		private static void Purge()
 		{

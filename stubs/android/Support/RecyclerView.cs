@@ -19,10 +19,6 @@ namespace Android.Support.V7.Widget
 
 		public RecyclerView(Context context) : base(context) { }
 
-		public Adapter GetAdapter() => _adapter;
-		public LayoutManager GetLayoutManager() => _layoutManager;
-		public void SetHasFixedSize(bool hasFixedSize) { }
-
 		/// <summary>A new adapter gets new holders for all its items.</summary>
 		public void SetAdapter(Adapter adapter)
 		{
@@ -33,8 +29,6 @@ namespace Android.Support.V7.Widget
 			Rebind();
 		}
 
-		public void SwapAdapter(Adapter adapter, bool removeAndRecycleExistingViews) => SetAdapter(adapter);
-
 		/// <summary>Items are laid out (bound) only once the recycler has a layout manager.</summary>
 		public void SetLayoutManager(LayoutManager layout)
 		{
@@ -42,17 +36,11 @@ namespace Android.Support.V7.Widget
 			Rebind();
 		}
 
-		public void ScrollToPosition(int position) { }
-		public void SmoothScrollToPosition(int position) { }
-
 		public override void RemoveAllViews()
 		{
 			DropHolders();
 			base.RemoveAllViews();
 		}
-
-		public ViewHolder FindViewHolderForAdapterPosition(int position) =>
-			position >= 0 && position < _holders.Count ? _holders[position] : null;
 
 		private void DropHolders()
 		{
@@ -127,22 +115,12 @@ namespace Android.Support.V7.Widget
 			public abstract ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType);
 			public abstract void OnBindViewHolder(ViewHolder holder, int position);
 			public virtual int GetItemViewType(int position) => 0;
-			public virtual long GetItemId(int position) => -1;
-			public bool HasStableIds { get; set; }
 
 			/// <summary>Rebinds the recyclers showing this adapter (none before it is set on one).</summary>
 			public void NotifyDataSetChanged()
 			{
 				foreach (var r in Recyclers.ToArray()) r.Rebind();
 			}
-
-			public void NotifyItemChanged(int position) => NotifyDataSetChanged();
-			public void NotifyItemInserted(int position) => NotifyDataSetChanged();
-			public void NotifyItemRemoved(int position) => NotifyDataSetChanged();
-			public void NotifyItemMoved(int fromPosition, int toPosition) => NotifyDataSetChanged();
-			public void NotifyItemRangeChanged(int positionStart, int itemCount) => NotifyDataSetChanged();
-			public void NotifyItemRangeInserted(int positionStart, int itemCount) => NotifyDataSetChanged();
-			public void NotifyItemRangeRemoved(int positionStart, int itemCount) => NotifyDataSetChanged();
 		}
 
 		public abstract class ViewHolder : Java.Lang.Object
@@ -154,7 +132,6 @@ namespace Android.Support.V7.Widget
 
 			public View ItemView { get; }
 			public int AdapterPosition { get; internal set; } = -1;
-			public int LayoutPosition => AdapterPosition;
 			public int ItemViewType { get; internal set; }
 		}
 
@@ -165,7 +142,6 @@ namespace Android.Support.V7.Widget
 
 	public class LinearLayoutManager : RecyclerView.LayoutManager
 	{
-		public const int Horizontal = 0;
 		public const int Vertical = 1;
 
 		public LinearLayoutManager(Context context) : this(context, Vertical, false) { }
@@ -183,11 +159,6 @@ namespace Android.Support.V7.Widget
 	public class GridLayoutManager : LinearLayoutManager
 	{
 		public GridLayoutManager(Context context, int spanCount) : base(context)
-		{
-			SpanCount = spanCount;
-		}
-
-		public GridLayoutManager(Context context, int spanCount, int orientation, bool reverseLayout) : base(context, orientation, reverseLayout)
 		{
 			SpanCount = spanCount;
 		}

@@ -9,16 +9,7 @@ namespace Android.Text
 	[Flags]
 	public enum InputTypes
 	{
-		Null = 0,
-		ClassText = 1,
-		ClassNumber = 2,
-		ClassPhone = 3,
-		ClassDatetime = 4,
-		TextVariationUri = 16,
-		TextVariationEmailAddress = 32,
-		TextVariationPassword = 128,
-		TextFlagNoSuggestions = 524288,
-		NumberFlagDecimal = 8192
+		ClassText = 1
 	}
 
 	public interface ITextWatcher

@@ -55,8 +55,6 @@ namespace Android.App
 
 		public virtual bool OnOptionsItemSelected(IMenuItem item) => false;
 
-		public virtual void InvalidateOptionsMenu() { }
-
 		[DeviceBoot]
 		private static void BootContent()
 		{

@@ -24,9 +24,6 @@ namespace Android.Views.Animations
 		public long Duration { get; set; }
 		public long StartOffset { get; set; }
 		public bool FillAfter { get; set; }
-		public bool FillBefore { get; set; } = true;
-		public bool HasStarted => _started;
-		public bool HasEnded => _ended;
 
 		public event EventHandler<AnimationStartEventArgs> AnimationStart;
 		public event EventHandler<AnimationEndEventArgs> AnimationEnd;
@@ -70,8 +67,6 @@ namespace Android.Views.Animations
 			if (_started && !_ended) End();
 		}
 
-		public void Cancel(bool unused) => Cancel();
-
 		public class AnimationStartEventArgs : EventArgs
 		{
 			public AnimationStartEventArgs(Animation animation) { Animation = animation; }
@@ -101,17 +96,6 @@ namespace Android.Views.Animations
 		public float ToYDelta { get; }
 	}
 
-	public class AlphaAnimation : Animation
-	{
-		public AlphaAnimation(float fromAlpha, float toAlpha)
-		{
-			FromAlpha = fromAlpha;
-			ToAlpha = toAlpha;
-		}
-
-		public float FromAlpha { get; }
-		public float ToAlpha { get; }
-	}
 }
 
 namespace Android.Animation
@@ -142,18 +126,6 @@ namespace Android.Animation
 
 	public abstract class Animator : Java.Lang.Object
 	{
-		public interface IAnimatorListener
-		{
-			void OnAnimationCancel(Animator animation);
-			void OnAnimationEnd(Animator animation);
-			void OnAnimationRepeat(Animator animation);
-			void OnAnimationStart(Animator animation);
-		}
-
-		protected readonly List<IAnimatorListener> Listeners = new List<IAnimatorListener>();
-
-		public void AddListener(IAnimatorListener listener) => Listeners.Add(listener);
-		public void RemoveListener(IAnimatorListener listener) => Listeners.Remove(listener);
 		public abstract void Start();
 		public abstract void Cancel();
 	}
@@ -179,12 +151,6 @@ namespace Android.Animation
 		public static ValueAnimator OfObject(ITypeEvaluator evaluator, params object[] values) =>
 			new ValueAnimator { _evaluator = evaluator, _values = values };
 
-		public static ValueAnimator OfInt(params int[] values) =>
-			new ValueAnimator { _evaluator = new IntEvaluator(), _values = Array.ConvertAll(values, v => (object)v) };
-
-		public static ValueAnimator OfFloat(params float[] values) =>
-			new ValueAnimator { _evaluator = new FloatEvaluator(), _values = Array.ConvertAll(values, v => (object)v) };
-
 		public ValueAnimator SetDuration(long duration)
 		{
 			Duration = duration;
@@ -200,14 +166,12 @@ namespace Android.Animation
 			IsRunning = true;
 			MainLoop.Post(() =>
 			{
-				foreach (var l in Listeners.ToArray()) l.OnAnimationStart(this);
 				Frame(0f);
 			}, 0, this);
 			MainLoop.Post(() =>
 			{
 				Frame(1f);
 				IsRunning = false;
-				foreach (var l in Listeners.ToArray()) l.OnAnimationEnd(this);
 			}, Duration, this);
 		}
 
@@ -216,8 +180,6 @@ namespace Android.Animation
 			if (!IsRunning) return;
 			MainLoop.Remove(this, null);
 			IsRunning = false;
-			foreach (var l in Listeners.ToArray()) l.OnAnimationCancel(this);
-			foreach (var l in Listeners.ToArray()) l.OnAnimationEnd(this);
 		}
 
 		private void Frame(float fraction)
@@ -234,18 +196,6 @@ namespace Android.Animation
 		{
 			public AnimatorUpdateEventArgs(ValueAnimator animation) { Animation = animation; }
 			public ValueAnimator Animation { get; }
-		}
-
-		private sealed class IntEvaluator : ITypeEvaluator
-		{
-			public object Evaluate(float fraction, object startValue, object endValue) =>
-				(int)((int)startValue + fraction * ((int)endValue - (int)startValue));
-		}
-
-		private sealed class FloatEvaluator : ITypeEvaluator
-		{
-			public object Evaluate(float fraction, object startValue, object endValue) =>
-				(float)startValue + fraction * ((float)endValue - (float)startValue);
 		}
 	}
 }

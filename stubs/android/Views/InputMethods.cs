@@ -8,10 +8,10 @@ using StandIn;
 namespace Android.Views.InputMethods
 {
 	[Flags]
-	public enum ShowFlags { None = 0, Implicit = 1, Forced = 2 }
+	public enum ShowFlags { Implicit = 1 }
 
 	[Flags]
-	public enum HideSoftInputFlags { None = 0, ImplicitOnly = 1, NotAlways = 2 }
+	public enum HideSoftInputFlags { }
 
 	public class InputMethodManager : Java.Lang.Object
 	{
@@ -39,16 +39,6 @@ namespace Android.Views.InputMethods
 			if (!KeyboardShown) return false;
 			Hide();
 			return true;
-		}
-
-		public void ToggleSoftInput(ShowFlags showFlags, HideSoftInputFlags hideFlags)
-		{
-			if (KeyboardShown) Hide();
-			else
-			{
-				KeyboardShown = true;
-				Device.Print("keyboard", "shown");
-			}
 		}
 
 		private static void Hide()

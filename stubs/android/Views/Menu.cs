@@ -14,23 +14,13 @@ namespace Android.Views
 	public interface IMenuItem
 	{
 		int ItemId { get; }
-		Java.Lang.ICharSequence TitleFormatted { get; }
-		bool IsVisible { get; }
-		bool IsEnabled { get; }
 		IMenuItem SetVisible(bool visible);
 		IMenuItem SetEnabled(bool enabled);
-		IMenuItem SetTitle(string title);
 	}
 
 	public interface IMenu
 	{
-		int Size();
-		IMenuItem GetItem(int index);
-		IMenuItem FindItem(int id);
-		IMenuItem Add(string title);
 		IMenuItem Add(int groupId, int itemId, int order, string title);
-		void RemoveItem(int id);
-		void Clear();
 	}
 
 	internal sealed class MenuItem : Java.Lang.Object, IMenuItem
@@ -38,22 +28,16 @@ namespace Android.Views
 		public MenuItem(int id, string title) { ItemId = id; Title = title; }
 		public int ItemId { get; }
 		public string Title { get; private set; }
-		public Java.Lang.ICharSequence TitleFormatted => new Java.Lang.String(Title);
 		public bool IsVisible { get; private set; } = true;
 		public bool IsEnabled { get; private set; } = true;
 		public IMenuItem SetVisible(bool visible) { IsVisible = visible; return this; }
 		public IMenuItem SetEnabled(bool enabled) { IsEnabled = enabled; return this; }
-		public IMenuItem SetTitle(string title) { Title = title; return this; }
 		public string ConsoleName => ItemId > 0 ? AppRes.Name(ItemId) : Title;
 	}
 
 	internal sealed class Menu : Java.Lang.Object, IMenu
 	{
 		public readonly List<MenuItem> Items = new List<MenuItem>();
-		public int Size() => Items.Count;
-		public IMenuItem GetItem(int index) => Items[index];
-		public IMenuItem FindItem(int id) => Items.FirstOrDefault(i => i.ItemId == id);
-		public IMenuItem Add(string title) => Add(0, 0, 0, title);
 
 		public IMenuItem Add(int groupId, int itemId, int order, string title)
 		{
@@ -61,9 +45,6 @@ namespace Android.Views
 			Items.Add(item);
 			return item;
 		}
-
-		public void RemoveItem(int id) => Items.RemoveAll(i => i.ItemId == id);
-		public void Clear() => Items.Clear();
 	}
 
 	public class MenuInflater : Java.Lang.Object

@@ -10,24 +10,16 @@ namespace Android.Views
 	public class MotionEvent : Java.Lang.Object
 	{
 		public MotionEventActions Action { get; set; }
-		public MotionEventActions ActionMasked => Action;
 		public float RawX { get; set; }
 		public float RawY { get; set; }
 		/// <summary>The position within the view; the stand-in's views sit at the screen's origin.</summary>
 		public float GetX() => RawX;
 		public float GetY() => RawY;
-		public float X => RawX;
-		public float Y => RawY;
 		public long EventTime { get; set; }
 		public long DownTime { get; set; }
 
-		public static MotionEvent Obtain(long downTime, long eventTime, MotionEventActions action, float x, float y, int metaState) =>
-			new MotionEvent { DownTime = downTime, EventTime = eventTime, Action = action, RawX = x, RawY = y };
-
 		public static MotionEvent Obtain(MotionEvent other) =>
 			new MotionEvent { DownTime = other.DownTime, EventTime = other.EventTime, Action = other.Action, RawX = other.RawX, RawY = other.RawY };
-
-		public void Recycle() { }
 	}
 
 	/// <summary>Finds flings (and single taps) in a stream of touches, as Android's detector does:
@@ -38,9 +30,7 @@ namespace Android.Views
 		{
 			bool OnDown(MotionEvent e);
 			bool OnFling(MotionEvent e1, MotionEvent e2, float velocityX, float velocityY);
-			void OnLongPress(MotionEvent e);
 			bool OnScroll(MotionEvent e1, MotionEvent e2, float distanceX, float distanceY);
-			void OnShowPress(MotionEvent e);
 			bool OnSingleTapUp(MotionEvent e);
 		}
 
@@ -48,9 +38,7 @@ namespace Android.Views
 		{
 			public virtual bool OnDown(MotionEvent e) => false;
 			public virtual bool OnFling(MotionEvent e1, MotionEvent e2, float velocityX, float velocityY) => false;
-			public virtual void OnLongPress(MotionEvent e) { }
 			public virtual bool OnScroll(MotionEvent e1, MotionEvent e2, float distanceX, float distanceY) => false;
-			public virtual void OnShowPress(MotionEvent e) { }
 			public virtual bool OnSingleTapUp(MotionEvent e) => false;
 		}
 
@@ -65,7 +53,6 @@ namespace Android.Views
 		private bool _moved;
 
 		public GestureDetector(Context context, IOnGestureListener listener) { _listener = listener; }
-		public GestureDetector(IOnGestureListener listener) { _listener = listener; }
 
 		public bool OnTouchEvent(MotionEvent e)
 		{

@@ -15,10 +15,10 @@ namespace Android.Views
 {
 	public enum ViewStates { Visible = 0, Invisible = 4, Gone = 8 }
 
-	public enum FeedbackConstants { LongPress = 0, VirtualKey = 1, KeyboardTap = 3, ClockTick = 4, ContextClick = 6 }
+	public enum FeedbackConstants { KeyboardTap = 3 }
 
 	[Flags]
-	public enum FeedbackFlags { IgnoreViewSetting = 1, IgnoreGlobalSetting = 2 }
+	public enum FeedbackFlags { IgnoreGlobalSetting = 2 }
 
 	public partial class View : Java.Lang.Object
 	{
@@ -52,7 +52,6 @@ namespace Android.Views
 		public bool Enabled { get; set; } = true;
 		public ViewGroup Parent { get; internal set; }
 		public IOnTouchListener TouchListener { get; private set; }
-		public Java.Lang.Object Tag { get; set; }
 		public float Alpha { get; set; } = 1f;
 		public string TooltipText { get; set; }
 		public Drawable Background { get; set; }
@@ -91,8 +90,6 @@ namespace Android.Views
 
 		public void SetOnLongClickListener(IOnLongClickListener l) => _longClickListener = l;
 		public void SetOnTouchListener(IOnTouchListener l) => TouchListener = l;
-
-		public bool HasOnClickListeners => _clickListener != null || Click != null;
 
 		/// <summary>Raises the click as a tap does: the listener and the Click event.</summary>
 		public virtual bool PerformClick()
@@ -161,8 +158,6 @@ namespace Android.Views
 
 		public int Width => Measure(true, false);
 		public int Height => Measure(false, false);
-		public int MeasuredWidth => Width;
-		public int MeasuredHeight => Height;
 
 		/// <summary>A size from the layout: a fixed size, the parent's (match_parent) or the
 		/// content's (wrap_content). Inside a wrapping parent, match_parent wraps too.</summary>
@@ -184,11 +179,8 @@ namespace Android.Views
 
 		public void SetBackgroundResource(int resid) => Background = resid == 0 ? null : Android.Support.V4.Content.ContextCompat.GetDrawable(Context, resid);
 		public void SetBackgroundColor(Color color) => Background = new ColorDrawable(color);
-		public void SetBackgroundDrawable(Drawable d) => Background = d;
 
 		/// <summary>A haptic buzz, printed since a person feels it.</summary>
-		public bool PerformHapticFeedback(FeedbackConstants feedbackConstant) => PerformHapticFeedback(feedbackConstant, 0);
-
 		public bool PerformHapticFeedback(FeedbackConstants feedbackConstant, FeedbackFlags flags)
 		{
 			Device.Print("haptic", feedbackConstant.ToString());
@@ -201,35 +193,16 @@ namespace Android.Views
 			return true;
 		}
 
-		public bool Post(Java.Lang.IRunnable action)
-		{
-			MainLoop.Post(action.Run);
-			return true;
-		}
-
-		public bool PostDelayed(Action action, long delayMillis)
-		{
-			MainLoop.Post(action, delayMillis);
-			return true;
-		}
-
 		/// <summary>Shown in a window: an activity's content, a popup, dialog or overlay.</summary>
 		public bool IsAttachedToWindow => Screen.IsInWindow(RootView);
 
 		public IBinder WindowToken => IsAttachedToWindow ? Token : null;
-
-		public bool IsFocused => _focused == this;
 
 		public bool RequestFocus()
 		{
 			if (!Focusable && !FocusableInTouchMode) return false;
 			_focused = this;
 			return true;
-		}
-
-		public void ClearFocus()
-		{
-			if (_focused == this) _focused = null;
 		}
 
 		/// <summary>Runs the animation through the looper: start now, end after its duration.</summary>
@@ -349,8 +322,6 @@ namespace Android.Views
 		public ViewGroup(Context context) : base(context) { }
 
 		public int ChildCount => _children.Count;
-		public View GetChildAt(int index) => index >= 0 && index < _children.Count ? _children[index] : null;
-		public int IndexOfChild(View child) => _children.IndexOf(child);
 
 		public virtual void AddView(View child) => AddView(child, -1);
 
@@ -360,12 +331,6 @@ namespace Android.Views
 			child.Parent = this;
 			if (index < 0 || index > _children.Count) _children.Add(child);
 			else _children.Insert(index, child);
-		}
-
-		public virtual void AddView(View child, LayoutParams layoutParams)
-		{
-			child.LayoutParameters = layoutParams;
-			AddView(child, -1);
 		}
 
 		public virtual void RemoveView(View child)
@@ -407,7 +372,6 @@ namespace Android.Views
 		public class LayoutParams : Java.Lang.Object
 		{
 			public const int MatchParent = -1;
-			public const int FillParent = -1;
 			public const int WrapContent = -2;
 
 			public LayoutParams(int width, int height)
@@ -416,20 +380,8 @@ namespace Android.Views
 				Height = height;
 			}
 
-			public LayoutParams(LayoutParams source) : this(source.Width, source.Height) { }
-
 			public int Width { get; set; }
 			public int Height { get; set; }
-		}
-
-		public class MarginLayoutParams : LayoutParams
-		{
-			public MarginLayoutParams(int width, int height) : base(width, height) { }
-			public MarginLayoutParams(LayoutParams source) : base(source) { }
-			public int LeftMargin { get; set; }
-			public int TopMargin { get; set; }
-			public int RightMargin { get; set; }
-			public int BottomMargin { get; set; }
 		}
 	}
 }

@@ -9,7 +9,7 @@ using StandIn;
 
 namespace Android.Graphics
 {
-	public enum Format { Unknown = 0, Translucent = -3, Transparent = -2, Opaque = -1, Rgba8888 = 1 }
+	public enum Format { Translucent = -3 }
 }
 
 namespace Android.Views
@@ -17,24 +17,14 @@ namespace Android.Views
 	[Flags]
 	public enum GravityFlags
 	{
-		NoGravity = 0,
 		Left = 3,
-		Right = 5,
 		Top = 48,
-		Bottom = 80,
-		CenterHorizontal = 1,
-		CenterVertical = 16,
-		Center = 17,
-		Start = 8388611,
-		End = 8388613
+		Center = 17
 	}
 
 	public enum WindowManagerTypes
 	{
-		Application = 2,
 		Phone = 2002,
-		SystemAlert = 2003,
-		Toast = 2005,
 		ApplicationOverlay = 2038
 	}
 
@@ -42,11 +32,7 @@ namespace Android.Views
 	public enum WindowManagerFlags
 	{
 		NotFocusable = 8,
-		NotTouchable = 16,
-		NotTouchModal = 32,
-		LayoutInScreen = 256,
 		LayoutNoLimits = 512,
-		Fullscreen = 1024,
 		WatchOutsideTouch = 262144
 	}
 
@@ -69,14 +55,10 @@ namespace Android.Views
 			outSize.X = Screen.DisplayWidth;
 			outSize.Y = Screen.DisplayHeight;
 		}
-
-		public void GetRealSize(Point outSize) => GetSize(outSize);
 	}
 
 	public class WindowManagerLayoutParams : ViewGroup.LayoutParams
 	{
-		public WindowManagerLayoutParams() : base(MatchParent, MatchParent) { }
-
 		public WindowManagerLayoutParams(int w, int h, WindowManagerTypes type, WindowManagerFlags flags, Format format) : base(w, h)
 		{
 			Type = type;

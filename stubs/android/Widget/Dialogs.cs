@@ -1,5 +1,5 @@
-// Stand-in for Android.App.Dialog/AlertDialog, Android.Support.V7.App.AlertDialog and
-// Android.Content.IDialogInterface of Mono.Android and the support library: a shown dialog is a
+// Stand-in for Android.App.Dialog/AlertDialog and Android.Support.V7.App.AlertDialog of
+// Mono.Android and the support library: a shown dialog is a
 // window of kind "dialog" whose buttons the console taps as dialog:positive / dialog:negative.
 using System;
 using Android.Content;
@@ -9,14 +9,6 @@ using StandIn;
 
 namespace Android.Content
 {
-	public interface IDialogInterface
-	{
-		void Cancel();
-		void Dismiss();
-	}
-
-	public enum DialogButtonType { Positive = -1, Negative = -2, Neutral = -3 }
-
 	public class DialogClickEventArgs : EventArgs
 	{
 		public DialogClickEventArgs(int which) { Which = which; }
@@ -26,10 +18,8 @@ namespace Android.Content
 
 namespace Android.App
 {
-	public class Dialog : Java.Lang.Object, IDialogInterface, IScreenWindow
+	public class Dialog : Java.Lang.Object, IScreenWindow
 	{
-		private View _content;
-
 		public Dialog(Context context) { Context = context; }
 
 		public Context Context { get; }
@@ -39,11 +29,6 @@ namespace Android.App
 		public event EventHandler DismissEvent;
 		public event EventHandler CancelEvent;
 		public event EventHandler ShowEvent;
-
-		public void SetCancelable(bool flag) => Cancelable = flag;
-		public void SetCanceledOnTouchOutside(bool cancel) { }
-		public void SetContentView(View view) => _content = view;
-		public virtual void SetTitle(string title) => AlertTitle = title;
 
 		internal string AlertTitle;
 		internal string AlertMessage;
@@ -55,7 +40,7 @@ namespace Android.App
 		{
 			if (IsShowing) return;
 			IsShowing = true;
-			var root = _content ?? BuildAlertView();
+			var root = BuildAlertView();
 			DeviceConsole.Windows.Add(new StandIn.Window { Kind = "dialog", Title = AlertTitle, Root = root, Owner = this });
 			Device.Print("dialog", AlertTitle != null && AlertMessage != null ? AlertTitle + ": " + AlertMessage : AlertTitle ?? AlertMessage ?? "");
 			ShowEvent?.Invoke(this, EventArgs.Empty);
@@ -94,8 +79,6 @@ namespace Android.App
 			return root;
 		}
 
-		public void Hide() => DeviceConsole.Windows.RemoveAll(w => w.Owner == this);
-
 		public void Dismiss()
 		{
 			if (!IsShowing) return;
@@ -125,27 +108,17 @@ namespace Android.App
 	{
 		protected internal AlertDialog(Context context) : base(context) { }
 
-		public void SetMessage(string message) => AlertMessage = message;
-
 		public class Builder : Java.Lang.Object
 		{
 			private readonly AlertDialog _dialog;
 
 			public Builder(Context context) { _dialog = new AlertDialog(context); }
 
-			public Context Context => _dialog.Context;
-
 			public Builder SetTitle(string title) { _dialog.AlertTitle = title; return this; }
-			public Builder SetTitle(int titleId) { _dialog.AlertTitle = AppRes.String(titleId); return this; }
 			public Builder SetMessage(string message) { _dialog.AlertMessage = message; return this; }
-			public Builder SetMessage(int messageId) { _dialog.AlertMessage = AppRes.String(messageId); return this; }
 			public Builder SetView(View view) { _dialog.AlertView = view; return this; }
-			public Builder SetView(int layoutResId) { _dialog.AlertView = LayoutInflater.From(_dialog.Context).Inflate(layoutResId, null); return this; }
-			public Builder SetCancelable(bool cancelable) { _dialog.SetCancelable(cancelable); return this; }
 			public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) { _dialog.AlertButtons[0] = (text, handler); return this; }
 			public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) { _dialog.AlertButtons[1] = (text, handler); return this; }
-			public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) { _dialog.AlertButtons[2] = (text, handler); return this; }
-			public AlertDialog Create() => _dialog;
 
 			public AlertDialog Show()
 			{

@@ -38,18 +38,9 @@ namespace Android.Widget
 			Drawable = bm == null ? null : new BitmapDrawable(bm);
 		}
 
-		public void SetImageDrawable(Drawable drawable)
-		{
-			ImageResource = 0;
-			ImageBitmap = (drawable as BitmapDrawable)?.Bitmap;
-			Drawable = drawable;
-		}
-
 		public void SetColorFilter(Color color) => ColorFilterColor = color;
-		public void ClearColorFilter() => ColorFilterColor = null;
 		public void SetAdjustViewBounds(bool adjustViewBounds) => AdjustViewBounds = adjustViewBounds;
 		public void SetScaleType(ScaleType scaleType) => _scaleType = scaleType;
-		public ScaleType GetScaleType() => _scaleType;
 
 		protected internal override void ApplyXmlAttribute(string name, string value)
 		{
@@ -88,14 +79,7 @@ namespace Android.Widget
 		{
 			private readonly string _name;
 			private ScaleType(string name) { _name = name; }
-			public static readonly ScaleType Center = new ScaleType("CENTER");
-			public static readonly ScaleType CenterCrop = new ScaleType("CENTER_CROP");
-			public static readonly ScaleType CenterInside = new ScaleType("CENTER_INSIDE");
 			public static readonly ScaleType FitCenter = new ScaleType("FIT_CENTER");
-			public static readonly ScaleType FitEnd = new ScaleType("FIT_END");
-			public static readonly ScaleType FitStart = new ScaleType("FIT_START");
-			public static readonly ScaleType FitXy = new ScaleType("FIT_XY");
-			public static readonly ScaleType Matrix = new ScaleType("MATRIX");
 			public override string ToString() => _name;
 		}
 	}

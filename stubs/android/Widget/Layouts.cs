@@ -100,36 +100,22 @@ namespace Android.Widget
 
 	public class SeekBar : ProgressBar, IConsoleText
 	{
-		public interface IOnSeekBarChangeListener
-		{
-			void OnProgressChanged(SeekBar seekBar, int progress, bool fromUser);
-			void OnStartTrackingTouch(SeekBar seekBar);
-			void OnStopTrackingTouch(SeekBar seekBar);
-		}
-
-		private IOnSeekBarChangeListener _listener;
-
 		public SeekBar(Context context) : base(context) { Clickable = true; }
 
 		public event EventHandler<ProgressChangedEventArgs> ProgressChanged;
-
-		public void SetOnSeekBarChangeListener(IOnSeekBarChangeListener l) => _listener = l;
 
 		internal override void SetProgress(int value, bool fromUser)
 		{
 			var before = Progress;
 			base.SetProgress(value, fromUser);
 			if (Progress == before) return;
-			_listener?.OnProgressChanged(this, Progress, fromUser);
 			ProgressChanged?.Invoke(this, new ProgressChangedEventArgs(this, Progress, fromUser));
 		}
 
 		/// <summary>The console drags the bar to a value: `text ID 80`.</summary>
 		public void EnterText(string value)
 		{
-			_listener?.OnStartTrackingTouch(this);
 			SetProgress(int.Parse(value), true);
-			_listener?.OnStopTrackingTouch(this);
 		}
 
 		public class ProgressChangedEventArgs : EventArgs

@@ -19,10 +19,6 @@ namespace Android.Widget
 		private IOnDismissListener _dismissListener;
 		private Activity _activity;
 
-		public PopupWindow(Context context) { }
-
-		public PopupWindow(View contentView, int width, int height) : this(contentView, width, height, false) { }
-
 		public PopupWindow(View contentView, int width, int height, bool focusable)
 		{
 			ContentView = contentView;
@@ -35,22 +31,14 @@ namespace Android.Widget
 		public int Width { get; set; }
 		public int Height { get; set; }
 		public bool Focusable { get; set; }
-		public bool OutsideTouchable { get; set; }
-		public bool Touchable { get; set; } = true;
 		public bool IsShowing { get; private set; }
-		public Drawable Background { get; private set; }
 
 		public event EventHandler DismissEvent;
 
 		public void SetOnDismissListener(IOnDismissListener listener) => _dismissListener = listener;
-		public void SetBackgroundDrawable(Drawable background) => Background = background;
 
 		/// <summary>Shows the content over the window of parent (its activity).</summary>
 		public void ShowAtLocation(View parent, GravityFlags gravity, int x, int y) => Show(parent);
-
-		public void ShowAsDropDown(View anchor) => Show(anchor);
-
-		public void ShowAsDropDown(View anchor, int xoff, int yoff) => Show(anchor);
 
 		private void Show(View parent)
 		{
@@ -63,8 +51,6 @@ namespace Android.Widget
 			}
 			DeviceConsole.Windows.Add(new StandIn.Window { Kind = "popup", Root = ContentView, Owner = this });
 		}
-
-		public void Update() { }
 
 		/// <summary>Closes the popup, then calls the dismiss listener and raises DismissEvent.</summary>
 		public void Dismiss()
@@ -103,14 +89,6 @@ namespace Android.Widget
 
 		public static Toast MakeText(Context context, string text, ToastLength duration) => new Toast(text, duration);
 
-		public static Toast MakeText(Context context, int resId, ToastLength duration) => new Toast(AppRes.String(resId), duration);
-
-		public static Toast MakeText(Context context, Java.Lang.ICharSequence text, ToastLength duration) => new Toast(text?.ToString(), duration);
-
-		public void SetText(string text) => _text = text;
-
 		public void Show() => Device.Print("toast", _text);
-
-		public void Cancel() { }
 	}
 }

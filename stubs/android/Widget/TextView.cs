@@ -1,5 +1,5 @@
-// Stand-in for Android.Widget's text views of Mono.Android (TextView, EditText, Button,
-// CompoundButton, Switch): text, hint, colours, input type, and text watchers raised with the real
+// Stand-in for Android.Widget's text views of Mono.Android (TextView, EditText
+// and Button): text, hint, colours, input type, and text watchers raised with the real
 // start/before/count of each change.
 using System;
 using System.Collections.Generic;
@@ -34,30 +34,16 @@ namespace Android.Widget
 			set => Replace(0, _text.Length, value ?? "");
 		}
 
-		public Java.Lang.ICharSequence TextFormatted
-		{
-			get => new Java.Lang.String(_text);
-			set => Text = value?.ToString();
-		}
-
-		public IEditable EditableText => new SpannableStringBuilder(_text);
-
 		public string Hint { get; set; }
 		public InputTypes InputType { get; set; } = InputTypes.ClassText;
 		public ColorStateList TextColors { get; private set; } = ColorStateList.ValueOf(Color.Black);
 		public int CurrentTextColor => TextColors.DefaultColor;
-		public float TextSize { get; set; } = 14 * Android.Util.DisplayMetrics.DeviceDensity;
-		public int Length() => _text.Length;
 
 		public event EventHandler<TextChangedEventArgs> BeforeTextChanged;
 		public event EventHandler<TextChangedEventArgs> TextChanged;
 		public event EventHandler<AfterTextChangedEventArgs> AfterTextChanged;
 
-		public void SetText(string text) => Text = text;
-		public void SetText(int resid) => Text = AppRes.String(resid);
 		public void SetTextColor(Color color) => TextColors = ColorStateList.ValueOf(color);
-		public void SetTextColor(ColorStateList colors) => TextColors = colors;
-		public void SetHint(int resid) => Hint = AppRes.String(resid);
 
 		public void AddTextChangedListener(ITextWatcher watcher) => _watchers.Add(watcher);
 		public void RemoveTextChangedListener(ITextWatcher watcher) => _watchers.Remove(watcher);
@@ -114,8 +100,6 @@ namespace Android.Widget
 			FocusableInTouchMode = true;
 		}
 
-		public void SetSelection(int index) { }
-
 		/// <summary>The console's typing: "VALUE" replaces the text in one change, "+X" types X one
 		/// character at a time, "-" deletes the last character.</summary>
 		public void EnterText(string value)
@@ -147,59 +131,5 @@ namespace Android.Widget
 	public class Button : TextView
 	{
 		public Button(Context context) : base(context) { Clickable = true; }
-	}
-
-	public class CompoundButton : Button
-	{
-		private bool _checked;
-
-		public CompoundButton(Context context) : base(context) { }
-
-		public bool Checked
-		{
-			get => _checked;
-			set
-			{
-				if (_checked == value) return;
-				_checked = value;
-				CheckedChange?.Invoke(this, new CheckedChangeEventArgs(value));
-			}
-		}
-
-		public event EventHandler<CheckedChangeEventArgs> CheckedChange;
-
-		public void Toggle() => Checked = !Checked;
-
-		public override bool PerformClick()
-		{
-			if (!Enabled) return false;
-			Toggle();
-			base.PerformClick();
-			return true;
-		}
-
-		protected internal override void ApplyXmlAttribute(string name, string value)
-		{
-			if (name == "checked") _checked = value == "true";
-			else base.ApplyXmlAttribute(name, value);
-		}
-
-		public override string Describe() => base.Describe() + (Checked ? " [checked]" : "");
-
-		public class CheckedChangeEventArgs : EventArgs
-		{
-			public CheckedChangeEventArgs(bool isChecked) { IsChecked = isChecked; }
-			public bool IsChecked { get; }
-		}
-	}
-
-	public class Switch : CompoundButton
-	{
-		public Switch(Context context) : base(context) { }
-	}
-
-	public class CheckBox : CompoundButton
-	{
-		public CheckBox(Context context) : base(context) { }
 	}
 }
