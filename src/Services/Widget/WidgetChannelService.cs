@@ -22,7 +22,7 @@ namespace RokuRemote.Services.Widget
             return new ChannelViewsFactory(this, intent.GetIntArrayExtra("appWidgetId"));
         }
 
-        private class ChannelViewsFactory : Java.Lang.Object, IRemoteViewsFactory
+        private class ChannelViewsFactory : WidgetListFactory
         {
             private readonly Context _context;
 
@@ -41,38 +41,13 @@ namespace RokuRemote.Services.Widget
                 _widgetIds = widgetIds ?? new int[0];
             }
 
-            public int Count => _channels.Count;
-
-            public bool HasStableIds => false;
-
-            public RemoteViews LoadingView => null;
-
-            public int ViewTypeCount => 1;
-
-            public void OnCreate()
-            {
-                Load();
-            }
-
-            public void OnDataSetChanged()
-            {
-                Load();
-            }
-
-            public void OnDestroy()
-            {
-            }
-
-            public long GetItemId(int position)
-            {
-                return position;
-            }
+            public override int Count => _channels.Count;
 
             /// <summary>
             /// The icon is downloaded here, off the UI thread; a failed download leaves the
             /// layout's image.
             /// </summary>
-            public RemoteViews GetViewAt(int position)
+            public override RemoteViews GetViewAt(int position)
             {
                 var id = _channels[position];
                 var rv = new RemoteViews(_context.PackageName, Resource.Layout.widget_channel_item);
@@ -100,7 +75,7 @@ namespace RokuRemote.Services.Widget
                 return rv;
             }
 
-            private void Load()
+            protected override void Load()
             {
                 SqlManager.Instance.Init();
                 var db = SqlManager.Instance.Connection();

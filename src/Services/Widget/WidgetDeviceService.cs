@@ -25,7 +25,7 @@ namespace RokuRemote.Services.Widget
             return new DeviceViewsFactory(this);
         }
 
-        private class DeviceViewsFactory : Java.Lang.Object, IRemoteViewsFactory
+        private class DeviceViewsFactory : WidgetListFactory
         {
             private readonly Context _context;
             private List<string> _names = new List<string>();
@@ -35,34 +35,9 @@ namespace RokuRemote.Services.Widget
                 _context = context;
             }
 
-            public int Count => _names.Count;
+            public override int Count => _names.Count;
 
-            public bool HasStableIds => false;
-
-            public RemoteViews LoadingView => null;
-
-            public int ViewTypeCount => 1;
-
-            public void OnCreate()
-            {
-                Load();
-            }
-
-            public void OnDataSetChanged()
-            {
-                Load();
-            }
-
-            public void OnDestroy()
-            {
-            }
-
-            public long GetItemId(int position)
-            {
-                return position;
-            }
-
-            public RemoteViews GetViewAt(int position)
+            public override RemoteViews GetViewAt(int position)
             {
                 var name = _names[position];
                 var rv = new RemoteViews(_context.PackageName, Resource.Layout.widget_device_item);
@@ -74,7 +49,7 @@ namespace RokuRemote.Services.Widget
                 return rv;
             }
 
-            private void Load()
+            protected override void Load()
             {
                 SqlManager.Instance.Init();
                 var names = SqlManager.Instance.Connection().Table<RokuDevice>().ToList()
