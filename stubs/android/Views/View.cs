@@ -38,7 +38,6 @@ namespace Android.Views
 		}
 
 		private static readonly IBinder Token = new WindowTokenBinder();
-		private static View _focused;
 
 		private IOnClickListener _clickListener;
 		private IOnLongClickListener _longClickListener;
@@ -201,7 +200,6 @@ namespace Android.Views
 		public bool RequestFocus()
 		{
 			if (!Focusable && !FocusableInTouchMode) return false;
-			_focused = this;
 			return true;
 		}
 

@@ -22,7 +22,6 @@ namespace Android.Widget
 		public Color? ColorFilterColor { get; private set; }
 		public int ImageAlpha { get; set; } = 255;
 		public bool AdjustViewBounds { get; private set; }
-		private ScaleType _scaleType = ScaleType.FitCenter;
 
 		public void SetImageResource(int resId)
 		{
@@ -40,7 +39,7 @@ namespace Android.Widget
 
 		public void SetColorFilter(Color color) => ColorFilterColor = color;
 		public void SetAdjustViewBounds(bool adjustViewBounds) => AdjustViewBounds = adjustViewBounds;
-		public void SetScaleType(ScaleType scaleType) => _scaleType = scaleType;
+		public void SetScaleType(ScaleType scaleType) { }
 
 		protected internal override void ApplyXmlAttribute(string name, string value)
 		{
