@@ -50,6 +50,20 @@ namespace RokuRemote.Tests
 		}
 
 		[Fact]
+		public void RefreshChecksTheBoxAndReportsOneThatStoppedAnswering()
+		{
+			using var boxes = new Boxes();
+			using var run = StartRemote(boxes);
+			run.Run("tap collapsed_view", "tap RefreshButton");
+			Assert.True(Until(run, () => run.Screen() is var s && s.Contains("RefreshButton: Button \"Refresh\"\n") && !s.Contains("spinning")));
+
+			boxes.Dispose();
+			run.Run("tap RefreshButton");
+			Assert.True(Until(run, () => run.Run("notifications").Contains("Oops! This device isn't connected anymore!")));
+			Assert.Contains("[activity] started MainActivity", run.Run("notification 1"));
+		}
+
+		[Fact]
 		public void TheSleepTimerPressesPowerOnceAfterFiveMinutes()
 		{
 			using var boxes = new Boxes();

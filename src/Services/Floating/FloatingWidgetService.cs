@@ -301,7 +301,22 @@ namespace RokuRemote.Services.Floating
         }
         private void CheckConnectedDeviceAction(bool last = false)
         {
-            RemoteButtonHandler.ConnectionProgSpinnersVisibility(false);
+            var token = _connectionCheckerToken = new CancellationTokenSource();
+            Task.Run(async () =>
+            {
+                var connected = await _remote.CheckConnectionStatus();
+                _Handler.Post(() =>
+                {
+                    if (token.IsCancellationRequested) return;
+                    FloatingView.FindViewById<Button>(Resource.Id.RefreshButton).Enabled = true;
+                    FloatingView.FindViewById<ProgressBar>(Resource.Id.connectionChecker).Visibility = ViewStates.Gone;
+                    RemoteButtonHandler.ConnectionProgSpinnersVisibility(false);
+                    if (!connected)
+                    {
+                        NotificationHelperActivity.ChangeToDisconnectNotification(this);
+                    }
+                });
+            });
         }
         public override void OnConfigurationChanged(Configuration newConfig)
         {
