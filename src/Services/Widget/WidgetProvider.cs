@@ -217,8 +217,9 @@ namespace RokuRemote.Services.Widget
                 return;
             }
 
-            // A blank RemoteViews built from the layout. UpdateAppWidget only applies the
-            // visibility and text changes set on it below.
+            // A blank RemoteViews built from the layout. PartiallyUpdateAppWidget merges only the
+            // visibility and text changes set on it below into the widget, so its buttons and
+            // lists keep their intents.
             var updateView = new RemoteViews(context.PackageName, GetLayout(context));
 
             var managr = AppWidgetManager.GetInstance(context);
@@ -383,7 +384,7 @@ namespace RokuRemote.Services.Widget
                     }
 
                     SetTitleText(updateView, handler?.NickName ?? "");
-                    managr.UpdateAppWidget(widgetId, updateView);
+                    managr.PartiallyUpdateAppWidget(widgetId, updateView);
                     break;
                 case Resource.Id.additional_controls:
                     Hide(updateView, Resource.Id.changer);
@@ -391,7 +392,7 @@ namespace RokuRemote.Services.Widget
 
                     SetTitleText(updateView, "Additional Controls");
 
-                    managr.UpdateAppWidget(widgetId, updateView);
+                    managr.PartiallyUpdateAppWidget(widgetId, updateView);
                     break;
                 case Resource.Id.tv_control:
                     Hide(updateView, Resource.Id.changer);
@@ -399,7 +400,7 @@ namespace RokuRemote.Services.Widget
 
                     SetTitleText(updateView, "TV Controls");
 
-                    managr.UpdateAppWidget(widgetId, updateView);
+                    managr.PartiallyUpdateAppWidget(widgetId, updateView);
                     break;
                 case Resource.Id.listButton:
                     if (Type == WidgetType.Collapsed)
@@ -418,7 +419,7 @@ namespace RokuRemote.Services.Widget
                     // The widget id array comes from the click intent's extras. It is null if the
                     // sender did not add it.
                     PopulateDeviceList(context, updateView, intent.GetIntArrayExtra("appWidgetIds"));
-                    managr.UpdateAppWidget(widgetId, updateView);
+                    managr.PartiallyUpdateAppWidget(widgetId, updateView);
                     break;
                 case Resource.Id.favorites:
                     if (Type == WidgetType.Collapsed)
@@ -435,7 +436,7 @@ namespace RokuRemote.Services.Widget
                     SetTitleText(updateView, "Favorite Channels");
 
                     PopulateChannelList(context, updateView, intent.GetIntArrayExtra("appWidgetIds"));
-                    managr.UpdateAppWidget(widgetId, updateView);
+                    managr.PartiallyUpdateAppWidget(widgetId, updateView);
                     break;
                 // A tap on a list item. DeviceName means a device was picked, and Channel means a
                 // favourite should be launched on the current remote.
@@ -452,9 +453,13 @@ namespace RokuRemote.Services.Widget
                         }
 
                         var devices = SqlManager.Instance.Connection().Table<RokuDevice>();
-                        // First throws if no device has this nickname, for example one deleted
-                        // after the list was drawn.
-                        var device = devices.First(f => f.NickName == devicename);
+                        // A device deleted or renamed after the list was drawn is not found, and
+                        // its row is ignored like the placeholder.
+                        var device = devices.FirstOrDefault(f => f.NickName == devicename);
+                        if (device == null)
+                        {
+                            return;
+                        }
 
                         if (handler == null)
                         {
@@ -481,7 +486,7 @@ namespace RokuRemote.Services.Widget
 
                         SetTitleText(updateView, devicename);
 
-                        managr.UpdateAppWidget(widgetId, updateView);
+                        managr.PartiallyUpdateAppWidget(widgetId, updateView);
                     }
                     else if (chan != null)
                     {

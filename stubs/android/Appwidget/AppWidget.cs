@@ -33,7 +33,11 @@ namespace Android.Appwidget
 
 		/// <summary>The first update of a widget inflates the views' layout; later ones apply onto
 		/// the widget already shown (a different layout is inflated afresh).</summary>
-		public void UpdateAppWidget(int appWidgetId, RemoteViews views) => MainLoop.Post(() => Launcher.Update(appWidgetId, views));
+		public void UpdateAppWidget(int appWidgetId, RemoteViews views) => MainLoop.Post(() => Launcher.Update(appWidgetId, views, false));
+
+		/// <summary>Applies the views' operations onto the widget already shown, whatever layout
+		/// they name, as Android merges them into the widget's views; nothing before a first update.</summary>
+		public void PartiallyUpdateAppWidget(int appWidgetId, RemoteViews views) => MainLoop.Post(() => Launcher.Update(appWidgetId, views, true));
 
 		/// <summary>Null for an id that no placed widget has.</summary>
 		public AppWidgetProviderInfo GetAppWidgetInfo(int appWidgetId) =>

@@ -64,11 +64,11 @@ namespace StandIn
 			return widget;
 		}
 
-		internal static void Update(int id, RemoteViews views)
+		internal static void Update(int id, RemoteViews views, bool partial)
 		{
 			var widget = Placed.FirstOrDefault(w => w.Id == id);
-			if (widget == null) return;
-			if (widget.Root == null || widget.LayoutId != views.LayoutId)
+			if (widget == null || (partial && widget.Root == null)) return;
+			if (!partial && (widget.Root == null || widget.LayoutId != views.LayoutId))
 			{
 				widget.Root = Inflate(views.LayoutId);
 				widget.LayoutId = views.LayoutId;
