@@ -26,7 +26,7 @@ namespace RokuRemote.Tests
 				("tap keyboardButton", null), ("text hiddenEditText +a", "keypress Lit_a"), ("text hiddenEditText \"+ \"", "keypress Lit_+"),
 				("text hiddenEditText -", "keypress Backspace"), ("tap keyboardButton", null),
 				("tap swipeToggleButtonLeft", null), ("fling swipePad 0 -300", "keypress Up"), ("tap swipePad", "keypress Select"),
-				("tap channel_art#1", "launch 74519") })
+				("tap channel_art#2", "launch 99999 (unknown)"), ("tap homeButtonSwipe", "keypress Home"), ("tap channel_art#1", "launch 74519") })
 			{
 				Sends(run, boxes, command, sent);
 			}
@@ -99,7 +99,7 @@ namespace RokuRemote.Tests
 			Assert.True(boxes.Saw("[Roku Ultra] keypress VolumeMute"));
 		}
 
-		/// <summary>A fresh app (the first box saved, Pluto TV its favourite, past the intro; Pro when asked) or
+		/// <summary>A fresh app (the first box saved, Pluto TV and a channel since removed from the box its favourites, past the intro; Pro when asked) or
 		/// a restart on DATADIR, whose floating remote is started by tapping the online box, as a person does.</summary>
 		private static AppRun StartRemote(Boxes boxes, string dataDir = null, bool pro = false)
 		{
@@ -110,7 +110,7 @@ namespace RokuRemote.Tests
 				using var db = new SQLiteConnection(Path.Combine(run.DataDir, "files", "rokuremote.db3"));
 				db.CreateTable<RokuDevice>();
 				db.Insert(new RokuDevice { SerialNumber = "YN00AA000001", ModelName = "Roku Ultra", NickName = "Roku Ultra", Endpoint = boxes.Endpoint(0),
-					SavedApps = new List<string> { "74519" }, Action1 = RemoteButton.Play, Action2 = RemoteButton.Home, Action3 = RemoteButton.Back,
+					SavedApps = new List<string> { "74519", "99999" }, Action1 = RemoteButton.Play, Action2 = RemoteButton.Home, Action3 = RemoteButton.Back,
 					Action4 = RemoteButton.Select, Action5 = RemoteButton.VolumeMute });
 			}
 			if (pro) run.CallStandIn("StandIn.Billing", "SetPaidForTest", true, new[] { "pro_monthly" });

@@ -55,6 +55,7 @@ namespace RokuRemote.Services.Floating
         internal TimerReturnPackage TimerPackage { get; private set; }
         private FeatureFallbackHandler _runButtonCollorCheckFallbackHandler = new FeatureFallbackHandler(2);
         private bool _isSafeToClick = true;
+        private bool _isDestroyed;
         private FeatureFallbackHandler _loadSavedChannelsFeatureFallbackHandler = new FeatureFallbackHandler(2);
         internal static void StartService(Context context, Roku.RokuRemote remote, bool isPro)
         {
@@ -321,6 +322,8 @@ namespace RokuRemote.Services.Floating
         public override void OnConfigurationChanged(Configuration newConfig)
         {
             base.OnConfigurationChanged(newConfig);
+            // Without the on-screen widget nothing was added to the window manager.
+            if (FloatingView == null) return;
             
             // Any orientation change rebuilds the remove target and re-reads the screen size, so
             // drag limits match the new screen.
@@ -418,6 +421,8 @@ namespace RokuRemote.Services.Floating
 
             if (FloatingView != null)
                 WindowManager.RemoveView(FloatingView);
+            if (RemoveWidgetView != null)
+                WindowManager.RemoveView(RemoveWidgetView);
             if (_connectionCheckerToken != null)
             {
                 _connectionCheckerToken.Cancel();
@@ -426,6 +431,7 @@ namespace RokuRemote.Services.Floating
             // loop and the delayed connection check.
             if (_Handler != null) _Handler.RemoveCallbacksAndMessages(null);
             if (_motionHandler != null) _motionHandler.Finish();
+            _isDestroyed = true;
             base.OnDestroy();
         }
 
@@ -567,7 +573,8 @@ namespace RokuRemote.Services.Floating
                             var url = new Java.Net.URL(_remote.GetDevice().Endpoint + "/query/icon/" + app.App.Id);
                             // This network read runs on the worker thread started by Task.Run, not
                             // on the UI thread.
-                            _icon = BitmapFactory.DecodeStream(url.OpenConnection().InputStream);
+                            using var stream = url.OpenConnection().InputStream;
+                            _icon = BitmapFactory.DecodeStream(stream);
                         }
                         _prevChannelId = app.App.Id;                  
                     }
@@ -576,6 +583,8 @@ namespace RokuRemote.Services.Floating
                     // because they must not run on the worker thread.
                     _Handler.Post(() =>
                     {
+                        // A check that ends after the service posts no notification of its own.
+                        if (_isDestroyed) return;
                         MediaStyleNotificationProcessor p = new MediaStyleNotificationProcessor(this, _icon);
                         var newColor = ReturnCorrectButtonColor(p, app.App.Id);
                         var no = NotificationHelperActivity.ChangeNotificationChannel(this, newColor, _icon, app.App.Name, _isPro, _remote);
@@ -852,8 +861,6 @@ namespace RokuRemote.Services.Floating
                 switch (b)
                 {
                     case RemoteButton.Back:
-                        // Each command's result sets the flag, so a command returning false blocks
-                        // every later press.
                         _isSafeToClick =  await r.Back();
                         break;
                     case RemoteButton.Down:
@@ -893,7 +900,7 @@ namespace RokuRemote.Services.Floating
                         _isSafeToClick = await r.InstantReplay();
                         break;
                     case RemoteButton.LaunchChannel:
-                        // A null channel sends nothing and leaves the flag false.
+                        // A null channel sends nothing.
                         if (channel != null)
                             _isSafeToClick = await r.LaunchApp(channel);
                         break;
@@ -916,6 +923,8 @@ namespace RokuRemote.Services.Floating
                         _isSafeToClick = await r.TvChanUp();
                         break;
                 }
+                // Whatever the command returned, the next press may go.
+                _isSafeToClick = true;
             }).Start();
         }
         private void ToggleSavedChannels(bool flag = false)
@@ -1013,6 +1022,7 @@ namespace RokuRemote.Services.Floating
             private readonly EditText _text;
 
             private int _length;
+            private Task _sending = Task.CompletedTask;
             public TextListener(Roku.RokuRemote remote, InputMethodManager manager, EditText text)
             {
                 _remote = remote;
@@ -1028,45 +1038,43 @@ namespace RokuRemote.Services.Floating
 
             /// <summary>
             /// Every edit is sent as a key press: a shorter text sends one backspace, a longer text
-            /// sends its last character.
+            /// sends its last character. The text is read here on the UI thread, and each key is
+            /// sent after the one before it.
             /// </summary>
             public void OnTextChanged(Java.Lang.ICharSequence s, int start, int before, int count)
             {
-                Task.Run(async () =>
+                // Unchanged length means no characters were added or removed, so nothing is
+                // sent.
+                if (s.Length() != _length)
                 {
-                    // Unchanged length means no characters were added or removed, so nothing is
-                    // sent.
-                    if (s.Length() != _length)
-                    {
 
-                        _length = s.Length();
-                        // Deleting several characters at once still sends only one backspace.
-                        if (before > count)
+                    _length = s.Length();
+                    // Deleting several characters at once still sends only one backspace.
+                    if (before > count)
+                    {
+                        _sending = _sending.ContinueWith(t => _remote.SendBackspace()).Unwrap();
+                    }
+                    else if (s.Length() > 0)
+                    {
+                        // A typed newline closes the keyboard and hides the field instead of
+                        // being sent to the device.
+                        if (s.SubSequence(s.Length() - 1, s.Length()).ToString().ToLower() ==
+                            "\n")
                         {
-                            await _remote.SendBackspace();
+                            _inputManager.HideSoftInputFromWindow(_text.WindowToken, 0);
+                            _text.Visibility = ViewStates.Gone;
                         }
-                        else if (s.Length() > 0)
+                        else
                         {
-                            // A typed newline closes the keyboard and hides the field instead of
-                            // being sent to the device.
-                            if (s.SubSequence(s.Length() - 1, s.Length()).ToString().ToLower() ==
-                                "\n")
-                            {
-                                _inputManager.HideSoftInputFromWindow(_text.WindowToken, 0);
-                                _text.Visibility = ViewStates.Gone;
-                            }
-                            else
-                            {
-                                var word = s.SubSequence(s.Length() - 1, s.Length()).ToString();
-                                // A space is sent as '+', the device's encoding of a space in the
-                                // key request.
-                                if (word == " ")
-                                    word = "+";
-                                await _remote.SendKey(word);
-                            }
+                            var word = s.SubSequence(s.Length() - 1, s.Length()).ToString();
+                            // A space is sent as '+', the device's encoding of a space in the
+                            // key request.
+                            if (word == " ")
+                                word = "+";
+                            _sending = _sending.ContinueWith(t => _remote.SendKey(word)).Unwrap();
                         }
                     }
-                });
+                }
             }
         }
     }
