@@ -27,6 +27,10 @@ namespace RokuRemote.Services.Notifications
         /// null check.
         /// </summary>
         public readonly RokuDevice _workingDevice;
+        /// <summary>
+        /// One media session serves every build, since each session lives until it is released.
+        /// </summary>
+        private static MediaSessionCompat _mediaSession;
 
         public NotificationFactory(Context context, RokuDevice device)
         {
@@ -99,9 +103,9 @@ namespace RokuRemote.Services.Notifications
         {
             var builder = BuildPersistentNotification(context, color, icon, content, title);
 
-            // A new media session is created on each build so MediaStyle can be given a session
-            // token.
-            var playbackStateBuilder = new MediaSessionCompat(context, "session");
+            // The media session is made on the first build and kept, so MediaStyle can be given
+            // its token on every build.
+            var playbackStateBuilder = _mediaSession ??= new MediaSessionCompat(context.ApplicationContext, "session");
 
             if (Helpers.IsVersion11())
             {

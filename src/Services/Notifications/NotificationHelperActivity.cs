@@ -24,8 +24,9 @@ namespace RokuRemote.Services.Notifications
         static NotificationFactory _notificationFactory;
 
         /// <summary>
-        /// The remote used for notification actions. It is set only by the device overload of
-        /// StartForeground, so OnReceive and PushNotification need that call first.
+        /// The remote used for notification actions. It is set by the device overload of
+        /// StartForeground, or by ChangeNotificationChannel when it rebuilds a blank factory, so
+        /// OnReceive and PushNotification need one of those calls first.
         /// </summary>
         static RokuRemote.Roku.RokuRemote Remote { get; set; }
 
@@ -65,6 +66,7 @@ namespace RokuRemote.Services.Notifications
 
             if (_notificationFactory._workingDevice == null)
             {
+                Remote = remote;
                 _notificationFactory = new NotificationFactory(context, remote.GetDevice());
             }
 
@@ -87,8 +89,8 @@ namespace RokuRemote.Services.Notifications
                 Helpers.StringToRemoteButton((string)intent.Extras.Get(NotificationHelperActivityConsts.Key));
 
             // Commands run on a separate task so the receiver returns quickly. The task is not
-            // awaited, so failures are never seen here.
-            var task = new System.Threading.Tasks.Task(async () =>
+            // awaited, so a failure stays in it and is never seen here.
+            System.Threading.Tasks.Task.Run(async () =>
             {
                 switch (action)
                 {
@@ -151,7 +153,6 @@ namespace RokuRemote.Services.Notifications
                         break;
                 }
             });
-            task.Start();
         }
     }
 }
