@@ -179,6 +179,7 @@ namespace RokuRemote.Activities
             _toggleAutoChangeButtonColor.Checked = Settings.AutoColorChangeButtons;
             _autoLoad.Checked = Settings.AutoLoad;
             _largeHsWidget.Checked = Settings.LargeHsWidget;
+            _showOnscreenWidget.Checked = Settings.ShowOnscreenWidget;
         }
 
         /// <summary>
