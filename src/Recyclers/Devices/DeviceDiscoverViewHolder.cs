@@ -75,7 +75,7 @@ namespace RokuRemote.Recyclers.Devices
                 {
                     // Spaces, commas, semicolons and line breaks are stripped from the typed text.
                     string ip = input.Text.Replace(" ", "").Replace(",", "").Replace("\n", "").Replace("\t", "").Replace("\r", "").Replace(";", "");
-                    if (!ip.Contains(":"))
+                    if (!ip.Replace("http://", "").Contains(":"))
                     {
                         ip = ip + ":8060/";
                     }

@@ -75,7 +75,7 @@ namespace RokuRemote.Recyclers.Devices {
             if(!Settings.DarkMode) {
                 Img.ImageTintList = ColorStateList.ValueOf(Color.ParseColor("#662D91"));
             }else {
-                if(IsOnline == false)
+                if(remote.IsOnline == false)
                     Img.ImageTintList = ColorStateList.ValueOf(MainActivity.ThemeSecondaryTextColor);
                 else
                     Img.ImageTintList = ColorStateList.ValueOf(MainActivity.ThemePrimaryTextColor);
