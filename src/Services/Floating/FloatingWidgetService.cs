@@ -53,7 +53,7 @@ namespace RokuRemote.Services.Floating
         internal RemoteButtonHandler RemoteButtonHandler { get; private set; }
         public Handler _Handler { get; private set; } = new Handler();
         internal TimerReturnPackage TimerPackage { get; private set; }
-        private FeatureFallbackHandler _runButtonCollorCheckFallbackHandler = new FeatureFallbackHandler(2);
+        private FeatureFallbackHandler _runButtonColorCheckFallbackHandler = new FeatureFallbackHandler(2);
         private bool _isSafeToClick = true;
         private bool _isDestroyed;
         private FeatureFallbackHandler _loadSavedChannelsFeatureFallbackHandler = new FeatureFallbackHandler(2);
@@ -106,7 +106,7 @@ namespace RokuRemote.Services.Floating
             _Handler.PostDelayed(this, 10000);
         }
         public override IBinder OnBind(Intent intent) => null;
-        private void GetThemeBgColor()
+        private void ApplyThemeBackground()
         {
             var value = new TypedValue();
             Theme.ResolveAttribute(Android.Resource.Attribute.WindowBackground, value, true);
@@ -114,13 +114,11 @@ namespace RokuRemote.Services.Floating
             // colour range can be used directly as a colour.
             if (value.Type >= DataType.FirstColorInt && value.Type <= DataType.LastColorInt)
             {
-                int color = value.Data;
-                ExpandedView.SetBackgroundColor(new Android.Graphics.Color(color));
+                ExpandedView.SetBackgroundColor(new Android.Graphics.Color(value.Data));
             }
             else
             { 
-                var d = ContextCompat.GetDrawable(this, value.ResourceId);
-                this.ExpandedView.Background = d;
+                this.ExpandedView.Background = ContextCompat.GetDrawable(this, value.ResourceId);
             }
         }
         private int GetBgcolor()
@@ -150,7 +148,7 @@ namespace RokuRemote.Services.Floating
             {
                 WindowManager = this.GetSystemService(WindowService).JavaCast<IWindowManager>();
 
-                if (Settings.WidgetSize == 0)
+                if (Settings.WidgetSize == WidgetSize.Small)
                 {
                     FloatingView = LayoutInflater.From(this).Inflate(Resource.Layout.fs_widget_small, null);
                 
@@ -167,13 +165,13 @@ namespace RokuRemote.Services.Floating
                 {
                     // The same notification id is used on every path, so later StartForeground
                     // calls replace this notification rather than adding a second one.
-                    StartForeground(481516, NotificationHelperActivity.StartForeground(this));
+                    StartForeground(NotificationHelperActivity.NOTIFICATION_ID, NotificationHelperActivity.StartForeground(this));
                     MainActivity.StartActivity(this, false);
                     FloatingWidgetService.StopService(this);
                 }
                 else
                 {
-                    StartForeground(481516, NotificationHelperActivity.StartForeground(this, _remote, _isPro));
+                    StartForeground(NotificationHelperActivity.NOTIFICATION_ID, NotificationHelperActivity.StartForeground(this, _remote, _isPro));
                 }
                 Bundle bundle = new Bundle();
                 Helpers.GetFirebaseAnalytics(this).LogEvent("widget_open", bundle);
@@ -181,13 +179,13 @@ namespace RokuRemote.Services.Floating
                 if (isDarkTheme)
                 {
                    
-                    View ll = FloatingView.FindViewById(Resource.Id.widgetPanelBg);
+                    View panelBackground = FloatingView.FindViewById(Resource.Id.widgetPanelBg);
 
-                    ImageView im = FloatingView.FindViewById<ImageView>(Resource.Id.toggle);
+                    ImageView logoImage = FloatingView.FindViewById<ImageView>(Resource.Id.toggle);
                     
-                    ll.BackgroundTintList = ColorStateList.ValueOf(new Android.Graphics.Color(GetBgcolor()));
+                    panelBackground.BackgroundTintList = ColorStateList.ValueOf(new Android.Graphics.Color(GetBgcolor()));
 
-                    im.SetColorFilter(Android.Graphics.Color.White);
+                    logoImage.SetColorFilter(Android.Graphics.Color.White);
                     
                 }
 
@@ -266,14 +264,14 @@ namespace RokuRemote.Services.Floating
                 // notification stays available.
                 if (_remote == null)
                 {
-                    StartForeground(481516, NotificationHelperActivity.StartForeground(this));
+                    StartForeground(NotificationHelperActivity.NOTIFICATION_ID, NotificationHelperActivity.StartForeground(this));
                     MainActivity.StartActivity(this, false);
                     FloatingWidgetService.StopService(this);
 
                 }
                 else
                 {
-                    StartForeground(481516, NotificationHelperActivity.StartForeground(this, _remote, _isPro));
+                    StartForeground(NotificationHelperActivity.NOTIFICATION_ID, NotificationHelperActivity.StartForeground(this, _remote, _isPro));
                 }
             }
         }
@@ -409,7 +407,7 @@ namespace RokuRemote.Services.Floating
             CollapsedView = FloatingView.FindViewById(Resource.Id.layoutCollapsed);
             ExpandedView = FloatingView.FindViewById(Resource.Id.layoutExpanded);
 
-            GetThemeBgColor();
+            ApplyThemeBackground();
 
         }
 
@@ -544,7 +542,7 @@ namespace RokuRemote.Services.Floating
 
             // After enough failures the fallback handler switches the colour check off for the
             // life of this service.
-            if (_runButtonCollorCheckFallbackHandler.IsTriggered()) return;
+            if (_runButtonColorCheckFallbackHandler.IsTriggered()) return;
             if (!Settings.AutoColorChangeButtons)
             {
                 return;
@@ -553,8 +551,7 @@ namespace RokuRemote.Services.Floating
             {
                 try
                 {
-                    var a = await _remote.GetActiveApp();
-                    var app = a;
+                    var app = await _remote.GetActiveApp();
                     // A null id becomes empty so the comparison and the default-icon test below
                     // can use it.
                     if (app.App.Id == null) app.App.Id = "";
@@ -597,7 +594,7 @@ namespace RokuRemote.Services.Floating
                 catch (Exception)
                 {
                     // Any failure, network or otherwise, counts toward disabling the colour check.
-                    _runButtonCollorCheckFallbackHandler.Trigger();
+                    _runButtonColorCheckFallbackHandler.Trigger();
                 }
             });
 
@@ -777,40 +774,40 @@ namespace RokuRemote.Services.Floating
                     break;
             }
         }
-        private void ToggleSwipePad(bool flag = false)
+        private void ToggleSwipePad(bool forceOpen = false)
         {
 
-            View lay = FloatingView.FindViewById<View>(Resource.Id.LayoutSwipePad);
-            View lay2 = FloatingView.FindViewById<View>(Resource.Id.widgetHolder);
+            View swipePadLayout = FloatingView.FindViewById<View>(Resource.Id.LayoutSwipePad);
+            View mainControlsLayout = FloatingView.FindViewById<View>(Resource.Id.widgetHolder);
 
 
-            ImageButton toggle = FloatingView.FindViewById<ImageButton>(Resource.Id.swipeToggleButtonLeft);
-            ImageButton toggle2 = FloatingView.FindViewById<ImageButton>(Resource.Id.swipeToggleButtonRight);
+            ImageButton leftToggleButton = FloatingView.FindViewById<ImageButton>(Resource.Id.swipeToggleButtonLeft);
+            ImageButton rightToggleButton = FloatingView.FindViewById<ImageButton>(Resource.Id.swipeToggleButtonRight);
 
 
             // True forces the pad open; otherwise the pad and the main controls swap visibility.
-            if (flag || lay.Visibility == ViewStates.Gone)
+            if (forceOpen || swipePadLayout.Visibility == ViewStates.Gone)
             {
-                lay.Visibility = ViewStates.Visible;
-                lay2.Visibility = ViewStates.Gone;
+                swipePadLayout.Visibility = ViewStates.Visible;
+                mainControlsLayout.Visibility = ViewStates.Gone;
 
-                toggle.SetImageResource(Resource.Drawable.compress_arrows_alt);
-                toggle2.SetImageResource(Resource.Drawable.compress_arrows_alt);
+                leftToggleButton.SetImageResource(Resource.Drawable.compress_arrows_alt);
+                rightToggleButton.SetImageResource(Resource.Drawable.compress_arrows_alt);
             }
             else
             {
-                lay.Visibility = ViewStates.Gone;
-                lay2.Visibility = ViewStates.Visible;
+                swipePadLayout.Visibility = ViewStates.Gone;
+                mainControlsLayout.Visibility = ViewStates.Visible;
 
-                toggle.SetImageResource(Resource.Drawable.expand_arrows_alt);
-                toggle2.SetImageResource(Resource.Drawable.expand_arrows_alt);
+                leftToggleButton.SetImageResource(Resource.Drawable.expand_arrows_alt);
+                rightToggleButton.SetImageResource(Resource.Drawable.expand_arrows_alt);
             }
 
             // Only user toggles are saved; forced opens while restoring state leave the setting as
             // it is.
-            if (!flag)
+            if (!forceOpen)
             {
-                Settings.ShowSwipePad = lay.Visibility == ViewStates.Gone ? false : true;
+                Settings.ShowSwipePad = swipePadLayout.Visibility == ViewStates.Gone ? false : true;
             }
         }
         /// <summary>
@@ -826,12 +823,12 @@ namespace RokuRemote.Services.Floating
             _motionHandler.SetIsExpanded(false);
             _motionHandler.SlideClose(ExpandedView, CollapsedView);
 
-            TimerPreferenceActivity.OpenSettingsScreen(this, (TimerReturnPackage func) => 
+            TimerPreferenceActivity.OpenSettingsScreen(this, (TimerReturnPackage timerSettings) => 
             {
                 // A timer switched off in the dialog clears any running countdown.
-                if (func.OnOffSwitch)
+                if (timerSettings.OnOffSwitch)
                 {
-                    TimerPackage = func;
+                    TimerPackage = timerSettings;
                 }
                 else
                 {
@@ -927,55 +924,55 @@ namespace RokuRemote.Services.Floating
                 _isSafeToClick = true;
             }).Start();
         }
-        private void ToggleSavedChannels(bool flag = false)
+        private void ToggleSavedChannels(bool forceOpen = false)
         {
-            View lay = FloatingView.FindViewById(Resource.Id.LayoutSavedChannels);
+            View savedChannelsLayout = FloatingView.FindViewById(Resource.Id.LayoutSavedChannels);
             // True forces the panel open without changing the saved setting; false toggles and
             // saves.
-            if (flag || lay.Visibility == ViewStates.Gone)
+            if (forceOpen || savedChannelsLayout.Visibility == ViewStates.Gone)
             {
-                lay.Visibility = ViewStates.Visible;
+                savedChannelsLayout.Visibility = ViewStates.Visible;
             }
             else
             {
-                lay.Visibility = ViewStates.Gone;
+                savedChannelsLayout.Visibility = ViewStates.Gone;
             }
 
-            if (!flag)
+            if (!forceOpen)
             {
-                Settings.ShowFavorites = lay.Visibility == ViewStates.Gone ? false : true;
+                Settings.ShowFavorites = savedChannelsLayout.Visibility == ViewStates.Gone ? false : true;
             }
         }
-        private void ToggleAdditionalCommands(bool flag = false)
+        private void ToggleAdditionalCommands(bool forceOpen = false)
         {
-            View lay = FloatingView.FindViewById(Resource.Id.additional_commands_layout);
-            if (flag || lay.Visibility == ViewStates.Gone)
+            View additionalCommandsLayout = FloatingView.FindViewById(Resource.Id.additional_commands_layout);
+            if (forceOpen || additionalCommandsLayout.Visibility == ViewStates.Gone)
             {
-                lay.Visibility = ViewStates.Visible;
+                additionalCommandsLayout.Visibility = ViewStates.Visible;
             }
             else
             {
-                lay.Visibility = ViewStates.Gone;
+                additionalCommandsLayout.Visibility = ViewStates.Gone;
             }
-            if (!flag)
+            if (!forceOpen)
             {
-                Settings.ShowAdditionalCommands = lay.Visibility == ViewStates.Gone ? false : true;
+                Settings.ShowAdditionalCommands = additionalCommandsLayout.Visibility == ViewStates.Gone ? false : true;
             }
         }
-        private void ToggleTVCommands(bool flag = false)
+        private void ToggleTVCommands(bool forceOpen = false)
         {
-            View lay = FloatingView.FindViewById(Resource.Id.tv_commands_layout);
-            if (flag || lay.Visibility == ViewStates.Gone)
+            View tvCommandsLayout = FloatingView.FindViewById(Resource.Id.tv_commands_layout);
+            if (forceOpen || tvCommandsLayout.Visibility == ViewStates.Gone)
             {
-                lay.Visibility = ViewStates.Visible;
+                tvCommandsLayout.Visibility = ViewStates.Visible;
             }
             else
             {
-                lay.Visibility = ViewStates.Gone;
+                tvCommandsLayout.Visibility = ViewStates.Gone;
             }
-            if (!flag)
+            if (!forceOpen)
             {
-                Settings.ShowTvCommands = lay.Visibility == ViewStates.Gone ? false : true;
+                Settings.ShowTvCommands = tvCommandsLayout.Visibility == ViewStates.Gone ? false : true;
             }
         }
         private void LoadSavedChannels()

@@ -179,8 +179,7 @@ namespace RokuRemote.Services.Floating
                         // The position is read back from the layout params after ResetPosition has
                         // run. The saved values persist across restarts, and DaysSinceUsed is
                         // reset because the widget was just touched.
-                        int x = ((WindowManagerLayoutParams)_widget.FloatingView.LayoutParameters).X;
-                        RokuRemote.Utilities.Settings.PreviousX = x;
+                        RokuRemote.Utilities.Settings.PreviousX = ((WindowManagerLayoutParams)_widget.FloatingView.LayoutParameters).X;
                         RokuRemote.Utilities.Settings.PreviousY = ((WindowManagerLayoutParams)_widget.FloatingView.LayoutParameters).Y;
                         RokuRemote.Utilities.Settings.DaysSinceUsed = 0;
                         RokuRemote.Utilities.Settings.SaveAllSettings(_widget);
@@ -321,23 +320,23 @@ namespace RokuRemote.Services.Floating
                 if (x_cord_now <= SzWindow.X / 2)
                 {
                     IsLeft = true;
-                    SetImageRotation(image, 90);
+                    SetArrowImage(image, 90);
                 }
                 else
                 {
                     IsLeft = false;
-                    SetImageRotation(image, -90);
+                    SetArrowImage(image, -90);
                 }
             }
             else
             {
                 if (IsLeft)
                 {
-                    SetImageRotation(image, 90);
+                    SetArrowImage(image, 90);
                 }
                 else
                 {
-                    SetImageRotation(image, -90);
+                    SetArrowImage(image, -90);
                 }
             }
 
@@ -364,12 +363,12 @@ namespace RokuRemote.Services.Floating
             if (Settings.PreviousX <= SzWindow.X / 2)
             {
                 IsLeft = true;
-                SetImageRotation(image, 90);
+                SetArrowImage(image, 90);
             }
             else
             {
                 IsLeft = false;
-                SetImageRotation(image, -90);
+                SetArrowImage(image, -90);
             }
 
             _widget.RemoteButtonHandler.ChangeViewElements(IsLeft);
@@ -378,7 +377,7 @@ namespace RokuRemote.Services.Floating
         /// <summary>
         /// Only 90 and -90 are handled. Any other value leaves the current image unchanged.
         /// </summary>
-        void SetImageRotation(ImageView view, int degrees)
+        void SetArrowImage(ImageView view, int degrees)
         {
             if (degrees == 90)
             {
@@ -504,9 +503,9 @@ namespace RokuRemote.Services.Floating
 
             // The panel slides in from just off its side of the screen to its resting spot. On the
             // left it starts at minus its width, on the right at the screen width.
-            var x = IsLeft == true ? 0 - v.Width : SzWindow.X;
-            var y = IsLeft == true ? 0 : 0;
-            var slide = new TranslateAnimation(x, y, 0, 0)
+            var fromX = IsLeft == true ? 0 - v.Width : SzWindow.X;
+            var toX = IsLeft == true ? 0 : 0;
+            var slide = new TranslateAnimation(fromX, toX, 0, 0)
             {
                 Duration = 500,
                 FillAfter = true
@@ -569,10 +568,10 @@ namespace RokuRemote.Services.Floating
 
         public void SlideClose(View v, View collapsed)
         {
-            int x = IsLeft == true ? 0 : 0;
+            int fromX = IsLeft == true ? 0 : 0;
             // The reverse of SlideOpen: from its resting spot to off-screen on the current side.
-            int y = IsLeft == true ? 0 - v.Width : SzWindow.X;
-            var slide = new TranslateAnimation(x, y, 0, 0)
+            int toX = IsLeft == true ? 0 - v.Width : SzWindow.X;
+            var slide = new TranslateAnimation(fromX, toX, 0, 0)
             {
                 Duration = 500,
                 FillAfter = true

@@ -121,9 +121,9 @@ namespace RokuRemote.Services.Floating
         /// Scales a value by a display density and rounds to nearest with +0.5 before truncating,
         /// e.g. 48 at scale 2.75 is 132.0 + 0.5, giving 132.
         /// </summary>
-        private int ToDp( int i, float scale)
+        private int DpToPx( int dp, float scale)
         {
-            return (int) (i * scale + 0.5f);
+            return (int) (dp * scale + 0.5f);
         }
 
         /// <summary>
@@ -172,43 +172,43 @@ namespace RokuRemote.Services.Floating
 
             // Each long-press listener returns true, which consumes the event, so a long press
             // only shows the hint and never also fires a click.
-            _homeButtonSwipe.SetOnLongClickListener(new TooltipOnClickListener("Home"));
-            _backButtonSwipe.SetOnLongClickListener(new TooltipOnClickListener("Back"));
-            _replayButtonSwipe.SetOnLongClickListener(new TooltipOnClickListener("Instant Replay"));
-            _starButtonSwipe.SetOnLongClickListener(new TooltipOnClickListener("Options"));
-            _swipePadToggleLeft.SetOnLongClickListener(new TooltipOnClickListener("Toggle Swipe Pad"));
-            _swipePadToggleRight.SetOnLongClickListener(new TooltipOnClickListener("Toggle Swipe Pad"));
-            _leftSideChevron.SetOnLongClickListener(new TooltipOnClickListener("Close Widget"));
-            _rightSideChevron.SetOnLongClickListener(new TooltipOnClickListener("Close Widget"));
-            _settingsButtonLeft.SetOnLongClickListener(new TooltipOnClickListener("Open Main App"));
-            _settingsButtonRight.SetOnLongClickListener(new TooltipOnClickListener("Open Main App"));
-            _additionalControlsLeft.SetOnLongClickListener(new TooltipOnClickListener("Additional Controls"));
-            _additionalControlsRight.SetOnLongClickListener(new TooltipOnClickListener("Additional Controls"));
-            _channelsButtonLeft.SetOnLongClickListener(new TooltipOnClickListener("Favorite Channels"));
-            _channelsButtonRight.SetOnLongClickListener(new TooltipOnClickListener("Favorite Channels"));
-            _okButton.SetOnLongClickListener(new TooltipOnClickListener("Select"));
-            _backButton.SetOnLongClickListener(new TooltipOnClickListener("Back"));
-            _upButton.SetOnLongClickListener(new TooltipOnClickListener("Up"));
-            _homeButton.SetOnLongClickListener(new TooltipOnClickListener("Home"));
-            _leftButton.SetOnLongClickListener(new TooltipOnClickListener("Left"));
-            _rightButton.SetOnLongClickListener(new TooltipOnClickListener("Right"));
-            _downButton.SetOnLongClickListener(new TooltipOnClickListener("Down"));
-            _starButton.SetOnLongClickListener(new TooltipOnClickListener("Options"));
-            _search.SetOnLongClickListener(new TooltipOnClickListener("Search"));
-            _replay.SetOnLongClickListener(new TooltipOnClickListener("Instant Replay"));
-            _rewind.SetOnLongClickListener(new TooltipOnClickListener("Rewind"));
-            _play.SetOnLongClickListener(new TooltipOnClickListener("Play/Pause"));
-            _fastForward.SetOnLongClickListener(new TooltipOnClickListener("Fast Forward"));
-            _alarm.SetOnLongClickListener(new TooltipOnClickListener("Sleep Timer Settings"));
-            _keyboardAdditional.SetOnLongClickListener(new TooltipOnClickListener("Keyboard Entry"));
-            _tvLeft.SetOnLongClickListener(new TooltipOnClickListener("TV Controls"));
-            _tvRight.SetOnLongClickListener(new TooltipOnClickListener("TV Controls"));
-            _power.SetOnLongClickListener(new TooltipOnClickListener("TV Power"));
-            _volup.SetOnLongClickListener(new TooltipOnClickListener("TV Volume Up"));
-            _voldown.SetOnLongClickListener(new TooltipOnClickListener("TV Volume Down"));
-            _volmute.SetOnLongClickListener(new TooltipOnClickListener("TV Volume Mute"));
-            _chanup.SetOnLongClickListener(new TooltipOnClickListener("TV Channel Up"));
-            _chandown.SetOnLongClickListener(new TooltipOnClickListener("TV Channel Down"));
+            _homeButtonSwipe.SetOnLongClickListener(new TooltipOnLongClickListener("Home"));
+            _backButtonSwipe.SetOnLongClickListener(new TooltipOnLongClickListener("Back"));
+            _replayButtonSwipe.SetOnLongClickListener(new TooltipOnLongClickListener("Instant Replay"));
+            _starButtonSwipe.SetOnLongClickListener(new TooltipOnLongClickListener("Options"));
+            _swipePadToggleLeft.SetOnLongClickListener(new TooltipOnLongClickListener("Toggle Swipe Pad"));
+            _swipePadToggleRight.SetOnLongClickListener(new TooltipOnLongClickListener("Toggle Swipe Pad"));
+            _leftSideChevron.SetOnLongClickListener(new TooltipOnLongClickListener("Close Widget"));
+            _rightSideChevron.SetOnLongClickListener(new TooltipOnLongClickListener("Close Widget"));
+            _settingsButtonLeft.SetOnLongClickListener(new TooltipOnLongClickListener("Open Main App"));
+            _settingsButtonRight.SetOnLongClickListener(new TooltipOnLongClickListener("Open Main App"));
+            _additionalControlsLeft.SetOnLongClickListener(new TooltipOnLongClickListener("Additional Controls"));
+            _additionalControlsRight.SetOnLongClickListener(new TooltipOnLongClickListener("Additional Controls"));
+            _channelsButtonLeft.SetOnLongClickListener(new TooltipOnLongClickListener("Favorite Channels"));
+            _channelsButtonRight.SetOnLongClickListener(new TooltipOnLongClickListener("Favorite Channels"));
+            _okButton.SetOnLongClickListener(new TooltipOnLongClickListener("Select"));
+            _backButton.SetOnLongClickListener(new TooltipOnLongClickListener("Back"));
+            _upButton.SetOnLongClickListener(new TooltipOnLongClickListener("Up"));
+            _homeButton.SetOnLongClickListener(new TooltipOnLongClickListener("Home"));
+            _leftButton.SetOnLongClickListener(new TooltipOnLongClickListener("Left"));
+            _rightButton.SetOnLongClickListener(new TooltipOnLongClickListener("Right"));
+            _downButton.SetOnLongClickListener(new TooltipOnLongClickListener("Down"));
+            _starButton.SetOnLongClickListener(new TooltipOnLongClickListener("Options"));
+            _search.SetOnLongClickListener(new TooltipOnLongClickListener("Search"));
+            _replay.SetOnLongClickListener(new TooltipOnLongClickListener("Instant Replay"));
+            _rewind.SetOnLongClickListener(new TooltipOnLongClickListener("Rewind"));
+            _play.SetOnLongClickListener(new TooltipOnLongClickListener("Play/Pause"));
+            _fastForward.SetOnLongClickListener(new TooltipOnLongClickListener("Fast Forward"));
+            _alarm.SetOnLongClickListener(new TooltipOnLongClickListener("Sleep Timer Settings"));
+            _keyboardAdditional.SetOnLongClickListener(new TooltipOnLongClickListener("Keyboard Entry"));
+            _tvLeft.SetOnLongClickListener(new TooltipOnLongClickListener("TV Controls"));
+            _tvRight.SetOnLongClickListener(new TooltipOnLongClickListener("TV Controls"));
+            _power.SetOnLongClickListener(new TooltipOnLongClickListener("TV Power"));
+            _volup.SetOnLongClickListener(new TooltipOnLongClickListener("TV Volume Up"));
+            _voldown.SetOnLongClickListener(new TooltipOnLongClickListener("TV Volume Down"));
+            _volmute.SetOnLongClickListener(new TooltipOnLongClickListener("TV Volume Mute"));
+            _chanup.SetOnLongClickListener(new TooltipOnLongClickListener("TV Channel Up"));
+            _chandown.SetOnLongClickListener(new TooltipOnLongClickListener("TV Channel Down"));
         }
 
         /// <summary>
@@ -223,8 +223,8 @@ namespace RokuRemote.Services.Floating
             ImageViewAnimator(_replayButtonSwipe, c);
             // The swipe pad has no tint of its own to start from, so it borrows the star button's
             // current image tint as its starting colour.
-            int a = ImageViewAnimator(_starButtonSwipe, c);
-            ImageViewAnimator(SwipePad, c, a);
+            int swipePadColorFrom = ImageViewAnimator(_starButtonSwipe, c);
+            ImageViewAnimator(SwipePad, c, swipePadColorFrom);
             ImageViewAnimator(_swipePadToggleLeft, c);
             ImageViewAnimator(_swipePadToggleRight, c);
             ImageViewAnimator(_leftSideChevron, c);
@@ -415,14 +415,14 @@ namespace RokuRemote.Services.Floating
         }
 
         /// <summary>
-        /// Stores the flag first so that a later side switch shows the spinner on the right side.
+        /// Stores the value first so that a later side switch shows the spinner on the right side.
         /// Which side is current is read from whether the left control is visible; in any other
         /// case the right side is used.
         /// </summary>
-        public void ConnectionProgSpinnersVisibility(bool flag)
+        public void ConnectionProgSpinnersVisibility(bool visible)
         {
-            _spinnerVisFlag = flag;
-            if (flag)
+            _spinnerVisFlag = visible;
+            if (visible)
             {
                 if (_leftSideControl.Visibility == ViewStates.Visible)
                 {
@@ -445,11 +445,11 @@ namespace RokuRemote.Services.Floating
         /// <summary>
         /// Shows a short toast with the fixed hint text on a long press.
         /// </summary>
-        private class TooltipOnClickListener : Java.Lang.Object, View.IOnLongClickListener
+        private class TooltipOnLongClickListener : Java.Lang.Object, View.IOnLongClickListener
         {
             private readonly string _tip;
 
-            public TooltipOnClickListener(string tip)
+            public TooltipOnLongClickListener(string tip)
             {
                 _tip = tip;
             }
