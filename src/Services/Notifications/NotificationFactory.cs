@@ -47,9 +47,7 @@ namespace RokuRemote.Services.Notifications
         {
             // Placeholder notification for starting the foreground service before any device is
             // known.
-            var builder = NotificationBuilder(context, NotificationPriority.Default);
-
-            return builder.Build();
+            return NotificationBuilder(context, NotificationPriority.Default).Build();
         }
 
         public Notification GetDefaultPersistentNotificationWithActions(Context context, bool pro)
@@ -60,7 +58,7 @@ namespace RokuRemote.Services.Notifications
         public Notification UpdateDefaultPersistentNotificationWithActions(Context context, Color color, Bitmap icon, string text, bool pro)
         {
             var notif = GetPersistentNotificationWithActions(context, color, icon, text, "Numote - Remote For Roku", pro).Build();
-            _notificationManager.Notify(481516, notif);
+            _notificationManager.Notify(NotificationHelperActivity.NOTIFICATION_ID, notif);
 
             return notif;
         }
@@ -76,7 +74,7 @@ namespace RokuRemote.Services.Notifications
 
             var notif = builder.Build();
 
-            _notificationManager.Notify(481516, notif);
+            _notificationManager.Notify(NotificationHelperActivity.NOTIFICATION_ID, notif);
 
             return notif;
         }
@@ -94,7 +92,7 @@ namespace RokuRemote.Services.Notifications
             var notif = builder.Build();
 
             // It always reuses the same id, so a new push replaces the previous one.
-            _notificationManager.Notify(3842, notif);
+            _notificationManager.Notify(NotificationHelperActivity.PUSH_NOTIFICATION_ID, notif);
 
             return notif;
         }
@@ -105,7 +103,7 @@ namespace RokuRemote.Services.Notifications
 
             // The media session is made on the first build and kept, so MediaStyle can be given
             // its token on every build.
-            var playbackStateBuilder = _mediaSession ??= new MediaSessionCompat(context.ApplicationContext, "session");
+            var mediaSession = _mediaSession ??= new MediaSessionCompat(context.ApplicationContext, "session");
 
             if (Helpers.IsVersion11())
             {
@@ -114,7 +112,7 @@ namespace RokuRemote.Services.Notifications
                 metadataBuilder.PutString(MediaMetadataCompat.MetadataKeyTitle, title);
                 metadataBuilder.PutString(MediaMetadataCompat.MetadataKeyArtist, content);
 
-                playbackStateBuilder.SetMetadata(metadataBuilder.Build());
+                mediaSession.SetMetadata(metadataBuilder.Build());
             }
 
             // Only pro users get the five configurable action buttons. Everyone else gets a tap
@@ -127,37 +125,36 @@ namespace RokuRemote.Services.Notifications
                 var action4 = _workingDevice.Action4.ToString();
                 var action5 = _workingDevice.Action5.ToString();
 
-                var volumeUpIntent = new Intent(context, typeof(NotificationHelperActivity));
-                volumeUpIntent.PutExtra(NotificationHelperActivityConsts.Key, action1);
+                var action1Intent = new Intent(context, typeof(NotificationHelperActivity));
+                action1Intent.PutExtra(NotificationHelperActivityConsts.Key, action1);
                 // Request codes 0 to 4 keep the five broadcasts separate. They differ only in
-                // their extras, which filterEquals ignores. The variable names come from a fixed
-                // layout and do not match the configured actions.
-                var pendingVolumeUpIntent = PendingIntent.GetBroadcast(context, 0, volumeUpIntent, PendingIntentFlags.UpdateCurrent);
+                // their extras, which filterEquals ignores.
+                var pendingAction1Intent = PendingIntent.GetBroadcast(context, 0, action1Intent, PendingIntentFlags.UpdateCurrent);
 
-                var playPauseIntent = new Intent(context, typeof(NotificationHelperActivity));
-                playPauseIntent.PutExtra(NotificationHelperActivityConsts.Key, action2);
-                var pendingPlayPauseIntent = PendingIntent.GetBroadcast(context, 1, playPauseIntent, PendingIntentFlags.UpdateCurrent);
+                var action2Intent = new Intent(context, typeof(NotificationHelperActivity));
+                action2Intent.PutExtra(NotificationHelperActivityConsts.Key, action2);
+                var pendingAction2Intent = PendingIntent.GetBroadcast(context, 1, action2Intent, PendingIntentFlags.UpdateCurrent);
 
-                var volumeDownIntent = new Intent(context, typeof(NotificationHelperActivity));
-                volumeDownIntent.PutExtra(NotificationHelperActivityConsts.Key, action3);
-                var pendingvolumeDownIntent = PendingIntent.GetBroadcast(context, 2, volumeDownIntent, PendingIntentFlags.UpdateCurrent);
+                var action3Intent = new Intent(context, typeof(NotificationHelperActivity));
+                action3Intent.PutExtra(NotificationHelperActivityConsts.Key, action3);
+                var pendingAction3Intent = PendingIntent.GetBroadcast(context, 2, action3Intent, PendingIntentFlags.UpdateCurrent);
 
-                var homeIntent = new Intent(context, typeof(NotificationHelperActivity));
-                homeIntent.PutExtra(NotificationHelperActivityConsts.Key, action4);
-                var pendingHomeIntent = PendingIntent.GetBroadcast(context, 3, homeIntent, PendingIntentFlags.UpdateCurrent);
+                var action4Intent = new Intent(context, typeof(NotificationHelperActivity));
+                action4Intent.PutExtra(NotificationHelperActivityConsts.Key, action4);
+                var pendingAction4Intent = PendingIntent.GetBroadcast(context, 3, action4Intent, PendingIntentFlags.UpdateCurrent);
 
-                var channelUpIntent = new Intent(context, typeof(NotificationHelperActivity));
-                channelUpIntent.PutExtra(NotificationHelperActivityConsts.Key, action5);
-                var pendingChannelUpIntent = PendingIntent.GetBroadcast(context, 4, channelUpIntent, PendingIntentFlags.UpdateCurrent);
+                var action5Intent = new Intent(context, typeof(NotificationHelperActivity));
+                action5Intent.PutExtra(NotificationHelperActivityConsts.Key, action5);
+                var pendingAction5Intent = PendingIntent.GetBroadcast(context, 4, action5Intent, PendingIntentFlags.UpdateCurrent);
 
-                builder.AddAction(Helpers.GetResourceFromRemoteButton(_workingDevice.Action1), action1, pendingVolumeUpIntent)
-               .AddAction(Helpers.GetResourceFromRemoteButton(_workingDevice.Action2), action2, pendingPlayPauseIntent)
-               .AddAction(Helpers.GetResourceFromRemoteButton(_workingDevice.Action3), action3, pendingvolumeDownIntent)
-               .AddAction(Helpers.GetResourceFromRemoteButton(_workingDevice.Action4), action4, pendingHomeIntent)
-               .AddAction(Helpers.GetResourceFromRemoteButton(_workingDevice.Action5), action5, pendingChannelUpIntent)
+                builder.AddAction(Helpers.GetResourceFromRemoteButton(_workingDevice.Action1), action1, pendingAction1Intent)
+               .AddAction(Helpers.GetResourceFromRemoteButton(_workingDevice.Action2), action2, pendingAction2Intent)
+               .AddAction(Helpers.GetResourceFromRemoteButton(_workingDevice.Action3), action3, pendingAction3Intent)
+               .AddAction(Helpers.GetResourceFromRemoteButton(_workingDevice.Action4), action4, pendingAction4Intent)
+               .AddAction(Helpers.GetResourceFromRemoteButton(_workingDevice.Action5), action5, pendingAction5Intent)
                .SetStyle(new Android.Support.V4.Media.App.NotificationCompat.MediaStyle()
                     .SetShowActionsInCompactView(0, 1, 2)
-                    .SetMediaSession(playbackStateBuilder.SessionToken));
+                    .SetMediaSession(mediaSession.SessionToken));
 
                 var intent = new Intent(context, typeof(MainActivity));
                 var pending = PendingIntent.GetActivity(context, 6, intent, PendingIntentFlags.UpdateCurrent);

@@ -16,7 +16,7 @@ namespace RokuRemote.Services.Notifications
         public const string CHANNEL = "REMOTECHANNEL";
 
         /// <summary>
-        /// These must match the ids NotificationFactory passes to Notify.
+        /// The ids NotificationFactory passes to Notify.
         /// </summary>
         public const int NOTIFICATION_ID = 481516;
         public const int PUSH_NOTIFICATION_ID = 3842;
@@ -35,23 +35,21 @@ namespace RokuRemote.Services.Notifications
             Remote = remote;
             _notificationFactory = new NotificationFactory(context, remote.GetDevice());
 
-            var notif = _notificationFactory.GetDefaultPersistentNotificationWithActions(context, pro);
-            return notif;
+            return _notificationFactory.GetDefaultPersistentNotificationWithActions(context, pro);
         }
 
         public static Android.App.Notification StartForeground(Context context)
         {
             _notificationFactory = new NotificationFactory(context);
 
-            var notif = _notificationFactory.GetBlankNotification(context);
-            return notif;
+            return _notificationFactory.GetBlankNotification(context);
         }
 
         public static void PushNotification(Context context,
             string title, string content, Android.App.PendingIntent intent = null)
         {
             var notificationFactory = new NotificationFactory(context, Remote.GetDevice());
-            var notif = notificationFactory.GetPushNotification(context, title, content, intent);
+            notificationFactory.GetPushNotification(context, title, content, intent);
         }
 
         public static Android.App.Notification ChangeNotificationChannel(Context context, Color color, Bitmap icon, string text, bool pro, RokuRemote.Roku.RokuRemote remote)
@@ -70,14 +68,12 @@ namespace RokuRemote.Services.Notifications
                 _notificationFactory = new NotificationFactory(context, remote.GetDevice());
             }
 
-            var notif = _notificationFactory.UpdateDefaultPersistentNotificationWithActions(context, color, icon, text, pro);
-
-            return notif;
+            return _notificationFactory.UpdateDefaultPersistentNotificationWithActions(context, color, icon, text, pro);
         }
 
         public static void ChangeToDisconnectNotification(Context context)
         {
-            var notif = _notificationFactory.GetDisconnectPersistentNotification(context);
+            _notificationFactory.GetDisconnectPersistentNotification(context);
         }
 
 
