@@ -190,7 +190,7 @@ namespace RokuRemote.Activities
                 remote.GetDevice().Action4 = Helpers.StringToRemoteButton(_action4.Value);
                 remote.GetDevice().Action5 = Helpers.StringToRemoteButton(_action5.Value);
 
-                remote.AddSavedApps(_savedList);
+                remote.SetSavedApps(_savedList);
 
                 // An empty nickname falls back to the model name, so the box never ends up
                 // nameless.

@@ -23,8 +23,8 @@ namespace RokuRemote.Roku {
 		/// The list is stored on the device as a JSON blob through the SavedApps setter and
 		/// replaces any earlier list.
 		/// </summary>
-		public void AddSavedApps(System.Collections.Generic.List<string> l) {
-			_device.SavedApps = l;
+		public void SetSavedApps(System.Collections.Generic.List<string> savedApps) {
+			_device.SavedApps = savedApps;
 		}
 
 
@@ -47,143 +47,118 @@ namespace RokuRemote.Roku {
 		/// another request.
 		/// </summary>
 		public async System.Threading.Tasks.Task<RokuActiveApp> GetActiveApp() {
-			var app = await RokuClient.GetCurrentApp(_device.Endpoint);
-
-			return ActiveApp = app;
+			return ActiveApp = await RokuClient.GetCurrentApp(_device.Endpoint);
 		}
 
 
 		public async System.Threading.Tasks.Task<bool> LaunchApp(string appId) {
-			var b = await RokuClient.LaunchApp(_device.Endpoint, appId);
-			return b;
+			return await RokuClient.LaunchApp(_device.Endpoint, appId);
 		}
 
 
 		public async System.Threading.Tasks.Task<bool> Home() {
-			var b = await RokuClient.PressKey(_device.Endpoint, "Home");
-			return b;
+			return await RokuClient.PressKey(_device.Endpoint, "Home");
 		}
 
 
 		public async System.Threading.Tasks.Task<bool> Forward() {
-			var b = await RokuClient.PressKey(_device.Endpoint, "Fwd");
-			return b;
+			return await RokuClient.PressKey(_device.Endpoint, "Fwd");
 		}
 
 
 		public async System.Threading.Tasks.Task<bool> Reverse() {
-			var b = await RokuClient.PressKey(_device.Endpoint, "Rev");
-			return b;
+			return await RokuClient.PressKey(_device.Endpoint, "Rev");
 		}
 
 
 		public async System.Threading.Tasks.Task<bool> Play() {
-			var b = await RokuClient.PressKey(_device.Endpoint, "Play");
-			return b;
+			return await RokuClient.PressKey(_device.Endpoint, "Play");
 		}
 
 
 		public async System.Threading.Tasks.Task<bool> Select() {
-			var b = await RokuClient.PressKey(_device.Endpoint, "Select");
-			return b;
+			return await RokuClient.PressKey(_device.Endpoint, "Select");
 		}
 
 
 		public async System.Threading.Tasks.Task<bool> Left() {
-			var b = await RokuClient.PressKey(_device.Endpoint, "Left");
-			return b;
+			return await RokuClient.PressKey(_device.Endpoint, "Left");
 		}
 
 
 		public async System.Threading.Tasks.Task<bool> Up() {
-			var b = await RokuClient.PressKey(_device.Endpoint, "Up");
-			return b;
+			return await RokuClient.PressKey(_device.Endpoint, "Up");
 		}
 
 
 		public async System.Threading.Tasks.Task<bool> Right() {
-			var b = await RokuClient.PressKey(_device.Endpoint, "Right");
-			return b;
+			return await RokuClient.PressKey(_device.Endpoint, "Right");
 		}
 
 
 		public async System.Threading.Tasks.Task<bool> Down() {
-			var b = await RokuClient.PressKey(_device.Endpoint, "Down");
-			return b;
+			return await RokuClient.PressKey(_device.Endpoint, "Down");
 		}
 
 
 		public async System.Threading.Tasks.Task<bool> Back() {
-			var b = await RokuClient.PressKey(_device.Endpoint, "Back");
-			return b;
+			return await RokuClient.PressKey(_device.Endpoint, "Back");
 		}
 		
 		public async System.Threading.Tasks.Task<bool> InstantReplay() {
-			var b = await RokuClient.PressKey(_device.Endpoint, "InstantReplay");
-			return b;
+			return await RokuClient.PressKey(_device.Endpoint, "InstantReplay");
 		}
 		
 		public async System.Threading.Tasks.Task<bool> Info() {
-			var b = await RokuClient.PressKey(_device.Endpoint, "Info");
-			return b;
+			return await RokuClient.PressKey(_device.Endpoint, "Info");
 		}
 		
 		public async System.Threading.Tasks.Task<bool> Search() {
-			var b = await RokuClient.PressKey(_device.Endpoint, "Search");
-			return b;
+			return await RokuClient.PressKey(_device.Endpoint, "Search");
 		}
 		
 		/// <summary>
 		/// This sends a literal character, so key "a" goes out as "Lit_a".
 		/// </summary>
 		public async System.Threading.Tasks.Task<bool> SendKey(string key) {
-			var b = await RokuClient.PressKey(_device.Endpoint, "Lit_" + key);
-			return b;
+			return await RokuClient.PressKey(_device.Endpoint, "Lit_" + key);
 		}
 
 		public async System.Threading.Tasks.Task<bool> SendEnter() {
-			var b = await RokuClient.PressKey(_device.Endpoint, "Enter");
-			return b;
+			return await RokuClient.PressKey(_device.Endpoint, "Enter");
 		}
 
 		public async System.Threading.Tasks.Task<bool> SendBackspace() {
-			var b = await RokuClient.PressKey(_device.Endpoint, "Backspace");
-			return b;
+			return await RokuClient.PressKey(_device.Endpoint, "Backspace");
 		}
 
 		public async System.Threading.Tasks.Task<bool> TvPower() {
-			var b = await RokuClient.PressKey(_device.Endpoint, "Power");
-			return b;
+			return await RokuClient.PressKey(_device.Endpoint, "Power");
 		}
 
 
 		public async System.Threading.Tasks.Task<bool> TvVolUp() {
 			
-			var b = await RokuClient.PressKey(_device.Endpoint, "VolumeUp");
-			return b;
+			return await RokuClient.PressKey(_device.Endpoint, "VolumeUp");
 		}
 		
 		
 		public async System.Threading.Tasks.Task<bool> TvVolDown() {
 			
-			var b = await RokuClient.PressKey(_device.Endpoint, "VolumeDown");
-			return b;
+			return await RokuClient.PressKey(_device.Endpoint, "VolumeDown");
 		}
 
 		public async System.Threading.Tasks.Task<bool> TvVolMute() {
 			
-			var b = await RokuClient.PressKey(_device.Endpoint, "VolumeMute");
-			return b;
+			return await RokuClient.PressKey(_device.Endpoint, "VolumeMute");
 		}
 
 		public async System.Threading.Tasks.Task<bool> TvChanUp() {
-			var b = await RokuClient.PressKey(_device.Endpoint, "ChannelUp");
-			return b;
+			return await RokuClient.PressKey(_device.Endpoint, "ChannelUp");
 		}
 		
 		public async System.Threading.Tasks.Task<bool> TvChanDown() {
-			var b = await RokuClient.PressKey(_device.Endpoint, "ChannelDown");
-			return b;
+			return await RokuClient.PressKey(_device.Endpoint, "ChannelDown");
 		}
 		
 		///// OTHER

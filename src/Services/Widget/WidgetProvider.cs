@@ -36,7 +36,7 @@ namespace RokuRemote.Services.Widget
         /// Request codes for button PendingIntents. It is static so every button of every widget in
         /// this process gets a different code and no two clicks share one PendingIntent.
         /// </summary>
-        private static int _index = 0;
+        private static int _nextRequestCode = 0;
 
         protected enum WidgetType
         {
@@ -196,7 +196,7 @@ namespace RokuRemote.Services.Widget
             // intents.
             var data = Android.Net.Uri.WithAppendedPath(Android.Net.Uri.Parse("numote://widget/id/"), widgetId + "");
             intent.SetData(data);
-            var pending = PendingIntent.GetBroadcast(context, _index++, intent, PendingIntentFlags.UpdateCurrent);
+            var pending = PendingIntent.GetBroadcast(context, _nextRequestCode++, intent, PendingIntentFlags.UpdateCurrent);
             widgetView.SetOnClickPendingIntent(res, pending);
         }
 
@@ -222,28 +222,28 @@ namespace RokuRemote.Services.Widget
             // lists keep their intents.
             var updateView = new RemoteViews(context.PackageName, GetLayout(context));
 
-            var managr = AppWidgetManager.GetInstance(context);
+            var widgetManager = AppWidgetManager.GetInstance(context);
 
             SqlManager.Instance.Init();
 
             var table = SqlManager.Instance.Connection().Table<WidgetDeviceObject>();
 
-            var handler = table.FirstOrDefault(f => f.WidgetId == widgetId);
+            var widgetDevice = table.FirstOrDefault(f => f.WidgetId == widgetId);
 
             // The first time a widget is used without a stored link, it is bound to the first
-            // saved device and the link is stored. With no devices, handler stays null and remote
+            // saved device and the link is stored. With no devices, widgetDevice stays null and remote
             // commands do nothing.
-            if (handler == null)
+            if (widgetDevice == null)
             {
                 var devices = SqlManager.Instance.Connection().Table<RokuDevice>();
                 if (devices.Count() > 0)
                 {
-                    handler = new WidgetDeviceObject { WidgetId = widgetId, Endpoint = devices.First().Endpoint, NickName = devices.First().NickName };
-                    SqlManager.Instance.Connection().Insert(handler);
+                    widgetDevice = new WidgetDeviceObject { WidgetId = widgetId, Endpoint = devices.First().Endpoint, NickName = devices.First().NickName };
+                    SqlManager.Instance.Connection().Insert(widgetDevice);
                 }
             }
 
-            var rem = handler?.GetRemote();
+            var remote = widgetDevice?.GetRemote();
 
             var action = -1;
             // TryParse sets action to 0 when parsing fails, so actions that are not numbers match
@@ -253,117 +253,117 @@ namespace RokuRemote.Services.Widget
             switch (action)
             {
                 case Resource.Id.selectBTN:
-                    if (rem != null)
+                    if (remote != null)
                     {
-                        rem.Select();
+                        remote.Select();
                     }
                     break;
                 case Resource.Id.leftBTN:
-                    if (rem != null)
+                    if (remote != null)
                     {
-                        rem.Left();
+                        remote.Left();
                     }
                     break;
                 case Resource.Id.rightBTN:
-                    if (rem != null)
+                    if (remote != null)
                     {
-                        rem.Right();
+                        remote.Right();
                     }
                     break;
                 case Resource.Id.downBTN:
-                    if (rem != null)
+                    if (remote != null)
                     {
-                        rem.Down();
+                        remote.Down();
                     }
                     break;
                 case Resource.Id.upBTN:
-                    if (rem != null)
+                    if (remote != null)
                     {
-                        rem.Up();
+                        remote.Up();
                     }
                     break;
                 case Resource.Id.backBTN:
-                    if (rem != null)
+                    if (remote != null)
                     {
-                        rem.Back();
+                        remote.Back();
                     }
                     break;
                 case Resource.Id.homeBTN:
-                    if (rem != null)
+                    if (remote != null)
                     {
-                        rem.Home();
+                        remote.Home();
                     }
                     break;
                 case Resource.Id.settingsBTN:
-                    if (rem != null)
+                    if (remote != null)
                     {
-                        rem.InstantReplay();
+                        remote.InstantReplay();
                     }
                     break;
                 case Resource.Id.optionsBTN:
-                    if (rem != null)
+                    if (remote != null)
                     {
-                        rem.Info();
+                        remote.Info();
                     }
                     break;
                 case Resource.Id.powerBTN:
-                    if (rem != null)
+                    if (remote != null)
                     {
-                        rem.TvPower();
+                        remote.TvPower();
                     }
                     break;
                 case Resource.Id.channelUp:
-                    if (rem != null)
+                    if (remote != null)
                     {
-                        rem.TvChanUp();
+                        remote.TvChanUp();
                     }
                     break;
                 case Resource.Id.channelDown:
-                    if (rem != null)
+                    if (remote != null)
                     {
-                        rem.TvChanDown();
+                        remote.TvChanDown();
                     }
                     break;
                 case Resource.Id.volumeMute:
-                    if (rem != null)
+                    if (remote != null)
                     {
-                        rem.TvVolMute();
+                        remote.TvVolMute();
                     }
                     break;
                 case Resource.Id.volumeUp:
-                    if (rem != null)
+                    if (remote != null)
                     {
-                        rem.TvVolUp();
+                        remote.TvVolUp();
                     }
                     break;
                 case Resource.Id.volumeDown:
-                    if (rem != null)
+                    if (remote != null)
                     {
-                        rem.TvVolDown();
+                        remote.TvVolDown();
                     }
                     break;
                 case Resource.Id.searchBTN:
-                    if (rem != null)
+                    if (remote != null)
                     {
-                        rem.Search();
+                        remote.Search();
                     }
                     break;
                 case Resource.Id.fastforwardBTN:
-                    if (rem != null)
+                    if (remote != null)
                     {
-                        rem.Forward();
+                        remote.Forward();
                     }
                     break;
                 case Resource.Id.playBTN:
-                    if (rem != null)
+                    if (remote != null)
                     {
-                        rem.Play();
+                        remote.Play();
                     }
                     break;
                 case Resource.Id.reverseBTN:
-                    if (rem != null)
+                    if (remote != null)
                     {
-                        rem.Reverse();
+                        remote.Reverse();
                     }
                     break;
                 case Resource.Id.openAppButton:
@@ -383,8 +383,8 @@ namespace RokuRemote.Services.Widget
                         Show(updateView, Resource.Id.changer, Resource.Id.tv_controls_layout);
                     }
 
-                    SetTitleText(updateView, handler?.NickName ?? "");
-                    managr.PartiallyUpdateAppWidget(widgetId, updateView);
+                    SetTitleText(updateView, widgetDevice?.NickName ?? "");
+                    widgetManager.PartiallyUpdateAppWidget(widgetId, updateView);
                     break;
                 case Resource.Id.additional_controls:
                     Hide(updateView, Resource.Id.changer);
@@ -392,7 +392,7 @@ namespace RokuRemote.Services.Widget
 
                     SetTitleText(updateView, "Additional Controls");
 
-                    managr.PartiallyUpdateAppWidget(widgetId, updateView);
+                    widgetManager.PartiallyUpdateAppWidget(widgetId, updateView);
                     break;
                 case Resource.Id.tv_control:
                     Hide(updateView, Resource.Id.changer);
@@ -400,7 +400,7 @@ namespace RokuRemote.Services.Widget
 
                     SetTitleText(updateView, "TV Controls");
 
-                    managr.PartiallyUpdateAppWidget(widgetId, updateView);
+                    widgetManager.PartiallyUpdateAppWidget(widgetId, updateView);
                     break;
                 case Resource.Id.listButton:
                     if (Type == WidgetType.Collapsed)
@@ -419,7 +419,7 @@ namespace RokuRemote.Services.Widget
                     // The widget id array comes from the click intent's extras. It is null if the
                     // sender did not add it.
                     PopulateDeviceList(context, updateView, intent.GetIntArrayExtra("appWidgetIds"));
-                    managr.PartiallyUpdateAppWidget(widgetId, updateView);
+                    widgetManager.PartiallyUpdateAppWidget(widgetId, updateView);
                     break;
                 case Resource.Id.favorites:
                     if (Type == WidgetType.Collapsed)
@@ -436,7 +436,7 @@ namespace RokuRemote.Services.Widget
                     SetTitleText(updateView, "Favorite Channels");
 
                     PopulateChannelList(context, updateView, intent.GetIntArrayExtra("appWidgetIds"));
-                    managr.PartiallyUpdateAppWidget(widgetId, updateView);
+                    widgetManager.PartiallyUpdateAppWidget(widgetId, updateView);
                     break;
                 // A tap on a list item. DeviceName means a device was picked, and Channel means a
                 // favourite should be launched on the current remote.
@@ -461,16 +461,16 @@ namespace RokuRemote.Services.Widget
                             return;
                         }
 
-                        if (handler == null)
+                        if (widgetDevice == null)
                         {
-                            handler = new WidgetDeviceObject { WidgetId = widgetId, Endpoint = device.Endpoint, NickName = device.NickName };
-                            SqlManager.Instance.Connection().Insert(handler);
+                            widgetDevice = new WidgetDeviceObject { WidgetId = widgetId, Endpoint = device.Endpoint, NickName = device.NickName };
+                            SqlManager.Instance.Connection().Insert(widgetDevice);
                         }
                         else
                         {
-                            handler.Endpoint = device.Endpoint;
-                            handler.NickName = device.NickName;
-                            SqlManager.Instance.Connection().Update(handler);
+                            widgetDevice.Endpoint = device.Endpoint;
+                            widgetDevice.NickName = device.NickName;
+                            SqlManager.Instance.Connection().Update(widgetDevice);
                         }
 
                         Hide(updateView, Resource.Id.list, Resource.Id.returnButton);
@@ -486,11 +486,11 @@ namespace RokuRemote.Services.Widget
 
                         SetTitleText(updateView, devicename);
 
-                        managr.PartiallyUpdateAppWidget(widgetId, updateView);
+                        widgetManager.PartiallyUpdateAppWidget(widgetId, updateView);
                     }
                     else if (chan != null)
                     {
-                        rem?.LaunchApp(chan);
+                        remote?.LaunchApp(chan);
                     }
                     break;
             }
@@ -505,11 +505,11 @@ namespace RokuRemote.Services.Widget
         /// Binds the device list to WidgetDeviceService. The data and time-based type make each
         /// adapter intent different, so the list is rebuilt and not reused from a cached factory.
         /// </summary>
-        private void PopulateDeviceList(Context context, RemoteViews remoteView, int[] appWidgetId)
+        private void PopulateDeviceList(Context context, RemoteViews remoteView, int[] appWidgetIds)
         {
             var intent = new Intent(context, typeof(WidgetDeviceService));
             intent.SetPackage(context.PackageName);
-            intent.PutExtra("appWidgetId", appWidgetId);
+            intent.PutExtra("appWidgetId", appWidgetIds);
             var data = Android.Net.Uri.Parse(intent.ToUri(IntentUriType.AndroidAppScheme));
             intent.SetData(data);
             intent.SetType(DateTime.Now.ToUniversalTime().ToString());
@@ -519,11 +519,11 @@ namespace RokuRemote.Services.Widget
             remoteView.SetRemoteAdapter(Resource.Id.device_list, intent);
         }
 
-        private void PopulateChannelList(Context context, RemoteViews remoteView, int[] appWidgetId)
+        private void PopulateChannelList(Context context, RemoteViews remoteView, int[] appWidgetIds)
         {
             var intent = new Intent(context, typeof(WidgetChannelService));
             intent.SetPackage(context.PackageName);
-            intent.PutExtra("appWidgetId", appWidgetId);
+            intent.PutExtra("appWidgetId", appWidgetIds);
             var data = Android.Net.Uri.Parse(intent.ToUri(IntentUriType.AndroidAppScheme));
             intent.SetData(data);
             intent.SetType(DateTime.Now.ToUniversalTime().ToString());
