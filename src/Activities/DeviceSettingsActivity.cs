@@ -55,7 +55,7 @@ namespace RokuRemote.Activities
             int id = item.ItemId;
             // This is the framework id of the toolbar's home/up button, so up navigation goes to
             // the parent activity.
-            if (id == 16908332)
+            if (id == Android.Resource.Id.Home)
             {
                 NavUtils.NavigateUpFromSameTask(this);
                 return true;

@@ -221,33 +221,33 @@ namespace RokuRemote.Activities
         }
 
         /// <summary>
-        /// btn is 1 to 5 and selects which Device.ActionN the chosen button is written to; any
+        /// actionNumber is 1 to 5 and selects which Device.ActionN the chosen button is written to; any
         /// other value changes nothing but still closes the popup.
         /// </summary>
-        private void ActionButtonOnClick(int btn)
+        private void ActionButtonOnClick(int actionNumber)
         {
             // Any view in the window works as the popup anchor; the root view is used with centre
             // gravity.
             var view = _noFavoriteMessage.RootView;
             var inflater = (LayoutInflater)GetSystemService(LayoutInflaterService);
 
-            var channelListPopup = inflater.Inflate(Resource.Layout.fragment_remote_actions_list, null, false);
-            channelListPopup.SetBackgroundResource(Settings.DarkMode
-                ? Android.Resource.Drawable.ButtonDropdownDarkBackground
-                : Android.Resource.Drawable.ButtonDropdownBackground);
+            var actionListPopup = inflater.Inflate(Resource.Layout.fragment_remote_actions_list, null, false);
+            actionListPopup.SetBackgroundResource(Settings.DarkMode
+                ? Android.Resource.Drawable.DialogHoloDarkFrame
+                : Android.Resource.Drawable.DialogHoloLightFrame);
 
             var width = ViewGroup.LayoutParams.WrapContent;
             var height = ViewGroup.LayoutParams.WrapContent;
             // A focusable popup takes touches and the back key, so it can be dismissed without
             // extra handling.
             var focus = true;
-            var popupWindow = new PopupWindow(channelListPopup, width, height, focus);
+            var popupWindow = new PopupWindow(actionListPopup, width, height, focus);
             popupWindow.ShowAtLocation(view, GravityFlags.Center, 0,0);
 
             var adapter = new NotificationActionAdapter(
                 obj =>
                 {
-                    switch (btn)
+                    switch (actionNumber)
                     {
                         case 1:
                             Device.Action1 = obj.Button;
@@ -272,7 +272,7 @@ namespace RokuRemote.Activities
                     popupWindow.Dismiss();
                 });
 
-            var notificationActionList = (RecyclerView)channelListPopup.FindViewById(Resource.Id.channelsListGrid);
+            var notificationActionList = (RecyclerView)actionListPopup.FindViewById(Resource.Id.channelsListGrid);
             // Five columns for the selectable remote buttons.
             notificationActionList.SetLayoutManager(new GridLayoutManager(this, 5));
             notificationActionList.SetAdapter(adapter);
@@ -285,8 +285,8 @@ namespace RokuRemote.Activities
 
             var channelListPopup = inflater.Inflate(Resource.Layout.fragment_channels_list, null, false);
             channelListPopup.SetBackgroundResource(Settings.DarkMode
-                ? Android.Resource.Drawable.ButtonDropdownDarkBackground
-                : Android.Resource.Drawable.ButtonDropdownBackground);
+                ? Android.Resource.Drawable.DialogHoloDarkFrame
+                : Android.Resource.Drawable.DialogHoloLightFrame);
 
             var width = ViewGroup.LayoutParams.WrapContent;
             var height = ViewGroup.LayoutParams.WrapContent;
@@ -320,19 +320,19 @@ namespace RokuRemote.Activities
         {
             private readonly RokuDevice _remote;
             private readonly ChannelsAdapter _adapter;
-            private readonly DeviceSettingsActivityV2 _fragment;
+            private readonly DeviceSettingsActivityV2 _activity;
 
-            public DismissChannelList(RokuDevice remote, ChannelsAdapter adapter, DeviceSettingsActivityV2 fragment)
+            public DismissChannelList(RokuDevice remote, ChannelsAdapter adapter, DeviceSettingsActivityV2 activity)
             {
                 _remote = remote;
                 _adapter = adapter;
-                _fragment = fragment;
+                _activity = activity;
             }
             public void OnDismiss()
             {
                 _remote.SavedApps = _adapter.Save();
-                _fragment._savedList = _remote.SavedApps;
-                _fragment.SetFavoritesView();
+                _activity._savedList = _remote.SavedApps;
+                _activity.SetFavoritesView();
             }
         }
 
@@ -355,10 +355,10 @@ namespace RokuRemote.Activities
 
             public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position)
             {
-                if (holder is NotificationActionViewHolder revHolder)
+                if (holder is NotificationActionViewHolder actionHolder)
                 {
                     var obj = _list[position];
-                    revHolder.Set(obj);
+                    actionHolder.Set(obj);
                 }
             }
 

@@ -128,8 +128,8 @@ namespace RokuRemote.Activities
             View popupView = inf.Inflate(Resource.Layout.recycle_channels_popup, null);
             // These are framework drawable ids picked by the dark mode setting.
             popupView.SetBackgroundResource(Settings.DarkMode
-                ? 17301656
-                : 17301657);
+                ? Android.Resource.Drawable.DialogHoloDarkFrame
+                : Android.Resource.Drawable.DialogHoloLightFrame);
 
             int width = ViewGroup.LayoutParams.WrapContent;
             int height = ViewGroup.LayoutParams.WrapContent;

@@ -24,8 +24,8 @@ namespace RokuRemote.Modules
         /// <summary>
         /// Background resource ids chosen by the dark-mode setting.
         /// </summary>
-        private const int DarkPopupBackgroundResource = 17301656;
-        private const int LightPopupBackgroundResource = 17301657;
+        private const int DarkPopupBackgroundResource = Android.Resource.Drawable.DialogHoloDarkFrame;
+        private const int LightPopupBackgroundResource = Android.Resource.Drawable.DialogHoloLightFrame;
 
         private DeviceAdapter _mainDeviceAdapter;
         private readonly RecyclerView _mainRecycler;

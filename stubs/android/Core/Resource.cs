@@ -20,8 +20,8 @@ namespace Android
 
 		public sealed class Drawable
 		{
-			public const int ButtonDropdownBackground = 17301656;
-			public const int ButtonDropdownDarkBackground = 17301657;
+			public const int DialogHoloDarkFrame = 17301656;
+			public const int DialogHoloLightFrame = 17301657;
 		}
 	}
 }
