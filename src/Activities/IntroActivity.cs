@@ -36,11 +36,11 @@ namespace RokuRemote.Activities
 
             var purple = Color.ParseColor("#662D91");
 
-            AddSlide(AppIntro2Fragment.NewInstance("Numote - Remote for Roku", "Welcome!", Resource.Drawable.intro_welcome, (int)Color.White, (int)purple, (int)purple));
-            AddSlide(AppIntro2Fragment.NewInstance("Intuitive Design", "All the controls you need right at your fingertips.", Resource.Drawable.intro_intuitive_design, (int)Color.White, (int)purple, (int)purple));
-            AddSlide(AppIntro2Fragment.NewInstance("All the features you love", "We don't believe in having a paywall for the standard features, that's why we even include Roku TV volume buttons and power off button with the free version!", Resource.Drawable.intro_features, (int)Color.White, (int)purple, (int)purple));
-            AddSlide(AppIntro2Fragment.NewInstance("Customization is key", "What are your favorite channels? Can't think of any? That's why we let you organize your favorite channels however you want. \n\nChoose up to 3 channels(6 on the Pro version) to easily access from the widget so you can change channels at a moments notice.", Resource.Drawable.intro_customization, (int)Color.White, (int)purple, (int)purple));
-            AddSlide(AppIntro2Fragment.NewInstance("Let's get started", "Setup is fast and simple. Make sure you allow the 'Draw over other apps permission' appearing on the next screen, make sure you're on the same wifi as your Roku device and the device is turned on, and lets get started...", Resource.Drawable.intro_setup, (int)Color.White, (int)purple, (int)purple));
+            AddSlide(AppIntro2Fragment.NewInstance("Numote - Remote for Roku", "Welcome!", Resource.Drawable.intro_welcome, Color.White, purple, purple));
+            AddSlide(AppIntro2Fragment.NewInstance("Intuitive Design", "All the controls you need right at your fingertips.", Resource.Drawable.intro_intuitive_design, Color.White, purple, purple));
+            AddSlide(AppIntro2Fragment.NewInstance("All the features you love", "We don't believe in having a paywall for the standard features, that's why we even include Roku TV volume buttons and power off button with the free version!", Resource.Drawable.intro_features, Color.White, purple, purple));
+            AddSlide(AppIntro2Fragment.NewInstance("Customization is key", "What are your favorite channels? Can't think of any? That's why we let you organize your favorite channels however you want. \n\nChoose up to 3 channels(6 on the Pro version) to easily access from the widget so you can change channels at a moments notice.", Resource.Drawable.intro_customization, Color.White, purple, purple));
+            AddSlide(AppIntro2Fragment.NewInstance("Let's get started", "Setup is fast and simple. Make sure you allow the 'Draw over other apps permission' appearing on the next screen, make sure you're on the same wifi as your Roku device and the device is turned on, and lets get started...", Resource.Drawable.intro_setup, Color.White, purple, purple));
             SetFadeAnimation();
         }
 

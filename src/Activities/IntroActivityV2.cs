@@ -19,8 +19,8 @@ namespace RokuRemote.Activities
             Settings.LoadAllSettings(this);
             if (Helpers.IsVersion11())
             {
-                ImageView iv1 = FindViewById<ImageView>(Resource.Id.intro1_image);
-                iv1.SetImageResource(Resource.Drawable.remote_v2);
+                ImageView introImage = FindViewById<ImageView>(Resource.Id.intro1_image);
+                introImage.SetImageResource(Resource.Drawable.remote_v2);
             }
 
             var nextBtn = FindViewById<Button>(Resource.Id.intro_next_btn);

@@ -138,29 +138,29 @@ namespace RokuRemote.Activities
                 // remaining.
                 _onoff.Summary = $"{TimerPreferenceActivity.Package.Time / 60} Minutes remaining...";
 
-                var temp = 0;
+                var actionIndex = 0;
                 // Only these five buttons map to an index; any other RemoteButton falls back to
                 // index 0, Home.
                 switch (TimerPreferenceActivity.Package.Action)
                 {
                     case RemoteButton.Home:
-                        temp = 0;
+                        actionIndex = 0;
                         break;
                     case RemoteButton.Power:
-                        temp = 1;
+                        actionIndex = 1;
                         break;
                     case RemoteButton.Select:
-                        temp = 2;
+                        actionIndex = 2;
                         break;
                     case RemoteButton.Back:
-                        temp = 3;
+                        actionIndex = 3;
                         break;
                     case RemoteButton.Play:
-                        temp = 4;
+                        actionIndex = 4;
                         break;
                 }
 
-                _action.SetValueIndex(temp);
+                _action.SetValueIndex(actionIndex);
             }
         }
 

@@ -10,18 +10,18 @@ namespace RokuRemote.Modules
     class DashboardDevicesSwipeRefreshAdapter : Object, SwipeRefreshLayout.IOnRefreshListener
     {
         private readonly DeviceAdapter _adapter;
-        private readonly SwipeRefreshLayout _this;
+        private readonly SwipeRefreshLayout _swipeRefreshLayout;
 
         public DashboardDevicesSwipeRefreshAdapter(DeviceAdapter adapter, SwipeRefreshLayout layout)
         {
             _adapter = adapter;
-            _this = layout;
+            _swipeRefreshLayout = layout;
         }
         public void OnRefresh()
         {
             _adapter.UpdateList(() =>
             {
-                _this.Refreshing = false;
+                _swipeRefreshLayout.Refreshing = false;
             });
         }
     }

@@ -35,7 +35,7 @@ namespace RokuRemote.Recyclers.Channels
             if (remote.Apps == null)
             {
                 _list = new List<RokuApp>();
-                System.Threading.Tasks.Task.Run(async () => { var r = await RokuClient.ListDeviceApps(remote.Endpoint); return r; })
+                System.Threading.Tasks.Task.Run(async () => await RokuClient.ListDeviceApps(remote.Endpoint))
                    .ContinueWith(r =>
                    {
                        ((Activity)context).RunOnUiThread(() =>
@@ -100,7 +100,7 @@ namespace RokuRemote.Recyclers.Channels
 
             ChannelsViewHolder vh = holder as ChannelsViewHolder;
 
-            IsItemSavedOpacityChange(item, vh);
+            UpdateSavedOpacity(item, vh);
 
             // Captures this item and holder, so the old handler must be detached before rebinding
             // or a recycled view would toggle several items.
@@ -110,7 +110,7 @@ namespace RokuRemote.Recyclers.Channels
                 if (success)
                 {
                     item.IsSaved = !item.IsSaved;
-                    IsItemSavedOpacityChange(item, vh);
+                    UpdateSavedOpacity(item, vh);
                 }
                 else
                 {
@@ -156,7 +156,7 @@ namespace RokuRemote.Recyclers.Channels
             }
             return true;
         }
-        private void IsItemSavedOpacityChange(RokuApp item, ChannelsViewHolder vh)
+        private void UpdateSavedOpacity(RokuApp item, ChannelsViewHolder vh)
         {
             if (!item.IsSaved)
             {
@@ -173,8 +173,7 @@ namespace RokuRemote.Recyclers.Channels
         {
             var itemView = LayoutInflater.From(parent.Context).
                        Inflate(Resource.Layout.ChannelCard, parent, false);
-            var viewHolder = new ChannelsViewHolder(itemView);
-            return viewHolder;
+            return new ChannelsViewHolder(itemView);
         }
 
         /// <summary>

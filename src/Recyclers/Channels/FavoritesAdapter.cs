@@ -54,8 +54,7 @@ namespace RokuRemote.Recyclers.Channels
         {
             var itemView = LayoutInflater.From(parent.Context).
                        Inflate(Resource.Layout.ChannelCard, parent, false);
-            var viewHolder = new FavoritesViewHolder(itemView, _action);
-            return viewHolder;
+            return new FavoritesViewHolder(itemView, _action);
         }
 
     }

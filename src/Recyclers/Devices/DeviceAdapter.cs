@@ -11,12 +11,12 @@ using Math = System.Math;
 
 namespace RokuRemote.Recyclers.Devices {
     /// <summary>
-    /// Lists saved devices and their online state. Settings clicks go through _MainActivity.
+    /// Lists saved devices and their online state. Settings clicks go through MainActivity.
     /// </summary>
     class DeviceAdapter : RecyclerView.Adapter {
         protected List<RokuDevice> _list;
 
-        public MainActivity _MainActivity { get; }
+        public MainActivity MainActivity { get; }
 
         /// <summary>
         /// The Handler binds to the thread that creates the adapter, so the connection-check
@@ -34,7 +34,7 @@ namespace RokuRemote.Recyclers.Devices {
         public DeviceAdapter(List<RokuDevice> list, MainActivity activity) {
             _list = list;
 
-            _MainActivity = activity;
+            MainActivity = activity;
 
             UpdateList();
         }
@@ -51,11 +51,11 @@ namespace RokuRemote.Recyclers.Devices {
             
             // Sort now with the current state so the list shows at once, then sort again when the
             // connection check reports.
-            SortSortConnectedDevices();
+            SortConnectedDevices();
                
             RokuClient.CheckAllConnectedDevices(() => {
                 _handler.Post(() => {
-                    SortSortConnectedDevices();
+                    SortConnectedDevices();
                     // insert runs after the re-sort, on the handler's thread.
                     insert?.Invoke();
                 });
@@ -64,11 +64,11 @@ namespace RokuRemote.Recyclers.Devices {
 
         public virtual void UpdateList(List<RokuDevice> list) {
             _list = list;
-            SortSortConnectedDevices();
+            SortConnectedDevices();
         }
 
 
-        private void SortSortConnectedDevices() {
+        private void SortConnectedDevices() {
 
             if(_list.Count > 0) {
                 var connected = RokuClient.CurrentlyConnectedDevices;
@@ -116,8 +116,8 @@ namespace RokuRemote.Recyclers.Devices {
             var castHolder = (DeviceViewHolder) holder;
             var remote     = _list[position];
 
-            // "-123" marks a placeholder entry that only shows the no-saved-devices message.
-            if(remote.ModelName == "-123") {
+            // The placeholder model name marks an entry that only shows the no-saved-devices message.
+            if(remote.ModelName == MainActivity.PlaceholderModelName) {
                 castHolder.ItemView.Visibility = ViewStates.Visible;
                 castHolder.Img.Visibility      = ViewStates.Gone;
                 castHolder.Status.Visibility   = ViewStates.Gone;

@@ -29,21 +29,21 @@ namespace RokuRemote.Recyclers.Devices
         public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position)
         {
             RokuDevice item = _list[position];
-            DeviceDiscoverViewHolder dda = (DeviceDiscoverViewHolder)holder;
+            DeviceDiscoverViewHolder discoverHolder = (DeviceDiscoverViewHolder)holder;
 
             // An offline item is the placeholder added when discovery finished empty; tapping it
             // opens manual entry.
             if (item.IsOnline)
             {
-                dda.ItemView.Visibility = ViewStates.Visible;
+                discoverHolder.ItemView.Visibility = ViewStates.Visible;
                 base.OnBindViewHolder(holder, position);
-                dda.Img.Visibility = ViewStates.Gone;
+                discoverHolder.Img.Visibility = ViewStates.Gone;
             }
             else
             {
-                dda.ItemView.Visibility = ViewStates.Visible;
-                dda.Img.Visibility = ViewStates.Gone;
-                dda.Text.Text = "Sorry, no devices were found. Make sure that you're on the same wifi as your Roku device!\n Tap here to manually add a device.";
+                discoverHolder.ItemView.Visibility = ViewStates.Visible;
+                discoverHolder.Img.Visibility = ViewStates.Gone;
+                discoverHolder.Text.Text = "Sorry, no devices were found. Make sure that you're on the same wifi as your Roku device!\n Tap here to manually add a device.";
             }
         }
 
@@ -58,16 +58,16 @@ namespace RokuRemote.Recyclers.Devices
         /// </summary>
         public void UpdateList(List<RokuDevice> list, bool finished)
         {
-            List<RokuDevice> _filteredList = new List<RokuDevice>();
+            List<RokuDevice> filteredList = new List<RokuDevice>();
             foreach (RokuDevice f in list)
             {
                 RokuDevice device = _savedDeviceList.FirstOrDefault(x => x.SerialNumber == f.SerialNumber);
                 if (device == null)
                 {
-                    _filteredList.Add(f);
+                    filteredList.Add(f);
                 }
             }
-            _list = _filteredList;
+            _list = filteredList;
             if (finished)
             {
                 // An empty result on the final update leaves one offline placeholder, so the list
@@ -87,8 +87,7 @@ namespace RokuRemote.Recyclers.Devices
         {
             var itemView = LayoutInflater.From(parent.Context).
                        Inflate(Resource.Layout.DeviceCard, parent, false);
-            var viewHolder = new DeviceDiscoverViewHolder(itemView, this);
-            return viewHolder;
+            return new DeviceDiscoverViewHolder(itemView, this);
         }
 
     }

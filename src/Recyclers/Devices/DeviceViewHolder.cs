@@ -62,7 +62,7 @@ namespace RokuRemote.Recyclers.Devices {
             public void OnClick(View v) {
 
                 // Set before opening settings, since opening it pauses MainActivity.
-                _adapter._MainActivity.FreezeStartServiceOnPauseFromMainActivity = true;
+                _adapter.MainActivity.FreezeStartServiceOnPauseFromMainActivity = true;
                 
                 DeviceSettingsActivityV2.OpenSettingsScreen(v.Context, new Roku.RokuRemote(_remote), false);
             }
@@ -86,7 +86,7 @@ namespace RokuRemote.Recyclers.Devices {
 
             IsOnline      = remote.IsOnline;
 
-            string tosHeight = "";
+            string displayName = "";
 
             remote.NickName = remote.NickName ?? remote.ModelName;
             
@@ -98,21 +98,20 @@ namespace RokuRemote.Recyclers.Devices {
                     StringSplitOptions.None);
 
                 if(split.Length > 1)
-                    tosHeight = $"{split[0]}\n{split[1]}";
+                    displayName = $"{split[0]}\n{split[1]}";
                 else {
                     try {
-                        tosHeight = remote.NickName.Substring(0, 12) + "\n" +
+                        displayName = remote.NickName.Substring(0, 12) + "\n" +
                                     remote.NickName.Substring(12);
                     } catch {
-                        tosHeight = remote.NickName;
+                        displayName = remote.NickName;
                     }
                 }
             } else
-                tosHeight = remote.NickName;
+                displayName = remote.NickName;
 
-                Text.Text = tosHeight ?? "";
-            var s     = Remote.IsOnline ? "Online" : "Offline";
-            Status.Text = s;
+                Text.Text = displayName ?? "";
+            Status.Text = Remote.IsOnline ? "Online" : "Offline";
 
             if(IsOnline)
                 Text.SetTextColor(MainActivity.ThemePrimaryTextColor);
@@ -124,7 +123,7 @@ namespace RokuRemote.Recyclers.Devices {
         public virtual void OnClick(View v) {
             
             // The placeholder row ignores clicks.
-            if(Remote == null || Remote.ModelName == "-123") return;
+            if(Remote == null || Remote.ModelName == MainActivity.PlaceholderModelName) return;
             
             // Offline rows do nothing on click.
             if(IsOnline) {
@@ -138,7 +137,7 @@ namespace RokuRemote.Recyclers.Devices {
                         FloatingWidgetService.StartService(v.Context,
                             new Roku.RokuRemote(Remote), !AdStateManager.IsShown);
                         // The activity closes once the floating remote takes over.
-                        _adapter._MainActivity.Finish();
+                        _adapter.MainActivity.Finish();
                     return;
                 }
                 // Reached only when overlay drawing is not allowed. The activity stays open and
