@@ -3,7 +3,7 @@ using SQLite;
 
 namespace RokuRemote.Tests
 {
-	/// <summary>Jobs 8-10: the floating remote, its sleep timer and its notification, run as a person would.</summary>
+	/// <summary>The floating remote, its sleep timer and its notification, run as a person would.</summary>
 	public class FloatingRemoteJobsTests
 	{
 		/// <summary>The colour the stand-in box paints the Pluto TV icon (74519), which has no colour of its own in the app.</summary>

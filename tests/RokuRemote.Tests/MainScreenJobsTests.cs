@@ -5,7 +5,7 @@ using SQLite;
 
 namespace RokuRemote.Tests
 {
-	/// <summary>The main-screen jobs (DESIGN.md 1-7 and 12), each run from the app's start as a person would.</summary>
+	/// <summary>The main-screen jobs, each run from the app's start as a person would.</summary>
 	public class MainScreenJobsTests
 	{
 		[Fact]

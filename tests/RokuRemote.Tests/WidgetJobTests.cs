@@ -4,7 +4,7 @@ using SQLite;
 
 namespace RokuRemote.Tests
 {
-	/// <summary>Job 11: both home-screen widgets on the stand-in's home screen, which drives the
+	/// <summary>Both home-screen widgets on the stand-in's home screen, which drives the
 	/// providers' own OnUpdate and OnReceive, against two saved boxes.</summary>
 	public class WidgetJobTests
 	{
