@@ -858,66 +858,66 @@ namespace RokuRemote.Services.Floating
                 switch (b)
                 {
                     case RemoteButton.Back:
-                        _isSafeToClick =  await r.Back();
+                        await r.Back();
                         break;
                     case RemoteButton.Down:
-                        _isSafeToClick = await r.Down();
+                        await r.Down();
                         break;
                     case RemoteButton.Forward:
-                        _isSafeToClick = await r.Forward();
+                        await r.Forward();
                         break;
                     case RemoteButton.Home:
-                        _isSafeToClick = await r.Home();
+                        await r.Home();
                         break;
                     case RemoteButton.Info:
-                        _isSafeToClick = await r.Info();
+                        await r.Info();
                         break;
                     case RemoteButton.Left:
-                        _isSafeToClick = await r.Left();
+                        await r.Left();
                         break;
                     case RemoteButton.Play:
-                        _isSafeToClick = await r.Play();
+                        await r.Play();
                         break;
                     case RemoteButton.Reverse:
-                        _isSafeToClick = await r.Reverse();
+                        await r.Reverse();
                         break;
                     case RemoteButton.Right:
-                        _isSafeToClick = await r.Right();
+                        await r.Right();
                         break;
                     case RemoteButton.Search:
-                        _isSafeToClick = await r.Search();
+                        await r.Search();
                         break;
                     case RemoteButton.Select:
-                        _isSafeToClick = await r.Select();
+                        await r.Select();
                         break;
                     case RemoteButton.Up:
-                        _isSafeToClick = await r.Up();
+                        await r.Up();
                         break;
                     case RemoteButton.Replay:
-                        _isSafeToClick = await r.InstantReplay();
+                        await r.InstantReplay();
                         break;
                     case RemoteButton.LaunchChannel:
                         // A null channel sends nothing.
                         if (channel != null)
-                            _isSafeToClick = await r.LaunchApp(channel);
+                            await r.LaunchApp(channel);
                         break;
                     case RemoteButton.Power:
-                        _isSafeToClick = await r.TvPower();
+                        await r.TvPower();
                         break;
                     case RemoteButton.VolumeDown:
-                        _isSafeToClick = await r.TvVolDown();
+                        await r.TvVolDown();
                         break;
                     case RemoteButton.VolumeUp:
-                        _isSafeToClick = await r.TvVolUp();
+                        await r.TvVolUp();
                         break;
                     case RemoteButton.VolumeMute:
-                        _isSafeToClick = await r.TvVolMute();
+                        await r.TvVolMute();
                         break;
                     case RemoteButton.ChannelDown:
-                        _isSafeToClick = await r.TvChanDown();
+                        await r.TvChanDown();
                         break;
                     case RemoteButton.ChannelUp:
-                        _isSafeToClick = await r.TvChanUp();
+                        await r.TvChanUp();
                         break;
                 }
                 // Whatever the command returned, the next press may go.
